@@ -1,0 +1,103 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using ZENSANIA.Objects;
+
+namespace TypeReferences
+{
+
+	/// <summary>
+	/// Resolves a class reference lazily; the type, full name, display name and toolbox image are
+	/// each computed once and then cached.
+	/// </summary>
+	internal class ClassReference
+	{
+		private string assemblyName;
+
+		private string typeName;
+
+		private Type type;
+
+		private string name;
+
+		private string fullName;
+
+		private Image toolboxImage;
+
+		public string FullName()
+		{
+			// FullName throws if the type cannot be resolved, since it dereferences ResolveType
+			// without a null check.
+			bool flag = this.fullName == null;
+			if (flag)
+			{
+				this.fullName = this.ResolveType().FullName;
+			}
+			return this.fullName;
+		}
+
+		public Type ResolveType()
+		{
+			bool flag = this.type == null;
+			if (flag)
+			{
+				// A null result is not cached, so every later call retries the lookup.
+				this.type = ClassProvider.GetType(this.assemblyName, this.typeName);
+			}
+			return this.type;
+		}
+
+		public string Name
+		{
+			get
+			{
+				bool flag = this.name == null;
+				if (flag)
+				{
+					bool flag2 = this.ResolveType() == null;
+					if (flag2)
+					{
+						// An unresolvable type falls back to a resource string, and that fallback
+						// is cached for good.
+						this.name = Localization.ResourceStrings.rMt7aO7dMR(20522);
+					}
+					else
+					{
+						this.name = this.ResolveType().Name;
+					}
+				}
+				return this.name;
+			}
+		}
+
+		public virtual Image GetToolboxImage()
+		{
+			bool flag = this.toolboxImage == null;
+			if (flag)
+			{
+				Type type = this.ResolveType();
+				bool flag2 = type == null;
+				if (flag2)
+				{
+					// An unresolved type borrows the generic Component bitmap so the toolbox still
+					// gets an icon.
+					type = typeof(System.ComponentModel.Component);
+				}
+				ToolboxBitmapAttribute toolboxBitmapAttribute = (ToolboxBitmapAttribute)TypeDescriptor.GetAttributes(type)[typeof(ToolboxBitmapAttribute)];
+				bool flag3 = toolboxBitmapAttribute != null;
+				if (flag3)
+				{
+					// When no ToolboxBitmapAttribute is found, the image stays null and the lookup
+					// is repeated on the next call.
+					this.toolboxImage = toolboxBitmapAttribute.GetImage(type, false);
+				}
+			}
+			return this.toolboxImage;
+		}
+
+		public override string ToString()
+		{
+			return this.typeName;
+		}
+	}
+}

@@ -1,0 +1,219 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Workflow.Activities.Rules;
+using System.Workflow.ComponentModel;
+using System.Workflow.ComponentModel.Design;
+using System.Workflow.ComponentModel.Serialization;
+using System.Xml;
+using Session;
+
+namespace WorkflowRules
+{
+
+	internal class RuleDefinitionsPersistence
+	{
+		internal static RuleDefinitions LoadRuleDefinitions(IServiceProvider c)
+		{
+			return RuleDefinitionsPersistence.ReadRuleDefinitions(c, WorkflowDefinitionEditor.GetInstance().GetActivity());
+		}
+
+		/// <summary>
+		/// Returns the rules already attached to the activity; otherwise loads them from the rules
+		/// file or the design site, then attaches the result.
+		/// </summary>
+		private static RuleDefinitions ReadRuleDefinitions(IServiceProvider c, DependencyObject e)
+		{
+			RuleDefinitions ruleDefinitions = (RuleDefinitions)e.GetValue(RuleDefinitions.RuleDefinitionsProperty);
+			bool flag = ruleDefinitions != null;
+			if (flag)
+			{
+				return ruleDefinitions;
+			}
+			WorkflowDesignerLoader workflowDesignerLoader = (WorkflowDesignerLoader)c.GetService(typeof(WorkflowDesignerLoader));
+			bool flag2 = workflowDesignerLoader != null;
+			if (flag2)
+			{
+				// A named workflow file keeps its rules in a sibling file: same directory and base
+				// name, with the extension taken from a resource string.
+				bool flag3 = !string.IsNullOrEmpty(workflowDesignerLoader.FileName);
+				if (flag3)
+				{
+					string path = Path.Combine(Path.GetDirectoryName(workflowDesignerLoader.FileName), Path.GetFileNameWithoutExtension(workflowDesignerLoader.FileName));
+					path += Localization.ResourceStrings.rMt7aO7dMR(20550);
+					try
+					{
+						using (TextReader fileReader = workflowDesignerLoader.GetFileReader(path))
+						{
+							// The loader may return no reader when the file does not exist; that
+							// case yields an empty rule set rather than an error.
+							bool flag4 = fileReader != null;
+							if (flag4)
+							{
+								using (XmlReader xmlReader2 = XmlReader.Create(fileReader))
+								{
+									// The "as" cast gives null when the markup holds some other
+									// root type, and null is then stored on the activity.
+									ruleDefinitions = (new WorkflowMarkupSerializer().Deserialize(xmlReader2) as RuleDefinitions);
+								}
+							}
+							else
+							{
+								ruleDefinitions = new RuleDefinitions();
+							}
+						}
+					}
+					catch (Exception)
+					{
+						// Any read or parse failure is swallowed and replaced by an empty rule
+						// set, so the designer still opens.
+						ruleDefinitions = new RuleDefinitions();
+					}
+				}
+				else
+				{
+					// An unsaved workflow has no file name, so the rules come from text held by
+					// the design site.
+					bool flag5 = c is e4PRvkpOVyTXI0vLPhM.DesignSite;
+					if (flag5)
+					{
+						try
+						{
+							string text = (c as e4PRvkpOVyTXI0vLPhM.DesignSite).HDWVQLPZKV();
+							using (StringReader stringReader = new StringReader(text))
+							{
+								bool flag6 = stringReader != null;
+								if (flag6)
+								{
+									using (XmlReader xmlReader = XmlReader.Create(stringReader))
+									{
+										ruleDefinitions = (new WorkflowMarkupSerializer().Deserialize(xmlReader) as RuleDefinitions);
+									}
+								}
+								else
+								{
+									ruleDefinitions = new RuleDefinitions();
+								}
+							}
+						}
+						catch (Exception)
+						{
+							ruleDefinitions = new RuleDefinitions();
+						}
+					}
+				}
+			}
+			// This is reached with null when there is neither a file name nor a design site, which
+			// clears the property.
+			e.SetValue(RuleDefinitions.RuleDefinitionsProperty, ruleDefinitions);
+			return ruleDefinitions;
+		}
+
+		internal static void SaveRuleDefinitions(IServiceProvider c)
+		{
+			RuleDefinitionsPersistence.WriteRuleDefinitions(c, (Activity)WorkflowDefinitionEditor.GetInstance().GetActivity());
+		}
+
+		/// <summary>
+		/// Does nothing when no rules are attached or no designer loader is available.
+		/// </summary>
+		internal static void WriteRuleDefinitions(IServiceProvider c, Activity e)
+		{
+			RuleDefinitions ruleDefinitions = (RuleDefinitions)e.GetValue(RuleDefinitions.RuleDefinitionsProperty);
+			bool flag = ruleDefinitions == null;
+			if (flag)
+			{
+				return;
+			}
+			WorkflowDesignerLoader workflowDesignerLoader = (WorkflowDesignerLoader)c.GetService(typeof(WorkflowDesignerLoader));
+			bool flag2 = workflowDesignerLoader == null;
+			if (flag2)
+			{
+				return;
+			}
+			string text = string.Empty;
+			bool flag3 = !string.IsNullOrEmpty(workflowDesignerLoader.FileName);
+			if (flag3)
+			{
+				text = Path.Combine(Path.GetDirectoryName(workflowDesignerLoader.FileName), Path.GetFileNameWithoutExtension(workflowDesignerLoader.FileName));
+				text += Localization.ResourceStrings.rMt7aO7dMR(20566);
+				TextWriter textWriter = workflowDesignerLoader.GetFileWriter(text);
+				try
+				{
+					bool flag4 = textWriter != null;
+					if (flag4)
+					{
+						// The writer is created with CloseOutput set, so disposing it also closes
+						// the file writer.
+						using (XmlWriter xmlWriter = RuleDefinitionsPersistence.CreateXmlWriter(textWriter))
+						{
+							new WorkflowMarkupSerializer().Serialize(xmlWriter, ruleDefinitions);
+						}
+					}
+				}
+				finally
+				{
+					if (textWriter != null)
+					{
+						textWriter.Dispose();
+					}
+				}
+			}
+			else
+			{
+				bool flag5 = c is e4PRvkpOVyTXI0vLPhM.DesignSite;
+				if (!flag5)
+				{
+					return;
+				}
+				// The rules are serialized into memory first and handed to the design site as one
+				// string only after the writer is disposed and flushed.
+				StringBuilder stringBuilder = new StringBuilder();
+				TextWriter textWriter2 = new StringWriter(stringBuilder);
+				try
+				{
+					bool flag6 = textWriter2 != null;
+					if (flag6)
+					{
+						using (XmlWriter xmlWriter3 = RuleDefinitionsPersistence.CreateXmlWriter(textWriter2))
+						{
+							new WorkflowMarkupSerializer().Serialize(xmlWriter3, ruleDefinitions);
+						}
+					}
+				}
+				finally
+				{
+					if (textWriter2 != null)
+					{
+						textWriter2.Dispose();
+					}
+				}
+				(c as e4PRvkpOVyTXI0vLPhM.DesignSite).Y1GVtCCyAO(stringBuilder.ToString());
+			}
+		}
+
+		/// <summary>
+		/// Accepts a file path or a TextWriter; any other argument gives null.
+		/// </summary>
+		internal static XmlWriter CreateXmlWriter(object c)
+		{
+			XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
+			xmlWriterSettings.Indent = true;
+			xmlWriterSettings.IndentChars = Localization.ResourceStrings.rMt7aO7dMR(20582);
+			// The XML declaration is omitted so the output can be stored as plain text.
+			xmlWriterSettings.OmitXmlDeclaration = true;
+			xmlWriterSettings.CloseOutput = true;
+			bool flag = c is string;
+			if (flag)
+			{
+				return XmlWriter.Create(c as string, xmlWriterSettings);
+			}
+			bool flag2 = c is TextWriter;
+			if (flag2)
+			{
+				return XmlWriter.Create(c as TextWriter, xmlWriterSettings);
+			}
+			return null;
+		}
+	}
+}
