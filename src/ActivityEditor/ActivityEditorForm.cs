@@ -31,6 +31,11 @@ namespace ActivityEditor
 
 		private Activity activity;
 
+		public ActivityEditorForm()
+		{
+			InitializeComponent();
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && components != null)
@@ -171,7 +176,7 @@ namespace ActivityEditor
 			}
 			// The uniqueness check is skipped when the trimmed name equals the original, so
 			// keeping the step's own name is never rejected as a duplicate of itself.
-			if (this.originalName != text && !fsxDxUg4BZsSaOglD4.RkPjbCiil8ZolLK3pI.IsActivityNameUnique(text))
+			if (this.originalName != text && !Validation.AdvUtil.IsActivityNameUnique(text))
 			{
 				MessageBox.Show(this, string.Format(ResourceStrings.rMt7aO7dMR(12306), text), ResourceStrings.rMt7aO7dMR(12362), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				this.tabControl.SelectedIndex = 0;

@@ -40,6 +40,11 @@ namespace BranchConditionDialogs
 
 		private IfElseBranchActivity branch;
 
+		public BranchConditionDialog()
+		{
+			InitializeComponent();
+		}
+
 		protected override void Dispose(bool disposing)
 
 		{
@@ -290,7 +295,7 @@ namespace BranchConditionDialogs
 
 			// Uniqueness is checked only when the name changed, since the branch's own current
 			// name would otherwise count as taken.
-			if (originalName != text && !fsxDxUg4BZsSaOglD4.RkPjbCiil8ZolLK3pI.IsActivityNameUnique(text))
+			if (originalName != text && !Validation.AdvUtil.IsActivityNameUnique(text))
 
 			{
 

@@ -12,6 +12,11 @@ namespace Dialogs
 	/// </summary>
 	internal class MainDialog : Form
 	{
+		public MainDialog()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// The instance ID lives only in workflowExecuteControl. This property keeps no copy, so
 		/// reads always reflect the control's current value.

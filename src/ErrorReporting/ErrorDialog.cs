@@ -27,6 +27,11 @@ namespace ErrorReporting
             NwG45ZphQXLTTYLOSht(this);
             InitializeComponent();
         }
+
+        // The protector's hook: nothing to do here.
+        internal static void NwG45ZphQXLTTYLOSht(object o)
+        {
+        }
         #endregion
         #region Methods
         /// <summary>

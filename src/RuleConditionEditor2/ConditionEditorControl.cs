@@ -355,7 +355,7 @@ namespace RuleConditionEditor2
         private void UpdateConditionItem(RuleCondition condition, ListViewItem item)
         {
             item.Tag = condition;
-            item.SubItems[0].Text = condition.Name;
+            item.SubItems[1].Text = condition.Name;
         }
 
         private void OnDeleteCondition(object sender, EventArgs e)

@@ -1,6 +1,6 @@
 namespace Session
 {
-    using e4PRvkpOVyTXI0vLPhM;
+    using WorkflowDesigner4;
     using ZENSANIA.BPM.Activities;
     using ZENSANIA.BPM.BLL;
     using ZENSANIA.BPM.Entities;
@@ -159,7 +159,7 @@ namespace Session
         /// </summary>
         internal void SyncStatesAndPermissions()
         {
-            var keepIDs = fsxDxUg4BZsSaOglD4.StateActivityHelper.GetStateActivityNames();
+            var keepIDs = Validation.AdvUtil.GetStateActivityNames();
 
             // ToList takes a snapshot so states can be removed inside the loop without changing
             // the sequence being enumerated.
@@ -183,6 +183,47 @@ namespace Session
                     states.Add(state);
                 }
             }
+        }
+
+        /// <summary>
+        /// A new workflow works on a fresh definition: new FlowID, enabled, unpublished, with no
+        /// states, permissions or variables.
+        /// </summary>
+        internal void NewDefinition()
+        {
+            Define = new WFDefine { FlowID = Guid.NewGuid().ToString(), Name = string.Empty, IsEnable = 1, IsPublish = 0, FCTime = DateTime.Now, LMTime = DateTime.Now, PublishTime = DateTime.Now, StartTime = DateTime.Today, EndTime = DateTime.Today.AddYears(1) };
+            states = new List<WFState>();
+            permissions = new List<ACL>();
+            vds = new VariableDefine();
+        }
+
+        /// <summary>
+        /// The definition to save: the designer is flushed and its markup, rules and layout, the
+        /// root's initial and completed states, and the states, permissions and variables are
+        /// copied into a WFDefineRoot. Null without a definition or a design site.
+        /// </summary>
+        public WFDefineRoot GetDefinitionRoot()
+        {
+            if (Define == null || designSite == null)
+                return null;
+            designSite.ReloadFromLoader();
+            Define.Xoml = designSite.GetSourceText();
+            Define.Rules = designSite.GetResourceFile();
+            Define.Layout = designSite.GetResourceName();
+            var machine = _activity as System.Workflow.Activities.StateMachineWorkflowActivity;
+            if (machine != null)
+            {
+                Define.InitialState = machine.InitialStateName;
+                Define.CompletedState = machine.CompletedStateName;
+            }
+            var root = new WFDefineRoot();
+            foreach (var p in typeof(WFDefine).GetProperties())
+                if (p.CanRead && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0)
+                    p.SetValue(root, p.GetValue(Define, null), null);
+            root.States = states;
+            root.Permissions = permissions;
+            root.Variables = SerializeHelper.SerializeXml<VariableDefine>(vds);
+            return root;
         }
     }
 }

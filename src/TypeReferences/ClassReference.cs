@@ -24,6 +24,12 @@ namespace TypeReferences
 
 		private Image toolboxImage;
 
+		public ClassReference(string assemblyName, string typeName)
+		{
+			this.assemblyName = assemblyName;
+			this.typeName = typeName;
+		}
+
 		public string FullName()
 		{
 			// FullName throws if the type cannot be resolved, since it dereferences ResolveType

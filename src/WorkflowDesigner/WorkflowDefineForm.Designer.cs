@@ -389,7 +389,7 @@ namespace WorkflowDesigner
             // 
             // designerShell
             // 
-            this.designerShell.ContextActivity(null);
+            this.designerShell.ContextActivity = null;
             this.designerShell.Dock = System.Windows.Forms.DockStyle.Fill;
             this.designerShell.Location = new System.Drawing.Point(0, 0);
             this.designerShell.Name = "designerShell";

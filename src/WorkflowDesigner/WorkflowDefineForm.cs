@@ -17,6 +17,11 @@ namespace WorkflowDesigner
     {
         private MainWorkflowActivity m_Workflow;
 
+        public WorkflowDefineForm()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnLoad(EventArgs e)
         {
             this.designerShell.LoadConditions();
@@ -41,7 +46,7 @@ namespace WorkflowDesigner
                 // previous context.
                 if (value != null)
                 {
-                    this.designerShell.ContextActivity(m_Workflow);
+                    this.designerShell.ContextActivity = m_Workflow;
                     this.desginerControl.XM3F94yFPS();
                 }
             }

@@ -13,6 +13,7 @@ using ZENSANIA.Data.ORM;
 using ZENSANIA.Loggers;
 using ZENSANIA.Serialization;
 using ZENSANIA.Services;
+using ServiceContainer = ZENSANIA.Services.ServiceContainer;
 using ZENSANIA.Explorer.Entities;
 using ZENSANIA.BPM.Entities;
 using ZENSANIA.BPM.Activities;
@@ -21,6 +22,8 @@ using ZENSANIA.BPM.WinUI.Properties;
 using ErrorReporting;
 using Localization;
 using Session;
+using WorkflowDesigner4;
+using iQtQuFG9nCS8HP8Ugx;
 
 namespace WorkflowDesigner2
 {
@@ -113,6 +116,7 @@ namespace WorkflowDesigner2
         public WorkflowDesignerForm()
         {
             InitializeComponent();
+            WorkflowDefinitionEditor.GetInstance().SetDesignSite(DesignerControl);
         }
 
         protected override void OnLoad(EventArgs e)
@@ -121,12 +125,13 @@ namespace WorkflowDesigner2
             // data already pushed by SetDefinition; otherwise an empty workflow is started.
             if (_definition != null)
             {
-                DesignerControl.InitializeDesigner();
+                DesignerControl.ClearWorkflow();
                 WorkflowDefinitionEditor.GetInstance().SyncStatesAndPermissions();
             }
             else
             {
-                DesignerControl.NewWorkflow();
+                WorkflowDefinitionEditor.GetInstance().NewDefinition();
+                DesignerControl.SaveWorkflow();
             }
         }
 
@@ -189,9 +194,9 @@ namespace WorkflowDesigner2
             }
             // Xoml, rules and layout are set in this order, and the shared editor gets the
             // definition only after the designer holds them.
-            DesignerControl.SetXoml(GetDefinition().Xoml);
-            DesignerControl.SetRules(GetDefinition().Rules);
-            DesignerControl.SetLayout(GetDefinition().Layout);
+            DesignerControl.SetSourceText(GetDefinition().Xoml);
+            DesignerControl.SetResourceFile(GetDefinition().Rules);
+            DesignerControl.SetResourceName(GetDefinition().Layout);
             WorkflowDefinitionEditor.GetInstance().Definition = GetDefinition();
         }
 
@@ -207,7 +212,7 @@ namespace WorkflowDesigner2
             WFDefineRoot root = WorkflowDefinitionEditor.GetInstance().GetDefinitionRoot();
             if (root == null)
                 return;
-            WorkflowView vw = DesignerControl.GetView();
+            WorkflowView vw = DesignerControl.GetWorkflowView();
             using (MemoryStream stream = new MemoryStream())
             {
                 // The diagram image is captured as a bitmap before any check runs, so the root's
@@ -280,7 +285,7 @@ namespace WorkflowDesigner2
 
         private void NewFile(object sender, EventArgs e)
         {
-            DesignerControl.NewWorkflow();
+            DesignerControl.SaveWorkflow();
         }
 
         private void OpenFile(object sender, EventArgs e)
@@ -296,7 +301,7 @@ namespace WorkflowDesigner2
             // placed in the upper pane of splitter2; if the service is not a ToolboxPanel, nothing
             // is added.
             DesignerControl.Dock = DockStyle.Fill;
-            DesignerControl.LoadFile(open.FileName);
+            DesignerControl.LoadWorkflow(open.FileName);
             ToolboxPanel serv = ((IServiceProvider)DesignerControl).GetService(typeof(IToolboxService)) as ToolboxPanel;
             if (serv != null)
             {
@@ -317,7 +322,7 @@ namespace WorkflowDesigner2
             save.FilterIndex = 1;
             save.RestoreDirectory = true;
             if (save.ShowDialog() == DialogResult.OK)
-                DesignerControl.SaveFile(save.FileName);
+                DesignerControl.ReadFromLoader(save.FileName);
         }
 
         /// <summary>
@@ -327,10 +332,10 @@ namespace WorkflowDesigner2
         /// <param name="e"></param>
         private void OnPageSetup(object sender, EventArgs e)
         {
-            WorkflowView vw = DesignerControl.GetView();
+            WorkflowView vw = DesignerControl.GetWorkflowView();
             if (vw == null)
                 return;
-            WorkflowPageSetupDialog dlg = new WorkflowPageSetupDialog((IServiceProvider)DesignerControl.GetView());
+            WorkflowPageSetupDialog dlg = new WorkflowPageSetupDialog((IServiceProvider)DesignerControl.GetWorkflowView());
             if (DialogResult.OK != dlg.ShowDialog())
                 return;
             // Layout is redone only when page setup is confirmed with OK.
@@ -339,7 +344,7 @@ namespace WorkflowDesigner2
 
         private void OnViewTogglePrintPreview(object sender, EventArgs e)
         {
-            WorkflowView vw = DesignerControl.GetView();
+            WorkflowView vw = DesignerControl.GetWorkflowView();
             if (vw == null)
                 return;
 
@@ -355,7 +360,7 @@ namespace WorkflowDesigner2
 
         private void OnFilePrint(object sender, EventArgs e)
         {
-            WorkflowView vw = DesignerControl.GetView();
+            WorkflowView vw = DesignerControl.GetWorkflowView();
             if (vw == null)
                 return;
             PrintDialog printDialog = new PrintDialog();
@@ -381,75 +386,75 @@ namespace WorkflowDesigner2
 
         private void OnEditCutClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(StandardCommands.Cut);
+            DesignerControl.InvokeGlobalCommand(StandardCommands.Cut);
         }
 
         private void OnEditCopyClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(StandardCommands.Copy);
+            DesignerControl.InvokeGlobalCommand(StandardCommands.Copy);
         }
 
         private void OnEditPasteClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(StandardCommands.Paste);
+            DesignerControl.InvokeGlobalCommand(StandardCommands.Paste);
         }
 
         private void OnEditDeleteClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(StandardCommands.Delete);
+            DesignerControl.InvokeGlobalCommand(StandardCommands.Delete);
         }
 
 
         private void OnViewZoom400Click(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.Zoom400Mode);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.Zoom400Mode);
         }
 
         private void OnViewZoom300Click(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.Zoom300Mode);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.Zoom300Mode);
         }
 
         private void OnViewZoom200Click(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.Zoom200Mode);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.Zoom200Mode);
         }
 
         private void OnViewZoom150Click(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.Zoom150Mode);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.Zoom150Mode);
         }
 
         private void OnViewZoom100Click(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.Zoom100Mode);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.Zoom100Mode);
         }
 
         private void OnViewZoom75Click(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.Zoom75Mode);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.Zoom75Mode);
         }
 
         private void OnViewZoom50Click(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.Zoom50Mode);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.Zoom50Mode);
         }
 
 
         private void OnViewCustomZoomClick(object sender, EventArgs e)
         {
             // The custom zoom item always sets the zoom to 10.
-            DesignerControl.GetView().Zoom = 10;
+            DesignerControl.GetWorkflowView().Zoom = 10;
         }
 
         private void OnViewShowAllClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.ShowAll);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.ShowAll);
         }
 
         private void OnViewZoomInClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.ZoomIn);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.ZoomIn);
             // The button is marked checked after the command; nothing here clears it again.
             ZoomInButton.Checked = true;
         }
@@ -457,29 +462,29 @@ namespace WorkflowDesigner2
 
         private void OnViewZoomOutClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.ZoomOut);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.ZoomOut);
             ZoomOutButton.Checked = true;
         }
 
         private void OnViewPanClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.Pan);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.Pan);
         }
 
         private void OnViewDefaultFilterClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.DefaultFilter);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.DefaultFilter);
         }
 
 
         private void OnViewExpandClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.Expand);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.Expand);
         }
 
         private void OnViewCollapseClick(object sender, EventArgs e)
         {
-            DesignerControl.ExecuteCommand(WorkflowMenuCommands.Collapse);
+            DesignerControl.InvokeGlobalCommand(WorkflowMenuCommands.Collapse);
         }
 
         private void viewRatio_SelectedIndexChanged(object sender, EventArgs e)
@@ -514,7 +519,7 @@ namespace WorkflowDesigner2
                 return;
             try
             {
-                DesignerControl.GetView().Zoom = System.Convert.ToInt32(txt);
+                DesignerControl.GetWorkflowView().Zoom = System.Convert.ToInt32(txt);
             }
             catch (FormatException)
             {
@@ -549,15 +554,15 @@ namespace WorkflowDesigner2
             {
                 ValidateZoomText();
                 isKeyPressed = false;
-                ((Control)DesignerControl.GetView()).Focus();
+                ((Control)DesignerControl.GetWorkflowView()).Focus();
             }
             else if (e.KeyCode == Keys.Escape)
             {
                 // Escape discards the typed text and shows the view's current zoom again, for
                 // example "100%".
-                viewRatio.Text = DesignerControl.GetView().Zoom + "%";
+                viewRatio.Text = DesignerControl.GetWorkflowView().Zoom + "%";
                 isKeyPressed = false;
-                ((Control)DesignerControl.GetView()).Focus();
+                ((Control)DesignerControl.GetWorkflowView()).Focus();
             }
             else
             {
@@ -567,7 +572,7 @@ namespace WorkflowDesigner2
 
         private void viewCompilerToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DesignerControl.Compile();
+            DesignerControl.CompileCurrentWorkflow();
         }
 
         private void OnVerifyClick(object sender, EventArgs e)
@@ -586,11 +591,11 @@ namespace WorkflowDesigner2
             IWorkflowService service = ServiceContainer.GetService<IWorkflowService>();
             // This call comes before GetXoml and GetRules, so the text that is verified is read
             // only after it.
-            DesignerControl.SaveFile(string.Empty);
+            DesignerControl.ReadFromLoader(string.Empty);
             try
             {
                 string condition = SerializeHelper.SerializeXml<VariableDefine>(WorkflowDefinitionEditor.GetInstance().GetVariableDefine());
-                service.VerifyWorkflow(DesignerControl.GetXoml(), DesignerControl.GetRules(), condition);
+                service.VerifyWorkflow(DesignerControl.GetSourceText(), DesignerControl.GetResourceFile(), condition);
             }
             catch (Exception exp)
             {
@@ -689,7 +694,7 @@ namespace WorkflowDesigner2
             this.ExpandButton = new System.Windows.Forms.ToolStripButton();
             this.CollapseButton = new System.Windows.Forms.ToolStripButton();
             this.collapseSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.DesignerControl = new DesignSite();
+            this.DesignerControl = new DesignSite(false);
             ((System.ComponentModel.ISupportInitialize)(this.splitter1)).BeginInit();
             this.splitter1.Panel2.SuspendLayout();
             this.splitter1.SuspendLayout();
@@ -1304,15 +1309,15 @@ namespace WorkflowDesigner2
             // 
             this.DesignerControl.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.DesignerControl.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.DesignerControl.SetLayout("");
+            this.DesignerControl.SetResourceName("");
             this.DesignerControl.Location = new System.Drawing.Point(0, 25);
             this.DesignerControl.Name = ResourceStrings.GetString(19746);
             this.DesignerControl.DesignerTag = ResourceStrings.GetString(19780);
-            this.DesignerControl.SetRules("");
+            this.DesignerControl.SetResourceFile("");
             this.DesignerControl.Size = new System.Drawing.Size(950, 498);
             this.DesignerControl.TabIndex = 4;
             this.DesignerControl.LayoutName = "AutomaticLayout";
-            this.DesignerControl.SetXoml("");
+            this.DesignerControl.SetSourceText("");
             // 
             // ProcessPartnerFormX
             // 

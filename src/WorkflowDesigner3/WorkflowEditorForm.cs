@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using ZENSANIA.Data.ORM;
 using ZENSANIA.BPM.Entities;
 using WorkflowExecuteViews;
+using WorkflowDesigner4;
 
 namespace WorkflowDesigner3
 {
@@ -26,6 +27,17 @@ namespace WorkflowDesigner3
         private Panel pnlForm;
         private Panel pnl_flow;
         private Panel pnlRemark;
+
+        public WorkflowEditorForm()
+        {
+            InitializeComponent();
+            // 只读的设计视图，显示实例所属流程的定义。
+            designSite = new DesignSite(true);
+            designSite.Dock = DockStyle.Fill;
+            pnl_flow.Controls.Add(designSite);
+            _entity = new WFDefine();
+            _instance = new WFInstance();
+        }
         #region 代码
         /// <summary>
         /// The editor opens only when a definition is held; otherwise it is closed.
@@ -34,11 +46,11 @@ namespace WorkflowDesigner3
         {
             if (_entity != null)
             {
-                designSite.OpenEditor();
+                designSite.ClearWorkflow();
             }
             else
             {
-                designSite.CloseEditor();
+                designSite.ClearForms();
             }
         }
 
@@ -59,9 +71,9 @@ namespace WorkflowDesigner3
         {
             // The three calls run in this order after the definition Read: Xoml, then Rules, then
             // Layout.
-            designSite.LoadRulesXoml(_entity.Xoml);
-            designSite.DrawPaint(_entity.Rules);
-            designSite.InitInstanceData(_entity.Layout);
+            designSite.SetSourceText(_entity.Xoml);
+            designSite.SetResourceFile(_entity.Rules);
+            designSite.SetResourceName(_entity.Layout);
         }
         /// <summary>
         /// 清理所有正在使用的资源。

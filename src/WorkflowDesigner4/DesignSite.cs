@@ -39,12 +39,9 @@ namespace WorkflowDesigner4
         private string m_ResourceName;
         private string m_ResourceFile;
         private string m_SourceText;
+        private ToolboxPanel m_Toolbox;
 
         #region ctor
-        /// <summary>
-        /// The layout setup below runs only when readOnly is true; otherwise the constructor
-        /// returns right after storing the flag.
-        /// </summary>
         public DesignSite(bool readOnly)
         {
             m_PropertyDocument = new XmlDocument();
@@ -53,8 +50,6 @@ namespace WorkflowDesigner4
             m_SourceText = string.Empty;
             kAMh0US8dXTNS2TkAae(this);
             this.m_ReadOnly = readOnly;
-            if (!readOnly)
-                return;
 
             InitializeComponent();
             // The left pane and both splitters are collapsed, so only the canvas is visible.
@@ -63,6 +58,7 @@ namespace WorkflowDesigner4
             panel1.Width = 0;
 
             ToolboxPanel toolbox = new ToolboxPanel(this);
+            m_Toolbox = toolbox;
             panelToolbox.Controls.Add(toolbox);
             toolbox.Dock = DockStyle.Fill;
             toolbox.Font = WorkflowTheme.CurrentTheme.AmbientTheme.Font;
@@ -80,7 +76,16 @@ namespace WorkflowDesigner4
         }
         #endregion
 
+        // Protector hook: nothing to do here.
+        static void kAMh0US8dXTNS2TkAae(object site) { }
+
         #region Properties
+        [Browsable(false)]
+        public string DesignerTag { get; set; }
+
+        [Browsable(false)]
+        public string LayoutName { get; set; }
+
         [Browsable(false)]
         public string ClassName
         {
@@ -244,6 +249,7 @@ namespace WorkflowDesigner4
             MZGjISpoZf9ZcUGjBou.WorkflowDesignerLoader loader = new MZGjISpoZf9ZcUGjBou.WorkflowDesignerLoader();
             loader.OncmDC1i4Q(surface);
             loader.AeVmUHCe2s(m_ReadOnly);
+            loader.Toolbox = m_Toolbox;
             loader.AcCmGCPiKv(fileName);
             if (fileName.Length == 0)
             {
@@ -307,7 +313,7 @@ namespace WorkflowDesigner4
             }
         }
 
-        private void ClearForms()
+        internal void ClearForms()
         {
             IDesignerHost host = GetService(typeof(IDesignerHost)) as IDesignerHost;
             // Runs while the old host still holds components, before the surface is disposed

@@ -118,8 +118,8 @@ namespace WorkflowDesignerMenus
             if (activity is MainWorkflowActivity)
             {
                 WorkflowDesigner.WorkflowDefineForm workflowForm = new WorkflowDesigner.WorkflowDefineForm();
-                workflowForm.DataEntity = WorkflowDefinitionEditor.GetInstance().Definition;
                 workflowForm.Workflow = activity as MainWorkflowActivity;
+                workflowForm.DataEntity = WorkflowDefinitionEditor.GetInstance().Definition;
                 // The diagram is refreshed only when the dialog returns OK and the dialog reports
                 // a change; a cancelled dialog leaves the view untouched.
                 if (workflowForm.ShowDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite().ParentForm) == DialogResult.OK && workflowForm.IsEditLocked())
@@ -184,7 +184,7 @@ namespace WorkflowDesignerMenus
             if (activity is IfElseBranchActivity)
             {
                 BranchConditionDialogs.BranchConditionDialog branchDialog = new BranchConditionDialogs.BranchConditionDialog();
-                branchDialog.w1dbuaUPxR(activity as IfElseBranchActivity);
+                branchDialog.Branch = activity as IfElseBranchActivity;
                 if (branchDialog.ShowDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite().ParentForm) == DialogResult.OK && branchDialog.IsRenamed)
                 {
                     RefreshActivity(activity, false);
@@ -205,14 +205,14 @@ namespace WorkflowDesignerMenus
         /// </summary>
         private void RefreshActivity(Activity activity, bool scrollIntoView)
         {
-            WorkflowDefinitionEditor.GetInstance().GetDesignSite().PY1V20ODAP();
+            WorkflowDefinitionEditor.GetInstance().GetDesignSite().ReloadFromLoader();
             string name;
             // The name is read before the second design-site call, and the step is then looked up
             // again by that name instead of by the passed reference.
             name = activity.Name;
-            WorkflowDefinitionEditor.GetInstance().GetDesignSite().tHcV9huW90();
-            Activity target = fsxDxUg4BZsSaOglD4.RkPjbCiil8ZolLK3pI.FindActivityByName(name);
-            WorkflowView view = WorkflowDefinitionEditor.GetInstance().GetDesignSite().jd4V16M0CX();
+            WorkflowDefinitionEditor.GetInstance().GetDesignSite().ClearWorkflow();
+            Activity target = Validation.AdvUtil.FindActivityByName(name);
+            WorkflowView view = WorkflowDefinitionEditor.GetInstance().GetDesignSite().GetWorkflowView();
             // With no view there is nothing to scroll or repaint.
             if (view == null)
                 return;

@@ -27,6 +27,11 @@ namespace WorkflowEditor
         private string name;
         private WhileActivity whileActivity;
 
+        public WhileActivityDialog()
+        {
+            this.InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (this.components != null))
@@ -225,7 +230,7 @@ namespace WorkflowEditor
                 this.textBoxName.Focus();
                 return;
             }
-            else if (!string.Equals(this.name, text) && !fsxDxUg4BZsSaOglD4.RkPjbCiil8ZolLK3pI.IsActivityNameUnique(text))
+            else if (!string.Equals(this.name, text) && !Validation.AdvUtil.IsActivityNameUnique(text))
             {
                 MessageBox.Show(this, string.Format("Name '{0}' is existed.", text), "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 this.tabControl.SelectedIndex = selectedIndex;
@@ -235,9 +240,8 @@ namespace WorkflowEditor
             }
             else
             {
-                // The untrimmed box text is stored, although the checks above used the trimmed
-                // value, so leading or trailing spaces survive into the name.
-                this.GetEditedActivity().Name = textBoxName.Text;
+                // The trimmed name that passed the checks above is stored.
+                this.GetEditedActivity().Name = text;
                 this.DialogResult = DialogResult.OK;
                 this.Close();
             }

@@ -74,12 +74,12 @@ namespace WorkflowRules
 				{
 					// An unsaved workflow has no file name, so the rules come from text held by
 					// the design site.
-					bool flag5 = c is e4PRvkpOVyTXI0vLPhM.DesignSite;
+					bool flag5 = c is WorkflowDesigner4.DesignSite;
 					if (flag5)
 					{
 						try
 						{
-							string text = (c as e4PRvkpOVyTXI0vLPhM.DesignSite).HDWVQLPZKV();
+							string text = (c as WorkflowDesigner4.DesignSite).GetResourceFile();
 							using (StringReader stringReader = new StringReader(text))
 							{
 								bool flag6 = stringReader != null;
@@ -161,7 +161,7 @@ namespace WorkflowRules
 			}
 			else
 			{
-				bool flag5 = c is e4PRvkpOVyTXI0vLPhM.DesignSite;
+				bool flag5 = c is WorkflowDesigner4.DesignSite;
 				if (!flag5)
 				{
 					return;
@@ -188,7 +188,7 @@ namespace WorkflowRules
 						textWriter2.Dispose();
 					}
 				}
-				(c as e4PRvkpOVyTXI0vLPhM.DesignSite).Y1GVtCCyAO(stringBuilder.ToString());
+				(c as WorkflowDesigner4.DesignSite).SetResourceFile(stringBuilder.ToString());
 			}
 		}
 

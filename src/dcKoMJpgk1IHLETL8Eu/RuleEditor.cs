@@ -108,7 +108,7 @@ namespace dcKoMJpgk1IHLETL8Eu
 
         public void SetRuleText(string value)
         {
-            ruleConditionPanel1.ThisPropertyName = value;
+            ruleConditionPanel1.FocusCondition = value;
         }
 
         public Activity GetRuleActivity()

@@ -68,6 +68,11 @@ namespace ZENSANIA.BPM.WinUI
         private ZENSANIA.Explorer.Entities.Report report;
         private PrintViewDialog printForm;
 
+        public WFDefineList()
+        {
+            InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)

@@ -57,6 +57,11 @@ namespace ZENSANIA.BPM.WinUI
 		private System.Windows.Forms.DataGridViewTextBoxColumn ChProcessID;
 		private IList<WFInstance> workflowList;
 
+		public WFDoList()
+		{
+			InitializeComponent();
+		}
+
 		#region  组件设计器生成的代码
 		/// <summary> 
 		/// Clean up any resources being used.

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using ZENSANIA.BPM.Entities;
 using ZENSANIA.Data.ORM;
+using ZENSANIA.Data.Linq;
 using ZENSANIA.Explorer;
 using ZENSANIA.Explorer.Entities;
 using ZENSANIA.Modularization;
@@ -13,6 +14,7 @@ using Dialogs;
 using Windowing;
 using WorkflowDesigner3;
 using WorkflowSearchUi;
+using SessionAccess;
 
 namespace ZENSANIA.BPM.WinUI
 {
@@ -27,6 +29,26 @@ namespace ZENSANIA.BPM.WinUI
         private ZENSANIA.Explorer.Entities.Report m_Report;
 
         private IQueryable<WFInstance> _query;
+
+        public WFMyApplyList()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// 当前账户自己发起的流程实例：指定流程（为空则全部）、创建于[startTime, endTime)、state 1 已完成 / 0 进行中。
+        /// </summary>
+        public void GetDataList(string flowID, DateTime startTime, DateTime endTime, int state)
+        {
+            string loginID = SessionAccessor.Account.LoginID;
+            bool complete = state == 1;
+            _query = from o in new DataEntityQuery<WFInstance>()
+                     where o.Creator == loginID
+                           && (string.IsNullOrEmpty(flowID) || o.FlowID == flowID)
+                           && o.CreateTime >= startTime && o.CreateTime < endTime
+                           && o.IsComplete == complete
+                     select o;
+        }
 
         protected ZENSANIA.Explorer.Entities.Report Report
         {

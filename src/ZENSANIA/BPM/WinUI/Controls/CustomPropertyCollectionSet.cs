@@ -62,6 +62,11 @@ namespace ZENSANIA.BPM.WinUI.Controls
             l3k9hHRoDrDJ1VdfOLF(this);
         }
 
+        // The protector's hook: nothing to do here.
+        internal static void l3k9hHRoDrDJ1VdfOLF(object o)
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int AddToList(object c, object e)
         {

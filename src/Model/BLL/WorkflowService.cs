@@ -1,0 +1,435 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Workflow.Activities;
+using System.Workflow.Activities.Rules;
+using System.Workflow.ComponentModel;
+using System.Workflow.ComponentModel.Compiler;
+using System.Workflow.ComponentModel.Serialization;
+using System.Xml;
+using ZENSANIA.BPM.Activities;
+using ZENSANIA.BPM.Entities;
+using ZENSANIA.Data.Linq;
+using ZENSANIA.Explorer;
+using ZENSANIA.Explorer.Entities;
+using ZENSANIA.Serialization;
+using ZENSANIA.Workflow;
+
+namespace ZENSANIA.BPM.BLL
+{
+    /// <summary>
+    /// 工作流服务，由宿主以 ServiceContainer.AddService&lt;IWorkflowService&gt;(new WorkflowService()) 注册。
+    /// 实例的当前状态以状态名记录；状态的处理人是 PObject 为该状态 ID 的 ACL 所指的账户（PType 2）或角色（PType 1）。
+    /// </summary>
+    public class WorkflowService : IWorkflowService
+    {
+        private const int PTypeRole = 1;
+        private const int PTypeAccount = 2;
+
+        #region 流程定义
+
+        public WFDefineRoot GetWFDefineRoot(Guid flowID)
+        {
+            WFDefine define = FindDefine(flowID);
+            if (define == null)
+                return null;
+            WFDefineRoot root = new WFDefineRoot();
+            root.FlowID = define.FlowID;
+            root.Read();
+            root.States = new DataEntityQuery<WFState>().Where(s => s.FlowID == root.FlowID).ToList();
+            HashSet<string> objects = new HashSet<string>(root.States.Select(s => s.ID));
+            objects.Add(root.FlowID);
+            root.Permissions = new DataEntityQuery<ACL>().Where(a => objects.Contains(a.PObject)).ToList();
+            WFVariables variables = new WFVariables { FlowID = root.FlowID };
+            variables.Read();
+            root.Variables = variables.Exists ? variables.Variables : SerializeHelper.SerializeXml<VariableDefine>(new VariableDefine());
+            return root;
+        }
+
+        public void SaveWFDefine(WFDefineRoot root)
+        {
+            root.LMTime = DateTime.Now;
+            IAccount account = CurrentAccount();
+            if (account != null)
+                root.Modifier = account.LoginID;
+            root.Save();
+
+            // 先删去旧的状态及其权限（包括流程本身的权限），再写入新的。
+            List<WFState> oldStates = new DataEntityQuery<WFState>().Where(s => s.FlowID == root.FlowID).ToList();
+            HashSet<string> objects = new HashSet<string>(oldStates.Select(s => s.ID).Concat(root.States.Select(s => s.ID)));
+            objects.Add(root.FlowID);
+            foreach (ACL acl in new DataEntityQuery<ACL>().Where(a => objects.Contains(a.PObject)).ToList())
+                acl.Delete();
+            foreach (WFState state in oldStates)
+                state.Delete();
+            foreach (WFState state in root.States)
+            {
+                state.FlowID = root.FlowID;
+                state.Save();
+            }
+            foreach (ACL acl in root.Permissions)
+                acl.Save();
+
+            WFVariables variables = new WFVariables { FlowID = root.FlowID, Variables = root.Variables };
+            if (root.Variables == null)
+                variables.Delete();
+            else
+                variables.Save();
+        }
+
+        /// <summary>
+        /// 读入标记和规则，按替身的 WorkflowValidator 检查活动名、SetStateActivity 的目标状态和条件引用，
+        /// 再检查状态机的初始状态、完成状态和变量定义；有错误时抛出列出全部错误的 WorkflowValidationFailedException。
+        /// </summary>
+        public void VerifyWorkflow(string xoml, string rules, string variables)
+        {
+            ValidationErrorCollection errors = new ValidationErrorCollection();
+            Activity root = null;
+            RuleDefinitions ruleDefinitions = null;
+            try
+            {
+                root = ReadMarkup(xoml) as Activity;
+                if (!(root is StateMachineWorkflowActivity))
+                    errors.Add(new ValidationError("流程的根活动不是状态机工作流。", 0));
+            }
+            catch (Exception e)
+            {
+                errors.Add(new ValidationError(e.Message, 0));
+            }
+            if (!string.IsNullOrEmpty(rules))
+            {
+                try
+                {
+                    ruleDefinitions = ReadMarkup(rules) as RuleDefinitions;
+                    if (ruleDefinitions == null)
+                        errors.Add(new ValidationError("规则定义无效。", 0));
+                }
+                catch (Exception e)
+                {
+                    errors.Add(new ValidationError(e.Message, 0));
+                }
+            }
+
+            StateMachineWorkflowActivity machine = root as StateMachineWorkflowActivity;
+            if (machine != null)
+            {
+                errors.AddRange(WorkflowValidator.Validate(machine, ruleDefinitions));
+                HashSet<string> names = new HashSet<string>(Descendants(machine, true).OfType<StateActivity>().Select(s => s.Name));
+                if (string.IsNullOrEmpty(machine.InitialStateName) || !names.Contains(machine.InitialStateName))
+                    errors.Add(new ValidationError(string.Format("初始状态“{0}”不存在。", machine.InitialStateName), 0));
+                if (!string.IsNullOrEmpty(machine.CompletedStateName) && !names.Contains(machine.CompletedStateName))
+                    errors.Add(new ValidationError(string.Format("完成状态“{0}”不存在。", machine.CompletedStateName), 0));
+            }
+
+            if (!string.IsNullOrEmpty(variables))
+            {
+                try
+                {
+                    SerializeHelper.DeserializeXml<VariableDefine>(variables);
+                }
+                catch (Exception e)
+                {
+                    errors.Add(new ValidationError(e.Message, 0));
+                }
+            }
+
+            if (errors.HasErrors)
+                throw new WorkflowValidationFailedException("流程校验失败。", errors);
+        }
+
+        public void PublishWorkflow(Guid flowID, string loginID)
+        {
+            WFDefine define = FindDefine(flowID);
+            if (define == null)
+                return;
+            define.IsPublish = 1;
+            define.Publisher = loginID;
+            define.PublishTime = DateTime.Now;
+            define.Save();
+        }
+
+        #endregion
+
+        #region 流程实例
+
+        public WorkflowResult CreateWorkflow(Guid flowID, IWorkflowDataEntity wfData, string loginID)
+        {
+            WorkflowResult result = new WorkflowResult();
+            result.FlowID = flowID;
+            WFDefine define = FindDefine(flowID);
+            if (define == null || define.IsPublish != 1)
+                return Fail(result, string.Format("流程“{0}”不存在或未发布。", flowID));
+
+            DateTime now = DateTime.Now;
+            WFInstance instance = new WFInstance();
+            instance.ID = Guid.NewGuid().ToString();
+            instance.FlowID = define.FlowID;
+            instance.FlowName = instance.InstanceName = define.Name;
+            instance.Creator = loginID;
+            instance.CreateTime = instance.TimeFrom = instance.StartTime = now;
+            instance.State = instance.StateCaption = define.InitialState;
+            KeepData(instance, wfData);
+            instance.Save();
+
+            result = ResultOf(instance);
+            result.DataEntity = wfData;
+            return result;
+        }
+
+        public WorkflowResult Submit(Guid instanceID, string loginID, string comment)
+        {
+            return Handle(instanceID, null, loginID, true, "提交", comment);
+        }
+
+        public WorkflowResult Submit(Guid instanceID, IWorkflowDataEntity wfData, string loginID, string comment)
+        {
+            return Handle(instanceID, wfData, loginID, true, "提交", comment);
+        }
+
+        public WorkflowResult Approval(Guid instanceID, string loginID, bool result, string comment)
+        {
+            return Handle(instanceID, null, loginID, result, result ? "同意" : "退回", comment);
+        }
+
+        public WorkflowResult Approval(Guid instanceID, IWorkflowDataEntity wfData, string loginID, bool result, string comment)
+        {
+            return Handle(instanceID, wfData, loginID, result, result ? "同意" : "退回", comment);
+        }
+
+        public WorkflowResult Save(Guid instanceID, IWorkflowDataEntity wfData)
+        {
+            WFInstance instance = FindInstance(instanceID);
+            if (instance == null)
+                return NoInstance(instanceID);
+            KeepData(instance, wfData);
+            instance.Save();
+            WorkflowResult result = ResultOf(instance);
+            result.DataEntity = wfData;
+            return result;
+        }
+
+        public WorkflowResult GetWorkFlowResult(Guid instanceID)
+        {
+            WFInstance instance = FindInstance(instanceID);
+            return instance == null ? NoInstance(instanceID) : ResultOf(instance);
+        }
+
+        public WorkflowResult GetWorkflowDataEntity(Guid instanceID)
+        {
+            WFInstance instance = FindInstance(instanceID);
+            if (instance == null)
+                return NoInstance(instanceID);
+            WorkflowResult result = ResultOf(instance);
+            if (!string.IsNullOrEmpty(instance.DataType))
+                result.DataEntity = (IWorkflowDataEntity)SerializeHelper.DeserializeXml(Type.GetType(instance.DataType, true), instance.Data);
+            return result;
+        }
+
+        /// <summary>
+        /// 待办：[startTime, endTime) 内创建、未完成、当前状态的权限含该登录名或其角色、且该登录名尚未在当前状态处理过的实例。
+        /// </summary>
+        public IList<WFInstance> GetToDoWorkflows(string loginID, string flowID, DateTime startTime, DateTime endTime)
+        {
+            List<string> roles = RolesOf(loginID);
+            List<WFState> states = new DataEntityQuery<WFState>().ToList();
+            List<ACL> acls = new DataEntityQuery<ACL>().ToList();
+            return new DataEntityQuery<WFInstance>().ToList()
+                .Where(i => !i.IsComplete && OfFlow(i, flowID) && i.CreateTime >= startTime && i.CreateTime < endTime
+                            && !HandlersOf(i).Contains(loginID) && IsHandler(i, loginID, roles, states, acls))
+                .ToList();
+        }
+
+        /// <summary>
+        /// 已办：该登录名处理过、[startTime, endTime) 内创建的实例；isComplete 为 1 时取已完成的，为 0 时取未完成的。
+        /// </summary>
+        public IList<WFInstance> GetDoWorkflows(string loginID, string flowID, DateTime startTime, DateTime endTime, int isComplete)
+        {
+            Dictionary<string, DateTime> lastDeal = new DataEntityQuery<WFRecord>().Where(r => r.LoginID == loginID).ToList()
+                .GroupBy(r => r.InstanceID).ToDictionary(g => g.Key, g => g.Max(r => r.DealTime));
+            List<WFInstance> list = new DataEntityQuery<WFInstance>().ToList()
+                .Where(i => lastDeal.ContainsKey(i.ID) && OfFlow(i, flowID) && i.CreateTime >= startTime && i.CreateTime < endTime
+                            && i.IsComplete == (isComplete == 1))
+                .ToList();
+            foreach (WFInstance instance in list)
+                instance.ProcessTime = lastDeal[instance.ID];
+            return list;
+        }
+
+        /// <summary>
+        /// 处理一次：只有当前状态的处理人可以处理；记录处理。提交或同意转到当前状态中第一个 SetStateActivity 的目标状态，
+        /// 退回转到初始状态；状态改变时清空 Handlers，否则把处理人加入 Handlers；到达完成状态即完成。
+        /// </summary>
+        private WorkflowResult Handle(Guid instanceID, IWorkflowDataEntity wfData, string loginID, bool forward, string action, string comment)
+        {
+            WFInstance instance = FindInstance(instanceID);
+            if (instance == null)
+                return NoInstance(instanceID);
+            if (!IsHandler(instance, loginID, RolesOf(loginID), new DataEntityQuery<WFState>().ToList(), new DataEntityQuery<ACL>().ToList()))
+                return Fail(ResultOf(instance), string.Format("“{0}”无权处理流程实例“{1}”的当前步骤“{2}”。", loginID, instance.ID, instance.State));
+
+            DateTime now = DateTime.Now;
+            WFRecord record = new WFRecord();
+            record.ID = Guid.NewGuid().ToString();
+            record.InstanceID = instance.ID;
+            record.LoginID = loginID;
+            record.DealTime = now;
+            record.State = instance.State;
+            record.Action = action;
+            record.Comment = comment;
+            record.Save();
+
+            WFDefine define = FindDefine(new Guid(instance.FlowID));
+            string target = forward ? NextState(define.Xoml, instance.State) : define.InitialState;
+            if (!string.IsNullOrEmpty(target) && target != instance.State)
+            {
+                instance.State = instance.StateCaption = target;
+                instance.Handlers = string.Empty;
+            }
+            else if (!HandlersOf(instance).Contains(loginID))
+            {
+                instance.Handlers = instance.Handlers.Length == 0 ? loginID : instance.Handlers + "," + loginID;
+            }
+            if (instance.State == define.CompletedState)
+            {
+                instance.IsComplete = true;
+                instance.ActEndTime = now;
+            }
+            instance.LastDealTime = now;
+            KeepData(instance, wfData);
+            instance.Save();
+
+            WorkflowResult result = ResultOf(instance);
+            result.DataEntity = wfData;
+            return result;
+        }
+
+        #endregion
+
+        #region 辅助
+
+        /// <summary>
+        /// 当前状态（按名称）的 StateActivity 中第一个 SetStateActivity 的目标状态；没有时为 null。
+        /// </summary>
+        private static string NextState(string xoml, string stateName)
+        {
+            Activity root = (Activity)ReadMarkup(xoml);
+            StateActivity state = Descendants(root, true).OfType<StateActivity>().FirstOrDefault(s => s.Name == stateName);
+            if (state == null)
+                return null;
+            SetStateActivity setState = Descendants(state, false).OfType<SetStateActivity>().FirstOrDefault();
+            return setState == null ? null : setState.TargetStateName;
+        }
+
+        private static object ReadMarkup(string markup)
+        {
+            using (XmlReader reader = XmlReader.Create(new StringReader(markup)))
+                return new WorkflowMarkupSerializer().Deserialize(reader);
+        }
+
+        /// <summary>
+        /// 按先序列出子孙活动；intoStates 为 false 时不进入嵌套的 StateActivity。
+        /// </summary>
+        private static IEnumerable<Activity> Descendants(Activity activity, bool intoStates)
+        {
+            CompositeActivity composite = activity as CompositeActivity;
+            if (composite == null)
+                yield break;
+            foreach (Activity child in composite.Activities)
+            {
+                yield return child;
+                if (intoStates || !(child is StateActivity))
+                    foreach (Activity descendant in Descendants(child, intoStates))
+                        yield return descendant;
+            }
+        }
+
+        private static bool IsHandler(WFInstance instance, string loginID, List<string> roles, List<WFState> states, List<ACL> acls)
+        {
+            WFState state = states.FirstOrDefault(s => s.FlowID == instance.FlowID && s.Name == instance.State);
+            if (state == null)
+                return false;
+            return acls.Any(a => a.PObject == state.ID
+                                 && ((a.PType == PTypeAccount && a.Privileger == loginID) || (a.PType == PTypeRole && roles.Contains(a.Privileger))));
+        }
+
+        /// <summary>
+        /// 账户行 Roles 列中逗号分隔的角色名。
+        /// </summary>
+        private static List<string> RolesOf(string loginID)
+        {
+            Account account = new Account();
+            account.LoginID = loginID;
+            account.Read();
+            if (!account.Exists || string.IsNullOrEmpty(account.Roles))
+                return new List<string>();
+            return account.Roles.Split(',').Select(r => r.Trim()).Where(r => r.Length > 0).ToList();
+        }
+
+        private static string[] HandlersOf(WFInstance instance)
+        {
+            return (instance.Handlers ?? string.Empty).Split(',');
+        }
+
+        private static bool OfFlow(WFInstance instance, string flowID)
+        {
+            return string.IsNullOrEmpty(flowID) || string.Equals(instance.FlowID, flowID, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static bool SameID(string id, Guid guid)
+        {
+            Guid parsed;
+            return Guid.TryParse(id, out parsed) && parsed == guid;
+        }
+
+        private static WFDefine FindDefine(Guid flowID)
+        {
+            return new DataEntityQuery<WFDefine>().ToList().FirstOrDefault(d => SameID(d.FlowID, flowID));
+        }
+
+        private static WFInstance FindInstance(Guid instanceID)
+        {
+            return new DataEntityQuery<WFInstance>().ToList().FirstOrDefault(i => SameID(i.ID, instanceID));
+        }
+
+        private static void KeepData(WFInstance instance, IWorkflowDataEntity wfData)
+        {
+            if (wfData == null)
+                return;
+            instance.DataType = wfData.GetType().AssemblyQualifiedName;
+            instance.Data = SerializeHelper.SerializeXml((object)wfData);
+        }
+
+        private static WorkflowResult ResultOf(WFInstance instance)
+        {
+            WorkflowResult result = new WorkflowResult();
+            result.FlowID = new Guid(instance.FlowID);
+            result.InstanceId = new Guid(instance.ID);
+            result.IsComplete = instance.IsComplete;
+            return result;
+        }
+
+        private static WorkflowResult NoInstance(Guid instanceID)
+        {
+            WorkflowResult result = new WorkflowResult();
+            result.InstanceId = instanceID;
+            return Fail(result, string.Format("流程实例“{0}”不存在。", instanceID));
+        }
+
+        private static WorkflowResult Fail(WorkflowResult result, string message)
+        {
+            result.Error = new Exception(message);
+            return result;
+        }
+
+        private static IAccount CurrentAccount()
+        {
+            global::ZENSANIA.Application application = global::ZENSANIA.Application.Instance;
+            if (application == null || application.Session == null)
+                return null;
+            return application.Session.Client as IAccount;
+        }
+
+        #endregion
+    }
+}

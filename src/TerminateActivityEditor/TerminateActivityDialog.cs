@@ -1,0 +1,216 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Workflow.ComponentModel;
+using Validation;
+
+namespace TerminateActivityEditor
+{
+	/// <summary>
+	/// Edits a TerminateActivity's name, description and error text; set Activity before showing.
+	/// </summary>
+	internal class TerminateActivityDialog : Form
+	{
+		private IContainer components;
+
+		private TabControl tabControl;
+
+		private TabPage generalTabPage;
+
+		private Button okButton;
+
+		private Button cancelButton;
+
+		private TextBox descriptionTextBox;
+
+		private TextBox nameTextBox;
+
+		private TextBox errorTextBox;
+
+		private Label descriptionLabel;
+
+		private Label nameLabel;
+
+		private Label errorLabel;
+
+		private string originalName;
+
+		private TerminateActivity activity;
+
+		public TerminateActivityDialog()
+		{
+			InitializeComponent();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			tabControl = new TabControl();
+			generalTabPage = new TabPage();
+			descriptionTextBox = new TextBox();
+			nameTextBox = new TextBox();
+			errorTextBox = new TextBox();
+			descriptionLabel = new Label();
+			nameLabel = new Label();
+			errorLabel = new Label();
+			okButton = new Button();
+			cancelButton = new Button();
+			tabControl.SuspendLayout();
+			generalTabPage.SuspendLayout();
+			base.SuspendLayout();
+			tabControl.Controls.Add(generalTabPage);
+			tabControl.Location = new Point(12, 13);
+			tabControl.Name = "tabControl";
+			tabControl.SelectedIndex = 0;
+			tabControl.Size = new Size(458, 312);
+			tabControl.TabIndex = 0;
+			generalTabPage.Controls.Add(errorTextBox);
+			generalTabPage.Controls.Add(descriptionTextBox);
+			generalTabPage.Controls.Add(nameTextBox);
+			generalTabPage.Controls.Add(errorLabel);
+			generalTabPage.Controls.Add(descriptionLabel);
+			generalTabPage.Controls.Add(nameLabel);
+			generalTabPage.Location = new Point(4, 22);
+			generalTabPage.Name = "generalTabPage";
+			generalTabPage.Padding = new Padding(3);
+			generalTabPage.Size = new Size(450, 286);
+			generalTabPage.TabIndex = 0;
+			generalTabPage.Text = "常规";
+			generalTabPage.UseVisualStyleBackColor = true;
+			nameTextBox.Location = new Point(67, 24);
+			nameTextBox.Name = "nameTextBox";
+			nameTextBox.Size = new Size(376, 21);
+			nameTextBox.TabIndex = 17;
+			descriptionTextBox.Location = new Point(67, 65);
+			descriptionTextBox.Name = "descriptionTextBox";
+			descriptionTextBox.Size = new Size(376, 21);
+			descriptionTextBox.TabIndex = 19;
+			descriptionTextBox.TextChanged += new EventHandler(OnDescriptionTextChanged);
+			errorTextBox.Location = new Point(67, 106);
+			errorTextBox.Multiline = true;
+			errorTextBox.Name = "errorTextBox";
+			errorTextBox.ScrollBars = ScrollBars.Vertical;
+			errorTextBox.Size = new Size(376, 100);
+			errorTextBox.TabIndex = 21;
+			nameLabel.AutoSize = true;
+			nameLabel.Location = new Point(10, 28);
+			nameLabel.Name = "nameLabel";
+			nameLabel.Size = new Size(59, 12);
+			nameLabel.TabIndex = 16;
+			nameLabel.Text = "名称(&N)：";
+			nameLabel.TextAlign = ContentAlignment.MiddleLeft;
+			descriptionLabel.AutoSize = true;
+			descriptionLabel.Location = new Point(10, 69);
+			descriptionLabel.Name = "descriptionLabel";
+			descriptionLabel.Size = new Size(59, 12);
+			descriptionLabel.TabIndex = 18;
+			descriptionLabel.Text = "描述(&D)：";
+			descriptionLabel.TextAlign = ContentAlignment.MiddleLeft;
+			errorLabel.AutoSize = true;
+			errorLabel.Location = new Point(10, 110);
+			errorLabel.Name = "errorLabel";
+			errorLabel.Size = new Size(59, 12);
+			errorLabel.TabIndex = 20;
+			errorLabel.Text = "错误(&E)：";
+			errorLabel.TextAlign = ContentAlignment.MiddleLeft;
+			okButton.Location = new Point(292, 331);
+			okButton.Name = "okButton";
+			okButton.Size = new Size(75, 24);
+			okButton.TabIndex = 1;
+			okButton.Text = "确定(&O)";
+			okButton.UseVisualStyleBackColor = true;
+			okButton.Click += new EventHandler(OnOkButtonClick);
+			cancelButton.DialogResult = DialogResult.Cancel;
+			cancelButton.Location = new Point(391, 331);
+			cancelButton.Name = "cancelButton";
+			cancelButton.Size = new Size(75, 24);
+			cancelButton.TabIndex = 2;
+			cancelButton.Text = "取消(&C)";
+			cancelButton.UseVisualStyleBackColor = true;
+			AutoScaleDimensions = new SizeF(6f, 12f);
+			AutoScaleMode = AutoScaleMode.Font;
+			CancelButton = cancelButton;
+			base.ClientSize = new Size(476, 362);
+			base.Controls.Add(cancelButton);
+			base.Controls.Add(okButton);
+			base.Controls.Add(tabControl);
+			FormBorderStyle = FormBorderStyle.FixedSingle;
+			base.MaximizeBox = false;
+			base.MinimizeBox = false;
+			base.Name = "TerminateActivityDialog";
+			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.CenterParent;
+			Text = "终止属性";
+			tabControl.ResumeLayout(false);
+			generalTabPage.ResumeLayout(false);
+			generalTabPage.PerformLayout();
+			base.ResumeLayout(false);
+		}
+
+		public TerminateActivity Activity
+		{
+			get
+			{
+				return activity;
+			}
+			set
+			{
+				activity = value;
+				if (value == null)
+				{
+					return;
+				}
+				originalName = value.Name;
+				nameTextBox.Text = value.Name;
+				descriptionTextBox.Text = value.Description;
+				errorTextBox.Text = value.Error;
+			}
+		}
+
+		/// <summary>
+		/// Whether the trimmed name differs from the name the activity had when it was set.
+		/// </summary>
+		public bool IsNameChanged()
+		{
+			return this.originalName != this.nameTextBox.Text.Trim();
+		}
+
+		private void OnDescriptionTextChanged(object sender, EventArgs e)
+		{
+			this.Activity.Description = this.descriptionTextBox.Text;
+		}
+
+		private void OnOkButtonClick(object sender, EventArgs e)
+		{
+			string text = this.nameTextBox.Text.Trim();
+			if (text == string.Empty)
+			{
+				MessageBox.Show(this, "名称不允许为空。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				this.tabControl.SelectedIndex = 0;
+				this.nameTextBox.Focus();
+				return;
+			}
+			if (this.originalName != text && !AdvUtil.IsActivityNameUnique(text))
+			{
+				MessageBox.Show(this, string.Format("名称 [{0}] 已经存在。", text), "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				this.tabControl.SelectedIndex = 0;
+				this.nameTextBox.SelectAll();
+				this.nameTextBox.Focus();
+				return;
+			}
+			this.Activity.Error = this.errorTextBox.Text;
+			this.Activity.Name = text;
+			base.DialogResult = DialogResult.OK;
+			base.Close();
+		}
+	}
+}

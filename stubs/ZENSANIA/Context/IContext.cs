@@ -1,0 +1,7 @@
+// Stands in for the platform's application context interface (only named by callers).
+namespace ZENSANIA.Context
+{
+    public interface IContext
+    {
+    }
+}

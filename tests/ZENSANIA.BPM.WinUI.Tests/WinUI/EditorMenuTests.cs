@@ -1,0 +1,233 @@
+using System;
+using System.CodeDom;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Workflow.Activities;
+using System.Workflow.Activities.Rules;
+using System.Workflow.ComponentModel;
+using System.Workflow.ComponentModel.Serialization;
+using System.Xml;
+using Xunit;
+using ZENSANIA.BPM.Activities;
+using ZENSANIA.BPM.BLL;
+using ZENSANIA.BPM.Entities;
+using ZENSANIA.Explorer.Entities;
+using ZENSANIA.Services;
+using ZENSANIA.Sessions;
+using Session;
+using WorkflowDesigner4;
+using static ZENSANIA.BPM.WinUI.Tests.WinUI.ModuleHost;
+
+namespace ZENSANIA.BPM.WinUI.Tests.WinUI
+{
+    /// <summary>
+    /// A designer as the designer form joins it: a design site holding a loaded workflow with one
+    /// activity of each kind the menu's editors fit, a fresh definition, alice logged in.
+    /// </summary>
+    public abstract class EditorDesigner : IDisposable
+    {
+        protected readonly Form Shell = new Form();
+        internal readonly DesignSite Site = new DesignSite(false);
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "bpm-ed-" + Guid.NewGuid().ToString("N"));
+        internal static WorkflowDefinitionEditor Editor { get { return WorkflowDefinitionEditor.GetInstance(); } }
+
+        protected EditorDesigner()
+        {
+            Environment.SetEnvironmentVariable("ZENSANIA_DATA", folder);
+            Account alice = new Account { LoginID = "alice", Name = "Alice" };
+            alice.Save();
+            new Role { Name = "mgr", Caption = "经理" }.Save();
+            ZENSANIA.Application.Instance = new ZENSANIA.Application(Shell, new Session(alice));
+            ServiceContainer.AddService<IWorkflowService>(new WorkflowService());
+            Editor.NewDefinition();
+            Editor.GetStates().Add(new WFState { ID = "S1", Name = "Draft" });
+            Site.Dock = DockStyle.Fill;
+            Shell.Controls.Add(Site);
+            Shell.Show();
+            Editor.SetDesignSite(Site);
+
+            MainWorkflowActivity flow = new MainWorkflowActivity("Flow") { InitialStateName = "Draft", CompletedStateName = "Done" };
+            StateActivity draft = new StateActivity("Draft");
+            EventDrivenActivity driven = new EventDrivenActivity("DraftEvent");
+            IfElseActivity ifElse = new IfElseActivity("Check");
+            ifElse.Activities.Add(new IfElseBranchActivity("Yes"));
+            foreach (Activity a in new Activity[] { new WaitApprovalEventActivity("Approve"), new DelayActivity("Wait1"), ifElse, new WhileActivity("Loop"), new TerminateActivity("Stop"), new SetStateActivity("DraftSet") { TargetStateName = "Done" } })
+                driven.Activities.Add(a);
+            draft.Activities.Add(driven);
+            flow.Activities.Add(draft);
+            flow.Activities.Add(new StateActivity("Done"));
+            RuleDefinitions rules = new RuleDefinitions();
+            rules.Conditions.Add(new RuleExpressionCondition("Cond1", new CodeSnippetExpression("this.Amount > 100")));
+            Site.SetSourceText(Markup(flow));
+            Site.SetResourceFile(Markup(rules));
+            Site.ClearWorkflow();
+        }
+
+        public void Dispose()
+        {
+            Editor.SetDesignSite(null);
+            Shell.Dispose();
+            ZENSANIA.Application.Instance = null;
+            Environment.SetEnvironmentVariable("ZENSANIA_DATA", null);
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+        }
+
+        private static string Markup(object value)
+        {
+            StringWriter text = new StringWriter();
+            using (XmlWriter writer = XmlWriter.Create(text))
+                new WorkflowMarkupSerializer().Serialize(writer, value);
+            return text.ToString();
+        }
+
+        /// <summary>The activity by name in the designer's current tree (the root by its name too).</summary>
+        internal static Activity Find(string name)
+        {
+            return Editor.GetActivity().Name == name ? Editor.GetActivity() : Validation.AdvUtil.FindActivityByName(name);
+        }
+
+        /// <summary>Selects the activity and clicks the context menu's properties entry; dialogs get the answers.</summary>
+        internal List<Form> Edit(string activity, params Action<Form>[] answers)
+        {
+            ((ISelectionService)Site.GetService(typeof(ISelectionService))).SetSelectedComponents(new object[] { Find(activity) });
+            object menu = Site.GetService(typeof(IMenuCommandService));
+            MenuItem[] items = (MenuItem[])menu.GetType().GetMethod("GetEditMenuItems", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, null);
+            return Answer(() => items.Last().PerformClick(), answers);
+        }
+
+        internal static void Put(object owner, string box, string text)
+        {
+            Get<Control>(owner, box).Text = text;
+        }
+    }
+
+    public class EditorMenuTests : EditorDesigner
+    {
+        /// <summary>Each editor refuses an empty name and another activity's name, keeping the dialog open.</summary>
+        [Theory]
+        [InlineData("Approve", "nameTextBox", "okButton")]
+        [InlineData("Loop", "textBoxName", "buttonOK")]
+        [InlineData("Yes", "nameTextBox", "okButton")]
+        [InlineData("Wait1", "nameTextBox", "okButton")]
+        [InlineData("DraftSet", "nameTextBox", "okButton")]
+        [InlineData("Stop", "nameTextBox", "okButton")]
+        [InlineData("Draft", "nameTextBox", "okButton")]
+        public void NamesAreRequiredAndUnique(string activity, string nameBox, string ok)
+        {
+            List<Form> seen = Edit(activity, f =>
+            {
+                Put(f, nameBox, "  ");
+                Click(f, ok);
+                Put(f, nameBox, "Done");
+                Click(f, ok);
+                Assert.True(f.Visible);
+                Cancel(f);
+            }, Cancel, Cancel);
+            Assert.Equal(3, seen.Count);
+            Assert.All(seen.Skip(1), m => Assert.Equal("MessageBoxForm", m.GetType().Name));
+            Assert.NotNull(Find(activity));
+        }
+
+        [Fact]
+        public void GeneralEditorRenamesAndDescribes()
+        {
+            Edit("Approve", f =>
+            {
+                Assert.IsType<ActivityEditor.ActivityEditorForm>(f);
+                Put(f, "nameTextBox", "Approve2");
+                Put(f, "descriptionTextBox", "审批");
+                Click(f, "okButton");
+            });
+            Assert.Equal("审批", Find("Approve2").Description);
+        }
+
+        [Fact]
+        public void WhileStoresTheTrimmedName()
+        {
+            Edit("Loop", f => { Put(f, "textBoxName", " Loop2 "); Click(f, "buttonOK"); });
+            Assert.IsType<WhileActivity>(Find("Loop2"));
+        }
+
+        [Fact]
+        public void DelaySetsNameAndTimeout()
+        {
+            List<Form> seen = Edit("Wait1", f =>
+            {
+                Put(f, "nameTextBox", "Wait2");
+                Put(f, "timeoutTextBox", "五分钟");
+                Click(f, "okButton");
+                Put(f, "timeoutTextBox", "00:05:00");
+                Click(f, "okButton");
+            }, Cancel);
+            Assert.Equal(2, seen.Count);
+            Assert.Equal(TimeSpan.FromMinutes(5), ((DelayActivity)Find("Wait2")).TimeoutDuration);
+        }
+
+        [Fact]
+        public void SetStatePicksItsTargetAmongTheStates()
+        {
+            Edit("DraftSet", f =>
+            {
+                ComboBox target = Get<ComboBox>(f, "targetComboBox");
+                Assert.Equal(new[] { "Draft", "Done" }, target.Items.Cast<string>());
+                Assert.Equal("Done", target.SelectedItem);
+                target.SelectedItem = "Draft";
+                Assert.True(((App.StateEditor.StateEditorDialog)f).HasChanges());
+                Click(f, "okButton");
+            });
+            Assert.Equal("Draft", ((SetStateActivity)Find("DraftSet")).TargetStateName);
+        }
+
+        [Fact]
+        public void TerminateSetsTheError()
+        {
+            Edit("Stop", f => { Put(f, "errorTextBox", "金额超限"); Click(f, "okButton"); });
+            Assert.Equal("金额超限", ((TerminateActivity)Find("Stop")).Error);
+        }
+
+        [Fact]
+        public void StateEditsItsStateAndRights()
+        {
+            Edit("Draft", f =>
+            {
+                Get<NumericUpDown>(f, "addLimitUpDown").Value = 2;
+                Put(f, "nameTextBox", "Edit");
+                Click(Get<object>(f, "aclEditor"), "addPrivilegerBt");
+                Click(f, "okButton");
+            }, p =>
+            {
+                ListView list = Get<ListView>(p, "listPrivilegers");
+                list.Items.Cast<ListViewItem>().First(i => i.Text == "mgr").Selected = true;
+                Ok(p);
+            });
+            WFState state = Editor.GetStates().Single(s => s.ID == "S1");
+            Assert.Equal("Edit", state.Name);
+            Assert.Equal(2, state.AddLimit);
+            Assert.Contains(Editor.GetPermissions(), a => a.PObject == "S1" && a.Privileger == "mgr" && a.PType == 1);
+            Assert.IsType<StateActivity>(Find("Edit"));
+        }
+
+        [Fact]
+        public void BranchRenamesAndTakesARuleCondition()
+        {
+            Edit("Yes", f =>
+            {
+                Put(f, "nameTextBox", " Yes2 ");
+                Click(Get<object>(f, "ruleConditionEditor"), "selectButton");
+                Click(f, "okButton");
+            }, r =>
+            {
+                object panel = Get<object>(r, "ruleConditionPanel1");
+                Get<ListView>(panel, "lvConditions").Items[0].Selected = true;
+                Click(r, "okButton");
+            });
+            IfElseBranchActivity branch = (IfElseBranchActivity)Find("Yes2");
+            Assert.Equal("Cond1", ((RuleConditionReference)branch.Condition).ConditionName);
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using ZENSANIA.Windows.UI.Controls;
+
+namespace ZENSANIA.BPM.WinUI.Tests.WinUI
+{
+    /// <summary>Job 2: the to-do module (handling opens a WPF window: not run under Mono).</summary>
+    public class ModuleToDoListTests : ModuleHost
+    {
+        private static DataGridView Grid(WFToDoList list)
+        {
+            return Get<DataGridView>(list, "dgvList");
+        }
+
+        [Fact]
+        public void StartListsTheLastSevenDaysPagesAndPicksAWorkflow()
+        {
+            string leave = Flow("请假");
+            string expense = Flow("报销");
+            string a = Instance(leave, 1);
+            string b = Instance(expense, 1);
+            Instance(leave, 0);
+            Instance(leave, 1, 10);
+            Instance(leave, 2);
+
+            WFToDoList list = Start<WFToDoList>("bob");
+            Assert.Equal(new[] { a, b }.OrderBy(x => x), Rows(Grid(list)).OrderBy(x => x));
+
+            DataPager pager = Get<DataPager>(list, "dpminf");
+            pager.PageSize = 1;
+            string first = Rows(Grid(list)).Single();
+            pager.CurrentPage = 2;
+            Assert.NotEqual(first, Rows(Grid(list)).Single());
+
+            Answer(() => Click(list, "btnSelectFlow"), Pick("报销"));
+            Assert.Equal("报销", Get<TextBox>(list, "txtWorkflowName").Text);
+            Click(list, "btnQuery");
+            Assert.Equal(new[] { b }, Rows(Grid(list)));
+        }
+
+        [Fact]
+        public void FlowPathAndViewShowTheInstanceWithItsRecords()
+        {
+            string id = Instance(Flow("请假"), 1);
+            WFToDoList list = Start<WFToDoList>("bob");
+            Select(Grid(list), 0);
+
+            var path = Answer(() => Click(list, "btnFlowPath"), f =>
+            {
+                Assert.Equal(id, ((Dialogs.MainDialog)f).InstanceID);
+                Assert.Equal(new[] { "alice:提交" }, Rows(f.Controls.Find("dgvRecords", true).Cast<DataGridView>().Single()));
+                Cancel(f);
+            });
+            Assert.IsType<Dialogs.MainDialog>(path.Single());
+
+            var view = Answer(() => Click(list, "btnViewFlow"), f =>
+            {
+                Assert.NotNull(Get<WorkflowDesigner4.DesignSite>(f, "designSite").GetWorkflowView());
+                Assert.Equal(new[] { "alice:提交" }, Rows(f.Controls.Find("dgvRecords", true).Cast<DataGridView>().Single()));
+                Cancel(f);
+            });
+            Assert.IsType<WorkflowDesigner3.WorkflowEditorForm>(view.Single());
+            AssertCloses(list, "btnClose");
+        }
+    }
+}
