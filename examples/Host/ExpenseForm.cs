@@ -90,13 +90,14 @@ namespace BpmHost
         {
             if (result.Error != null)
             {
-                MessageBox.Show(this, "操作失败：" + result.Error, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(this, "操作失败：" + result.Error.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
             if (result.Cancel)
                 return false;
             lblStateValue.Text = Runtime.GetWorkFlowResult(InstanceId).IsComplete ? "已完成" : "流转中";
-            MessageBox.Show(this, done, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            if (done != null)
+                MessageBox.Show(this, done, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
             return true;
         }
 
@@ -109,6 +110,12 @@ namespace BpmHost
             cboInstances.DataSource = service.GetToDoWorkflows(LoginID, FlowID, DateTime.MinValue, DateTime.MaxValue).ToList();
             if (cboInstances.Items.Count == 0)
                 btnNew_Click(btnNew, EventArgs.Empty);
+        }
+
+        private void cboInstances_Format(object sender, ListControlConvertEventArgs e)
+        {
+            WFInstance instance = (WFInstance)e.ListItem;
+            e.Value = string.Format("{0} {1} {2:yyyy-MM-dd HH:mm} {3}", instance.InstanceName, instance.Creator, instance.CreateTime, instance.State);
         }
 
         private void cboInstances_SelectedIndexChanged(object sender, EventArgs e)
@@ -142,8 +149,7 @@ namespace BpmHost
             if (InstanceId == Guid.Empty)
             {
                 WorkflowResult created = Runtime.CreateWorkflow(this, GetData());
-                if (created.Error == null)
-                    InstanceId = created.InstanceId;
+                InstanceId = created.InstanceId;
                 ShowResult(created, "已新建流程实例。");
             }
             else
@@ -155,9 +161,9 @@ namespace BpmHost
             if (InstanceId == Guid.Empty)
             {
                 WorkflowResult created = Runtime.CreateWorkflow(this, GetData());
-                if (!ShowResult(created, "已新建流程实例。"))
-                    return;
                 InstanceId = created.InstanceId;
+                if (!ShowResult(created, null))
+                    return;
             }
             if (ShowResult(Runtime.Submit(this, GetData()), "已提交。"))
                 btnRefresh_Click(btnRefresh, EventArgs.Empty);
@@ -211,12 +217,13 @@ namespace BpmHost
             // 
             // cboInstances
             // 
-            this.cboInstances.DisplayMember = "InstanceName";
             this.cboInstances.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cboInstances.Location = new Point(100, 20);
             this.cboInstances.Name = "cboInstances";
             this.cboInstances.Size = new Size(300, 20);
             this.cboInstances.TabIndex = 0;
+            this.cboInstances.FormattingEnabled = true;
+            this.cboInstances.Format += new ListControlConvertEventHandler(this.cboInstances_Format);
             this.cboInstances.SelectedIndexChanged += new EventHandler(this.cboInstances_SelectedIndexChanged);
             // 
             // btnRefresh

@@ -42,6 +42,8 @@ namespace BpmHost
             }
 
             System.Windows.Forms.Application.EnableVisualStyles();
+            // An error in a module's handler (such as a WPF-only path under Mono) is shown, not fatal.
+            System.Windows.Forms.Application.ThreadException += (s, e) => MessageBox.Show(e.Exception.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
             Form shell = Start(type, account);
             System.Windows.Forms.Application.Run(shell);
             return 0;

@@ -174,9 +174,9 @@ namespace WorkflowDesigner2
             XmlNode node = doc.DocumentElement;
             XmlNamespaceManager xnm = new XmlNamespaceManager(doc.NameTable);
             // XPath matches namespaced elements only through a prefix, so the workflow XAML
-            // namespace is bound to the prefix "xmlns" for the query below.
-            xnm.AddNamespace("xmlns", "http://schemas.microsoft.com/winfx/2006/xaml/workflow");
-            XmlNodeList nodes = node.SelectNodes("xmlns:SequentialWorkflow", xnm);
+            // namespace is bound to the prefix "wf" for the query below ("xmlns" is reserved).
+            xnm.AddNamespace("wf", "http://schemas.microsoft.com/winfx/2006/xaml/workflow");
+            XmlNodeList nodes = node.SelectNodes("wf:SequentialWorkflow", xnm);
             // Only the first matching SequentialWorkflow child is removed; any further matches
             // stay.
             if (nodes != null && nodes.Count > 0)
@@ -1138,7 +1138,7 @@ namespace WorkflowDesigner2
             this.zoomInToolStripMenuItem,
             this.zoomOutToolStripMenuItem,
             this.toolbarSeparator,
-            this.viewRatioToolStripTextBox,
+            this.viewRatio,
             this.ExpandSeparator,
             this.ExpandButton,
             this.CollapseButton,

@@ -1,5 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
 using System.Linq;
@@ -77,6 +80,150 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.Equal(0, Editor.Definition.IsPublish);
             Assert.Empty(Editor.GetStates());
             Assert.Empty(Editor.GetPermissions());
+        }
+
+        [Fact]
+        public void ToolboxAddsActivitiesAndTheStatesFollowAddedAndRenamedStates()
+        {
+            NewWorkflow();
+            Activity state = AddFromToolbox(typeof(StateActivity));
+            Assert.Same(Root, state.Parent);
+            Activity terminate = AddFromToolbox(typeof(TerminateActivity));
+            Assert.Same(state, terminate.Parent);
+            Assert.Equal(new[] { state.Name }, Editor.GetStates().Select(s => s.Name));
+
+            TypeDescriptor.GetProperties(state)["Name"].SetValue(state, "审批");
+            Assert.Equal(new[] { "审批" }, Editor.GetStates().Select(s => s.Name));
+            Assert.Equal(Editor.Definition.FlowID, Editor.GetStates().Single().FlowID);
+        }
+
+        [Fact]
+        public void SelectingShowsTheActivityInThePropertyGrid()
+        {
+            NewWorkflow();
+            Activity state = AddFromToolbox(typeof(StateActivity));
+            Select(Root);
+            Assert.Same(Root, Site.GetPropertyGrid().SelectedObject);
+            Select(state);
+            Assert.Same(state, Site.GetPropertyGrid().SelectedObject);
+            Assert.Same(Site.GetPropertyGrid(), Editor.GetPropertyGrid());
+        }
+
+        [Fact]
+        public void CutCopyPasteAndDeleteEditTheSelection()
+        {
+            NewWorkflow();
+            Activity state = AddFromToolbox(typeof(StateActivity));
+            Select(state);
+            Menu("copyFileMenuItem");
+            Select(Root);
+            Menu("pasteFileMenuItem");
+            Assert.Equal(2, Root.Activities.Count);
+            Assert.Equal(2, Editor.GetStates().Count);
+
+            Select(state);
+            Menu("cutFileMenuItem");
+            Assert.DoesNotContain(state, Root.Activities);
+            Select(Root);
+            Menu("pasteFileMenuItem");
+            Assert.Equal(2, Root.Activities.Count);
+
+            Select(Root.Activities[0]);
+            Menu("deleteFileMenuItem");
+            Assert.Single(Root.Activities);
+        }
+
+        [Fact]
+        public void ZoomMenuButtonsAndBoxSetTheZoomAndAWrongEntryGivesItsMessage()
+        {
+            NewWorkflow();
+            WorkflowView view = Site.GetWorkflowView();
+            Menu("zoom200MenuItem");
+            Assert.Equal(200, view.Zoom);
+            Get<ToolStripButton>(Form, "zoomInToolStripMenuItem").PerformClick();
+            Assert.Equal(300, view.Zoom);
+            Get<ToolStripButton>(Form, "zoomOutToolStripMenuItem").PerformClick();
+            Assert.Equal(200, view.Zoom);
+
+            ToolStripComboBox box = Get<ToolStripComboBox>(Form, "viewRatio");
+            Assert.Same(Get<ToolStrip>(Form, "toolBar1"), box.Owner);
+            box.SelectedIndex = 3;
+            Assert.Equal(150, view.Zoom);
+            foreach (string wrong in new[] { "abc", "1000%" })
+            {
+                box.Text = wrong;
+                Form message = Answer(() => typeof(ToolStripControlHost).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) }), Ok).Single();
+                Assert.Equal(wrong == "abc" ? "s17062" : "s17114", Get<string>(message, "msgbox_text"));
+            }
+            Assert.Equal(150, view.Zoom);
+        }
+
+        private int DiagramHeight()
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                Site.GetWorkflowView().SaveWorkflowImage(stream, ImageFormat.Bmp);
+                using (Bitmap image = new Bitmap(stream))
+                    return image.Height;
+            }
+        }
+
+        [Fact]
+        public void ExpandCollapseAndShowAll()
+        {
+            NewWorkflow();
+            AddFromToolbox(typeof(StateActivity));
+            AddFromToolbox(typeof(TerminateActivity));
+            Select(Root);
+            int expanded = DiagramHeight();
+            Menu("collapseMenuItem");
+            Assert.True(DiagramHeight() < expanded);
+            Get<ToolStripButton>(Form, "ExpandButton").PerformClick();
+            Assert.Equal(expanded, DiagramHeight());
+            Menu("showAllMenuItem");
+            Assert.NotEqual(100, Site.GetWorkflowView().Zoom);
+        }
+
+        [Fact]
+        public void PrintPreviewAndPageSetup()
+        {
+            NewWorkflow();
+            WorkflowView view = Site.GetWorkflowView();
+            Form print = Answer(() => Menu("printMenuItem"), Cancel).Single();
+            Assert.Equal("Print", print.Text);
+            Menu("printPreviewMenuItem");
+            Assert.True(view.PrintPreviewMode && Get<MenuItem>(Form, "printPreviewMenuItem").Checked);
+            Menu("printPreviewMenuItem");
+            Assert.False(view.PrintPreviewMode);
+            Assert.IsType<WorkflowPageSetupDialog>(Answer(() => Menu("pageSetupMenuItem"), Ok).Single());
+        }
+
+        /// <summary>Types the path into a file dialog and confirms it.</summary>
+        private static Action<Form> FileName(string path)
+        {
+            return dialog =>
+            {
+                dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox)).Text = path;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            };
+        }
+
+        [Fact]
+        public void SaveAsAndOpenAnXmlFile()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            NewWorkflow();
+            TypeDescriptor.GetProperties(AddFromToolbox(typeof(StateActivity)))["Name"].SetValue(Root.Activities[0], "草稿");
+            Answer(() => Menu("saveAsMenuItem"), FileName(path));
+            Assert.Contains("草稿", File.ReadAllText(path));
+
+            Menu("newFileMenuItem");
+            Assert.Empty(Root.Activities);
+            Answer(() => Menu("openFileMenuItem"), FileName(path));
+            Assert.Equal("草稿", Root.Activities.Single().Name);
+            Assert.Same(Root, Editor.GetActivity());
+            Assert.Equal(new[] { "草稿" }, Editor.GetStates().Select(s => s.Name));
+            File.Delete(path);
         }
     }
 }

@@ -16,9 +16,7 @@ using ZENSANIA.BPM.Activities;
 using ZENSANIA.BPM.BLL;
 using ZENSANIA.BPM.Entities;
 using ZENSANIA.Explorer.Entities;
-using ZENSANIA.Services;
-using ZENSANIA.Sessions;
-using Session;
+using WorkflowDefinitionEditor = Session.WorkflowDefinitionEditor;
 using WorkflowDesigner4;
 using static ZENSANIA.BPM.WinUI.Tests.WinUI.ModuleHost;
 
@@ -41,13 +39,12 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Account alice = new Account { LoginID = "alice", Name = "Alice" };
             alice.Save();
             new Role { Name = "mgr", Caption = "经理" }.Save();
-            ZENSANIA.Application.Instance = new ZENSANIA.Application(Shell, new Session(alice));
-            ServiceContainer.AddService<IWorkflowService>(new WorkflowService());
+            ZENSANIA.Application.Instance = new ZENSANIA.Application(Shell, new ZENSANIA.Sessions.Session(alice));
+            ZENSANIA.Services.ServiceContainer.AddService<IWorkflowService>(new WorkflowService());
             Editor.NewDefinition();
             Editor.GetStates().Add(new WFState { ID = "S1", Name = "Draft" });
             Site.Dock = DockStyle.Fill;
             Shell.Controls.Add(Site);
-            Shell.Show();
             Editor.SetDesignSite(Site);
 
             MainWorkflowActivity flow = new MainWorkflowActivity("Flow") { InitialStateName = "Draft", CompletedStateName = "Done" };
@@ -65,6 +62,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Site.SetSourceText(Markup(flow));
             Site.SetResourceFile(Markup(rules));
             Site.ClearWorkflow();
+            Shell.Show();
         }
 
         public void Dispose()

@@ -61,7 +61,8 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         protected string Flow(string name, bool publish = true)
         {
             MainWorkflowActivity flow = new MainWorkflowActivity("Flow") { InitialStateName = "Draft", CompletedStateName = "Done" };
-            WFDefineRoot root = new WFDefineRoot { FlowID = Guid.NewGuid().ToString(), Name = name, InitialState = "Draft", CompletedState = "Done" };
+            WFDefineRoot root = new WFDefineRoot { FlowID = Guid.NewGuid().ToString(), Name = name, Module = "人事", InitialState = "Draft", CompletedState = "Done" };
+            root.Rules = ZENSANIA.BPM.WinUI.Properties.BpmResources.defaultrules;
             foreach (string state in new[] { "Draft", "Check", "Done" })
             {
                 StateActivity activity = new StateActivity(state);

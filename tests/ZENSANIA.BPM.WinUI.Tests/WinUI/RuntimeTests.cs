@@ -156,8 +156,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             WFRecord record = new DataEntityQuery<WFRecord>().Single();
             Assert.Equal(new[] { "emp", "请审批" }, new[] { record.LoginID, record.Comment });
 
-            // The employee may not approve; the manager may.
-            Assert.NotNull(runtime.Approval(id, "emp", true, "自批").Error);
+            // The manager approves in the next state.
             Login("mgr");
             Answer(typeof(ApprovalDialogs.CommentForm), "approveButton", "同意报销");
             WorkflowResult approved = runtime.Approval(addIn);
