@@ -10,9 +10,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Workflow.Activities;
 using System.Workflow.ComponentModel;
+using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.ComponentModel.Design;
 using Xunit;
 using ZENSANIA.BPM.Activities;
+using ZENSANIA.BPM.Entities;
 using ZENSANIA.Explorer.Entities;
 using Session;
 using WorkflowDesigner2;
@@ -203,7 +205,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         {
             return dialog =>
             {
-                dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox)).Text = path;
+                dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
                 dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
             };
         }
@@ -224,6 +226,73 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.Same(Root, Editor.GetActivity());
             Assert.Equal(new[] { "草稿" }, Editor.GetStates().Select(s => s.Name));
             File.Delete(path);
+        }
+
+        [Fact]
+        public void VerifyShowsTheErrorsInTheErrorDialog()
+        {
+            NewWorkflow();
+            Form error = Answer(() => Menu("compilerMenuItem"), Cancel).Single();
+            Assert.IsType<WorkflowValidationFailedException>(((ErrorReporting.ErrorDialog)error).GetLastException());
+
+            Root.InitialStateName = AddFromToolbox(typeof(StateActivity)).Name;
+            Form verified = Answer(() => Menu("compilerMenuItem"), Ok).Single();
+            Assert.Equal("s17160", Get<string>(verified, "msgbox_text"));
+        }
+
+        private void Save()
+        {
+            Menu("saveFileMenuItem");
+        }
+
+        private WFState StateOf(Activity activity)
+        {
+            return Editor.GetStates().Single(s => s.Name == activity.Name);
+        }
+
+        [Fact]
+        public void SaveChecksTheNameThenTheFlowRightThenEachStateRight()
+        {
+            NewWorkflow();
+            AddFromToolbox(typeof(StateActivity));
+            Assert.Equal("s16628", Answer(Save, Ok).Single().Text);
+            Editor.Definition.Name = "请假";
+            Assert.Equal("s16676", Answer(Save, Ok).Single().Text);
+            Editor.GetPermissions().Add(new ACL { PObject = Editor.Definition.FlowID, Privileger = "alice", PType = 2 });
+            Assert.Equal("s16746", Answer(Save, Ok).Single().Text);
+            Assert.True(Form.Visible);
+            Assert.Null(Service.GetWFDefineRoot(new Guid(Editor.Definition.FlowID)));
+        }
+
+        [Fact]
+        public void SaveSkipsTheCompletedAndLimitedStatesThenVerifiesAndStoresTheDefinition()
+        {
+            NewWorkflow();
+            string flowID = Editor.Definition.FlowID;
+            Editor.Definition.Name = "请假";
+            Editor.GetPermissions().Add(new ACL { PObject = flowID, Privileger = "alice", PType = 2 });
+            Activity draft = AddFromToolbox(typeof(StateActivity));
+            Select(Root);
+            Activity done = AddFromToolbox(typeof(StateActivity));
+            Select(Root);
+            Activity check = AddFromToolbox(typeof(StateActivity));
+            Editor.GetPermissions().Add(new ACL { PObject = StateOf(draft).ID, Privileger = "alice", PType = 2 });
+            StateOf(check).AddLimit = 1;
+            Root.CompletedStateName = done.Name;
+            Assert.IsType<ErrorReporting.ErrorDialog>(Answer(Save, Cancel).Single());
+            Assert.Null(Service.GetWFDefineRoot(new Guid(flowID)));
+
+            Root.InitialStateName = draft.Name;
+            Assert.Empty(Answer(Save));
+            Assert.Equal(DialogResult.OK, Form.DialogResult);
+            WFDefineRoot stored = Service.GetWFDefineRoot(new Guid(flowID));
+            Assert.Equal("请假", stored.Name);
+            Assert.Equal(draft.Name, stored.InitialState);
+            Assert.Equal(done.Name, stored.CompletedState);
+            Assert.Equal(3, stored.States.Count);
+            Assert.Equal(2, stored.Permissions.Count);
+            Assert.Contains(check.Name, stored.Xoml);
+            Assert.NotEmpty(stored.Photo);
         }
     }
 }
