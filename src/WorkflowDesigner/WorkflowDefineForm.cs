@@ -155,6 +155,8 @@ namespace WorkflowDesigner
                     {
                         this.GetWorkflowDefine().FlowID = wa.FlowID;
                         this.txtID.Text = wa.FlowID;
+                        // Access rights are bound to the FlowID, so they are reloaded for the new one.
+                        this.wfDefine.LoadAcls(wa.FlowID);
                     }
                 }
             }

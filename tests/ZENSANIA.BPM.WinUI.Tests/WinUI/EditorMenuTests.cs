@@ -90,12 +90,47 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         }
 
         /// <summary>Selects the activity and clicks the context menu's properties entry; dialogs get the answers.</summary>
-        internal List<Form> Edit(string activity, params Action<Form>[] answers)
+        internal Form Edit(string activity, Action<Form> answer)
         {
             ((ISelectionService)Site.GetService(typeof(ISelectionService))).SetSelectedComponents(new object[] { Find(activity) });
             object menu = Site.GetService(typeof(IMenuCommandService));
             MenuItem[] items = (MenuItem[])menu.GetType().GetMethod("GetEditMenuItems", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, null);
-            return Answer(() => items.Last().PerformClick(), answers);
+            return Dialog(() => items.Last().PerformClick(), answer);
+        }
+
+        /// <summary>
+        /// Runs the action; the first modal dialog it opens is handed, from a timer of its own (so
+        /// dialogs opened by an answer nest), to the answer. Returns that dialog, null when none.
+        /// </summary>
+        internal static Form Dialog(Action action, Action<Form> answer)
+        {
+            Form dialog = null;
+            Exception failure = null;
+            List<Form> before = System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList();
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !before.Contains(f));
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    try { answer(dialog); }
+                    catch (Exception e) { failure = e; dialog.DialogResult = DialogResult.Cancel; }
+                };
+                timer.Start();
+                action();
+            }
+            if (failure != null)
+                throw new Exception("dialog answer failed", failure);
+            Assert.NotNull(dialog);
+            return dialog;
+        }
+
+        /// <summary>The action shows a message box, which is closed.</summary>
+        internal static void Refused(Action action)
+        {
+            Assert.Equal("MessageBoxForm", Dialog(action, Cancel).GetType().Name);
         }
 
         internal static void Put(object owner, string box, string text)
@@ -117,17 +152,15 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         [InlineData("Draft", "nameTextBox", "okButton")]
         public void NamesAreRequiredAndUnique(string activity, string nameBox, string ok)
         {
-            List<Form> seen = Edit(activity, f =>
+            Edit(activity, f =>
             {
                 Put(f, nameBox, "  ");
-                Click(f, ok);
+                Refused(() => Click(f, ok));
                 Put(f, nameBox, "Done");
-                Click(f, ok);
+                Refused(() => Click(f, ok));
                 Assert.True(f.Visible);
                 Cancel(f);
-            }, Cancel, Cancel);
-            Assert.Equal(3, seen.Count);
-            Assert.All(seen.Skip(1), m => Assert.Equal("MessageBoxForm", m.GetType().Name));
+            });
             Assert.NotNull(Find(activity));
         }
 
@@ -154,15 +187,14 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         [Fact]
         public void DelaySetsNameAndTimeout()
         {
-            List<Form> seen = Edit("Wait1", f =>
+            Edit("Wait1", f =>
             {
                 Put(f, "nameTextBox", "Wait2");
                 Put(f, "timeoutTextBox", "五分钟");
-                Click(f, "okButton");
+                Refused(() => Click(f, "okButton"));
                 Put(f, "timeoutTextBox", "00:05:00");
                 Click(f, "okButton");
-            }, Cancel);
-            Assert.Equal(2, seen.Count);
+            });
             Assert.Equal(TimeSpan.FromMinutes(5), ((DelayActivity)Find("Wait2")).TimeoutDuration);
         }
 
@@ -195,13 +227,13 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             {
                 Get<NumericUpDown>(f, "addLimitUpDown").Value = 2;
                 Put(f, "nameTextBox", "Edit");
-                Click(Get<object>(f, "aclEditor"), "addPrivilegerBt");
+                Get<TabControl>(f, "tabControl").SelectedIndex = 1;
+                Dialog(() => Click(Get<object>(f, "aclEditor"), "addPrivilegerBt"), p =>
+                {
+                    Get<ListView>(p, "listPrivilegers").Items.Cast<ListViewItem>().First(i => i.Text == "mgr").Selected = true;
+                    Ok(p);
+                });
                 Click(f, "okButton");
-            }, p =>
-            {
-                ListView list = Get<ListView>(p, "listPrivilegers");
-                list.Items.Cast<ListViewItem>().First(i => i.Text == "mgr").Selected = true;
-                Ok(p);
             });
             WFState state = Editor.GetStates().Single(s => s.ID == "S1");
             Assert.Equal("Edit", state.Name);
@@ -216,13 +248,13 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Edit("Yes", f =>
             {
                 Put(f, "nameTextBox", " Yes2 ");
-                Click(Get<object>(f, "ruleConditionEditor"), "selectButton");
+                Get<TabControl>(f, "tabControl").SelectedIndex = 1;
+                Dialog(() => Click(Get<object>(f, "ruleConditionEditor"), "selectButton"), r =>
+                {
+                    Get<ListView>(Get<object>(r, "ruleConditionPanel1"), "lvConditions").Items[0].Selected = true;
+                    Click(r, "okButton");
+                });
                 Click(f, "okButton");
-            }, r =>
-            {
-                object panel = Get<object>(r, "ruleConditionPanel1");
-                Get<ListView>(panel, "lvConditions").Items[0].Selected = true;
-                Click(r, "okButton");
             });
             IfElseBranchActivity branch = (IfElseBranchActivity)Find("Yes2");
             Assert.Equal("Cond1", ((RuleConditionReference)branch.Condition).ConditionName);
