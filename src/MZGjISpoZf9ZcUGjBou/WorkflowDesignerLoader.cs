@@ -122,11 +122,13 @@ namespace MZGjISpoZf9ZcUGjBou
         }
 
         /// <summary>
-        /// A read-only loader refuses every change except its own teardown.
+        /// A read-only loader refuses every change to the workflow's activities except its own
+        /// teardown.
         /// </summary>
         private void OnChanging(object sender, EventArgs e)
         {
-            if (!unloading)
+            object component = e is ComponentEventArgs ? ((ComponentEventArgs)e).Component : ((ComponentChangingEventArgs)e).Component;
+            if (!unloading && component is Activity)
                 throw CheckoutException.Canceled;
         }
 

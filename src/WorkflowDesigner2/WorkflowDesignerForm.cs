@@ -370,7 +370,8 @@ namespace WorkflowDesigner2
             // caller.
             try
             {
-                printDialog.ShowDialog();
+                if (printDialog.ShowDialog() == DialogResult.OK)
+                    vw.PrintDocument.Print();
             }
             catch
             {

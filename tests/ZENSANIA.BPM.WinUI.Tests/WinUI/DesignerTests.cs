@@ -1,10 +1,11 @@
 using System;
 using System.ComponentModel;
-using System.Drawing;
-using System.Drawing.Imaging;
-using System.IO;
 using System.ComponentModel.Design;
+using System.Drawing;
 using System.Drawing.Design;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -27,7 +28,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
     /// </summary>
     public class DesignerTests : ModuleHost, IDisposable
     {
-        internal WorkflowDesignerForm Form;
+        private WorkflowDesignerForm Form;
 
         void IDisposable.Dispose()
         {
@@ -36,29 +37,34 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Dispose();
         }
 
-        /// <summary>A new workflow: the form as the definitions list's create button makes it, shown.</summary>
-        internal WorkflowDesignerForm NewWorkflow()
+        private void Login()
         {
             Account account = new Account { LoginID = "alice" };
             account.Read();
             ZENSANIA.Application.Instance = new ZENSANIA.Application(Shell, new ZENSANIA.Sessions.Session(account));
+        }
+
+        /// <summary>A new workflow: the form as the definitions list's create button makes it, shown.</summary>
+        private WorkflowDesignerForm NewWorkflow()
+        {
+            Login();
             Form = new WorkflowDesignerForm();
             Form.Show();
             return Form;
         }
 
-        internal DesignSite Site { get { return Get<DesignSite>(Form, "DesignerControl"); } }
-        protected IDesignerHost Host { get { return (IDesignerHost)Site.GetService(typeof(IDesignerHost)); } }
-        internal static WorkflowDefinitionEditor Editor { get { return WorkflowDefinitionEditor.GetInstance(); } }
-        protected MainWorkflowActivity Root { get { return (MainWorkflowActivity)Host.RootComponent; } }
+        private DesignSite Site { get { return Get<DesignSite>(Form, "DesignerControl"); } }
+        private IDesignerHost Host { get { return (IDesignerHost)Site.GetService(typeof(IDesignerHost)); } }
+        private static WorkflowDefinitionEditor Editor { get { return WorkflowDefinitionEditor.GetInstance(); } }
+        private MainWorkflowActivity Root { get { return (MainWorkflowActivity)Host.RootComponent; } }
 
-        protected void Menu(string item)
+        private void Menu(string item)
         {
             Get<MenuItem>(Form, item).PerformClick();
         }
 
         /// <summary>Adds an activity of the type from the toolbox, as a double-click on its item does.</summary>
-        protected Activity AddFromToolbox(Type type)
+        private Activity AddFromToolbox(Type type)
         {
             ListBox toolbox = (ListBox)Site.GetService(typeof(IToolboxService));
             toolbox.SelectedItem = toolbox.Items.Cast<TypeReferences.ClassReference>().First(r => r.ResolveType() == type);
@@ -66,7 +72,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             return (Activity)((ISelectionService)Site.GetService(typeof(ISelectionService))).PrimarySelection;
         }
 
-        protected void Select(object component)
+        private void Select(object component)
         {
             ((ISelectionService)Site.GetService(typeof(ISelectionService))).SetSelectedComponents(new[] { component });
         }
@@ -191,8 +197,10 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         {
             NewWorkflow();
             WorkflowView view = Site.GetWorkflowView();
-            Form print = Answer(() => Menu("printMenuItem"), Cancel).Single();
-            Assert.Equal("Print", print.Text);
+            var printing = Answer(() => Menu("printMenuItem"), Ok, Ok);
+            Assert.Equal("Print", printing[0].Text);
+            if (PrinterSettings.InstalledPrinters.Count == 0)
+                Assert.Equal("s16998", Get<string>(printing[1], "msgbox_text"));
             Menu("printPreviewMenuItem");
             Assert.True(view.PrintPreviewMode && Get<MenuItem>(Form, "printPreviewMenuItem").Checked);
             Menu("printPreviewMenuItem");
@@ -293,6 +301,46 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.Equal(2, stored.Permissions.Count);
             Assert.Contains(check.Name, stored.Xoml);
             Assert.NotEmpty(stored.Photo);
+        }
+
+        [Fact]
+        public void EditLoadsTheStoredDefinitionAndARenamedStateKeepsItsRights()
+        {
+            string flowID = Flow("请假");
+            WFState check = Service.GetWFDefineRoot(new Guid(flowID)).States.Single(s => s.Name == "Check");
+            Login();
+            Form = new WorkflowDesignerForm();
+            Form.SetDefinition(new WFDefine { FlowID = flowID });
+            Form.Show();
+            Assert.Equal(new[] { "Draft", "Check", "Done" }, Root.Activities.Select(a => a.Name));
+            Assert.Equal("请假", Editor.Definition.Name);
+
+            Activity state = Root.Activities[1];
+            TypeDescriptor.GetProperties(state)["Name"].SetValue(state, "复核");
+            ((SetStateActivity)Host.Container.Components["DraftSet"]).TargetStateName = "复核";
+            Assert.Empty(Answer(Save));
+            WFDefineRoot stored = Service.GetWFDefineRoot(new Guid(flowID));
+            Assert.Equal(check.ID, stored.States.Single(s => s.Name == "复核").ID);
+            Assert.Contains(stored.Permissions, acl => acl.PObject == check.ID);
+            Assert.Contains("复核", stored.Xoml);
+        }
+
+        [Fact]
+        public void AReadOnlySiteRefusesChanges()
+        {
+            string flowID = Flow("请假");
+            using (DesignSite site = new DesignSite(true))
+            {
+                Shell.Controls.Add(site);
+                site.SetSourceText(Service.GetWFDefineRoot(new Guid(flowID)).Xoml);
+                site.ClearWorkflow();
+                IDesignerHost host = (IDesignerHost)site.GetService(typeof(IDesignerHost));
+                CompositeActivity root = (CompositeActivity)host.RootComponent;
+                ((ISelectionService)site.GetService(typeof(ISelectionService))).SetSelectedComponents(new[] { root.Activities[0] });
+                site.InvokeGlobalCommand(StandardCommands.Delete);
+                Assert.Equal(3, root.Activities.Count);
+                Assert.Throws<CheckoutException>(() => host.CreateComponent(typeof(StateActivity)));
+            }
         }
     }
 }
