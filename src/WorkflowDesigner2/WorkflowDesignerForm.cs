@@ -133,6 +133,7 @@ namespace WorkflowDesigner2
                 WorkflowDefinitionEditor.GetInstance().NewDefinition();
                 DesignerControl.SaveWorkflow();
             }
+            PlaceToolbox();
         }
 
         public WFDefine GetDefinition()
@@ -288,6 +289,20 @@ namespace WorkflowDesigner2
             DesignerControl.SaveWorkflow();
         }
 
+        // The toolbox panel is taken from the designer's services after a workflow loads and
+        // placed in the upper pane of splitter2; if the service is not a ToolboxPanel, nothing
+        // is added.
+        private void PlaceToolbox()
+        {
+            ToolboxPanel serv = ((IServiceProvider)DesignerControl).GetService(typeof(IToolboxService)) as ToolboxPanel;
+            if (serv != null)
+            {
+                serv.BorderStyle = BorderStyle.FixedSingle;
+                serv.Dock = DockStyle.Fill;
+                splitter2.Panel1.Controls.Add(serv);
+            }
+        }
+
         private void OpenFile(object sender, EventArgs e)
         {
             //打开文档
@@ -297,18 +312,9 @@ namespace WorkflowDesigner2
             open.RestoreDirectory = true;
             if (open.ShowDialog() != DialogResult.OK)
                 return;
-            // The toolbox panel is taken from the designer's services after the file loads and
-            // placed in the upper pane of splitter2; if the service is not a ToolboxPanel, nothing
-            // is added.
             DesignerControl.Dock = DockStyle.Fill;
             DesignerControl.LoadWorkflow(open.FileName);
-            ToolboxPanel serv = ((IServiceProvider)DesignerControl).GetService(typeof(IToolboxService)) as ToolboxPanel;
-            if (serv != null)
-            {
-                serv.BorderStyle = BorderStyle.FixedSingle;
-                serv.Dock = DockStyle.Fill;
-                splitter2.Panel1.Controls.Add(serv);
-            }
+            PlaceToolbox();
             // States and permissions are synced after the load so the editor matches the opened
             // file.
             WorkflowDefinitionEditor.GetInstance().SyncStatesAndPermissions();
@@ -1091,6 +1097,10 @@ namespace WorkflowDesigner2
             this.splitter1.Location = new System.Drawing.Point(0, 25);
             this.splitter1.Name = "splitter1";
             // 
+            // splitter1.Panel1
+            // 
+            this.splitter1.Panel1.Controls.Add(this.DesignerControl);
+            // 
             // splitter1.Panel2
             // 
             this.splitter1.Panel2.Controls.Add(this.splitter2);
@@ -1108,7 +1118,7 @@ namespace WorkflowDesigner2
             // 
             // splitter2.Panel2
             // 
-            this.splitter2.Panel2.Controls.Add(this.propertyGrid1);
+            this.splitter2.Panel2.Controls.Add(this.DesignerControl.GetPropertyGrid());
             this.splitter2.Size = new System.Drawing.Size(241, 572);
             this.splitter2.SplitterDistance = 301;
             this.splitter2.TabIndex = 0;
@@ -1325,7 +1335,7 @@ namespace WorkflowDesigner2
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(950, 523);
-            this.Controls.Add(this.DesignerControl);
+            this.Controls.Add(this.splitter1);
             this.Controls.Add(this.toolBar1);
             this.Menu = this.mainMenu1;
             this.Name = "ProcessPartnerFormX";

@@ -325,6 +325,9 @@ namespace WorkflowDesigner4
             if (selection != null)
                 selection.SelectionChanged -= new EventHandler(OnSelectionChanged);
 
+            // The site's toolbox outlives the surface, which disposes the services it holds.
+            if (host != null)
+                host.RemoveService(typeof(System.Drawing.Design.IToolboxService));
             if (designSurface != null)
             {
                 designSurface.Dispose();

@@ -12,6 +12,11 @@ namespace ZENSANIA.BPM.Entities
         {
             // A new definition is enabled; the definition list shows only enabled ones.
             IsEnable = 1;
+            // Text columns start empty, not null: queries and the views read them as text
+            // (Name/Module prefix matches, the rules handed to the designer view).
+            foreach (System.Reflection.PropertyInfo p in typeof(WFDefine).GetProperties())
+                if (p.PropertyType == typeof(string))
+                    p.SetValue(this, string.Empty, null);
         }
 
         [Key]

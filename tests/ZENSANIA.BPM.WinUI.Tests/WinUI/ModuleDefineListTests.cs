@@ -56,6 +56,8 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         {
             string flowID = Flow("请假");
             WFDefineList list = Start<WFDefineList>("alice");
+            // The one row the start selects enables edit and delete.
+            Assert.True(Get<ToolStripButton>(list, "toolBtnEdit").Enabled && Get<ToolStripButton>(list, "toolBtnDelete").Enabled);
 
             var create = Answer(() => Click(list, "toolBtnCreate"), Cancel);
             Assert.IsType<WorkflowDesigner2.WorkflowDesignerForm>(create.Single());

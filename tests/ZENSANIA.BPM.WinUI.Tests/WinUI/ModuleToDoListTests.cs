@@ -13,11 +13,21 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             return Get<DataGridView>(list, "dgvList");
         }
 
+        /// <summary>Stores the definition with a text column left unset, as the designer or the shipped data can.</summary>
+        private static void Unset(string flowID, System.Action<ZENSANIA.BPM.Entities.WFDefine> unset)
+        {
+            ZENSANIA.BPM.Entities.WFDefine define = new ZENSANIA.BPM.Entities.WFDefine { FlowID = flowID };
+            define.Read();
+            unset(define);
+            define.Save();
+        }
+
         [Fact]
         public void StartListsTheLastSevenDaysPagesAndPicksAWorkflow()
         {
             string leave = Flow("请假");
             string expense = Flow("报销");
+            Unset(leave, d => d.Module = null);
             string a = Instance(leave, 1);
             string b = Instance(expense, 1);
             Instance(leave, 0);
@@ -42,7 +52,9 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         [Fact]
         public void FlowPathAndViewShowTheInstanceWithItsRecords()
         {
-            string id = Instance(Flow("请假"), 1);
+            string flowID = Flow("请假");
+            string id = Instance(flowID, 1);
+            Unset(flowID, d => d.Rules = null);
             WFToDoList list = Start<WFToDoList>("bob");
             Select(Grid(list), 0);
 

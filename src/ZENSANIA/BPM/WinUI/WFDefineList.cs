@@ -560,14 +560,14 @@ namespace ZENSANIA.BPM.WinUI
         /// </summary>
         private void dataPager_PageChanged(object c, EventArgs e)
         {
+            // Publish is left alone here; the grid's SelectionChanged handler, raised by the rebind,
+            // sets all three buttons again from whichever row the rebind selects.
+            this.toolBtnEdit.Enabled = this.toolBtnDelete.Enabled = false;
+
             // Each page change re-runs the stored query with the pager's Skip/Take, e.g. page 3
             // with 20 per page gives Skip 40, Take 20. The page list is kept in defines so create,
             // edit and delete can update it without another query.
             this.gridView.DataSource = this.defines = this.query.Skip(dataPager.Skip).Take(dataPager.Take).ToList();
-
-            // Publish is left alone here; the grid's SelectionChanged handler sets all three
-            // buttons again from whichever row is selected after the rebind.
-            this.toolBtnEdit.Enabled = this.toolBtnDelete.Enabled = false;
         }
 
         /// <summary>
