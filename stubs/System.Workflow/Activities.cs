@@ -1,7 +1,6 @@
 // Stand-in for the activities of Windows Workflow Foundation 3 (System.Workflow.Activities): the state
 // machine root, states, set-state, event-driven and state-initialization sequences, if/else, while,
 // parallel, sequence and delay. Plain data holders; nothing runs them here.
-using System.ComponentModel;
 using System.Workflow.ComponentModel;
 
 namespace System.Workflow.Activities
@@ -40,11 +39,7 @@ namespace System.Workflow.Activities
         public EventDrivenActivity(string name) : base(name) { }
     }
 
-    public sealed class StateInitializationActivity : SequenceActivity
-    {
-        public StateInitializationActivity() { }
-        public StateInitializationActivity(string name) : base(name) { }
-    }
+    public sealed class StateInitializationActivity : SequenceActivity { }
 
     public sealed class IfElseActivity : CompositeActivity
     {
@@ -66,11 +61,7 @@ namespace System.Workflow.Activities
         public ActivityCondition Condition { get; set; }
     }
 
-    public sealed class ParallelActivity : CompositeActivity
-    {
-        public ParallelActivity() { }
-        public ParallelActivity(string name) : base(name) { }
-    }
+    public sealed class ParallelActivity : CompositeActivity { }
 
     public sealed class DelayActivity : Activity
     {

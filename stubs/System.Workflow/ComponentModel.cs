@@ -8,51 +8,27 @@ using System.Workflow.ComponentModel.Design;
 
 namespace System.Workflow.ComponentModel
 {
-    public class PropertyMetadata
-    {
-        public PropertyMetadata() { }
-        public PropertyMetadata(object defaultValue) { DefaultValue = defaultValue; }
-        public object DefaultValue { get; set; }
-    }
-
+    /// <summary>A key for values attached to dependency objects.</summary>
     public sealed class DependencyProperty
     {
-        private DependencyProperty(string name, Type propertyType, Type ownerType, PropertyMetadata metadata, bool attached)
-        {
-            Name = name; PropertyType = propertyType; OwnerType = ownerType; IsAttached = attached;
-            DefaultMetadata = metadata ?? new PropertyMetadata(propertyType.IsValueType ? Activator.CreateInstance(propertyType) : null);
-        }
+        private DependencyProperty(string name) { Name = name; }
         public string Name { get; }
-        public Type PropertyType { get; }
-        public Type OwnerType { get; }
-        public bool IsAttached { get; }
-        public PropertyMetadata DefaultMetadata { get; }
-
-        public static DependencyProperty Register(string name, Type propertyType, Type ownerType) { return new DependencyProperty(name, propertyType, ownerType, null, false); }
-        public static DependencyProperty Register(string name, Type propertyType, Type ownerType, PropertyMetadata defaultMetadata) { return new DependencyProperty(name, propertyType, ownerType, defaultMetadata, false); }
-        public static DependencyProperty RegisterAttached(string name, Type propertyType, Type ownerType) { return new DependencyProperty(name, propertyType, ownerType, null, true); }
-        public static DependencyProperty RegisterAttached(string name, Type propertyType, Type ownerType, PropertyMetadata defaultMetadata) { return new DependencyProperty(name, propertyType, ownerType, defaultMetadata, true); }
+        public static DependencyProperty RegisterAttached(string name, Type propertyType, Type ownerType) { return new DependencyProperty(name); }
         public override string ToString() { return Name; }
     }
 
-    /// <summary>A component that holds values of dependency properties, its own and attached ones.</summary>
+    /// <summary>A component that holds values of dependency properties (null when unset).</summary>
     public abstract class DependencyObject : Component
     {
         private readonly Dictionary<DependencyProperty, object> values = new Dictionary<DependencyProperty, object>();
 
         public object GetValue(DependencyProperty dependencyProperty)
         {
-            if (dependencyProperty == null) throw new ArgumentNullException("dependencyProperty");
             object value;
-            return values.TryGetValue(dependencyProperty, out value) ? value : dependencyProperty.DefaultMetadata.DefaultValue;
+            return values.TryGetValue(dependencyProperty, out value) ? value : null;
         }
 
-        public void SetValue(DependencyProperty dependencyProperty, object value)
-        {
-            if (dependencyProperty == null) throw new ArgumentNullException("dependencyProperty");
-            values[dependencyProperty] = value;
-        }
-
+        public void SetValue(DependencyProperty dependencyProperty, object value) { values[dependencyProperty] = value; }
     }
 
     [Designer(typeof(ActivityDesigner), typeof(IDesigner))]
@@ -81,9 +57,6 @@ namespace System.Workflow.ComponentModel
 
         public string Description { get { return description; } set { description = value ?? string.Empty; } }
 
-        [DefaultValue(true)]
-        public bool Enabled { get; set; } = true;
-
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public CompositeActivity Parent { get; internal set; }
 
@@ -100,6 +73,15 @@ namespace System.Workflow.ComponentModel
         }
 
         public override string ToString() { return Name + " [" + GetType().FullName + "]"; }
+
+        /// <summary>The activity and all its descendants, each parent before its children.</summary>
+        internal static List<Activity> Tree(Activity root)
+        {
+            List<Activity> all = new List<Activity> { root };
+            CompositeActivity c = root as CompositeActivity;
+            if (c != null) foreach (Activity child in c.Activities) all.AddRange(Tree(child));
+            return all;
+        }
     }
 
     /// <summary>The children of a composite activity; keeps each child's Parent.</summary>
@@ -108,23 +90,10 @@ namespace System.Workflow.ComponentModel
         private readonly CompositeActivity owner;
         public ActivityCollection(CompositeActivity owner) { this.owner = owner; }
 
-        public Activity this[string key]
-        {
-            get { foreach (Activity a in this) if (a.Name == key) return a; return null; }
-        }
-
         protected override void InsertItem(int index, Activity item)
         {
-            if (item == null) throw new ArgumentNullException("item");
             if (item.Parent != null && item.Parent != owner) throw new InvalidOperationException("活动“" + item.Name + "”已属于其他复合活动。");
             base.InsertItem(index, item);
-            item.Parent = owner;
-        }
-
-        protected override void SetItem(int index, Activity item)
-        {
-            this[index].Parent = null;
-            base.SetItem(index, item);
             item.Parent = owner;
         }
 
@@ -132,12 +101,6 @@ namespace System.Workflow.ComponentModel
         {
             this[index].Parent = null;
             base.RemoveItem(index);
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (Activity a in this) a.Parent = null;
-            base.ClearItems();
         }
     }
 

@@ -10,15 +10,12 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
-using System.Workflow.ComponentModel.Serialization;
-using System.Xml;
 
 namespace System.Workflow.ComponentModel.Design
 {
     /// <summary>
-    /// Base of the product's loader. By default it loads the markup at FileName into the host (root first,
-    /// each activity under its name) and flushes the root back to FileName; derived loaders override
-    /// PerformLoad / PerformFlush to use other sources. Flush always writes once the host is loaded.
+    /// Base of the product's loader, which loads and flushes the markup itself. Flush always writes
+    /// once the host is loaded.
     /// </summary>
     public abstract class WorkflowDesignerLoader : BasicDesignerLoader
     {
@@ -42,50 +39,18 @@ namespace System.Workflow.ComponentModel.Design
             base.Flush();
         }
 
-        protected override void PerformLoad(IDesignerSerializationManager serializationManager)
-        {
-            if (string.IsNullOrEmpty(FileName)) return;
-            using (TextReader reader = GetFileReader(FileName))
-            {
-                if (reader == null) return;
-                using (XmlReader xml = XmlReader.Create(reader))
-                {
-                    Activity root = new WorkflowMarkupSerializer().Deserialize(xml) as Activity;
-                    if (root != null) AddActivityToDesigner(root);
-                }
-            }
-        }
-
-        protected override void PerformFlush(IDesignerSerializationManager serializationManager)
-        {
-            Activity root = LoaderHost.RootComponent as Activity;
-            if (root == null || string.IsNullOrEmpty(FileName)) return;
-            using (TextWriter writer = GetFileWriter(FileName))
-            {
-                if (writer == null) return;
-                XmlWriterSettings settings = new XmlWriterSettings { Indent = true, OmitXmlDeclaration = true };
-                using (XmlWriter xml = XmlWriter.Create(writer, settings))
-                    new WorkflowMarkupSerializer().Serialize(xml, root);
-            }
-        }
-
         /// <summary>Adds the activity and its descendants to the host, each under its own name.</summary>
         protected virtual void AddActivityToDesigner(Activity activity)
         {
-            if (activity == null) throw new ArgumentNullException("activity");
-            if (string.IsNullOrEmpty(activity.Name)) LoaderHost.Container.Add(activity);
-            else LoaderHost.Container.Add(activity, activity.Name);
-            CompositeActivity c = activity as CompositeActivity;
-            if (c != null) foreach (Activity child in c.Activities) AddActivityToDesigner(child);
+            foreach (Activity a in Activity.Tree(activity)) LoaderHost.Container.Add(a, string.IsNullOrEmpty(a.Name) ? null : a.Name);
         }
 
-        /// <summary>Removes the activity and its descendants from the host.</summary>
+        /// <summary>Removes the activity and its descendants from the host, children first.</summary>
         protected virtual void RemoveActivityFromDesigner(Activity activity)
         {
-            if (activity == null) throw new ArgumentNullException("activity");
-            CompositeActivity c = activity as CompositeActivity;
-            if (c != null) foreach (Activity child in c.Activities) RemoveActivityFromDesigner(child);
-            if (activity.Site != null) LoaderHost.Container.Remove(activity);
+            List<Activity> all = Activity.Tree(activity);
+            all.Reverse();
+            foreach (Activity a in all) if (a.Site != null) LoaderHost.Container.Remove(a);
         }
 
         public override void Dispose()
@@ -103,36 +68,12 @@ namespace System.Workflow.ComponentModel.Design
     {
         private WorkflowView view;
 
-        public Activity Activity { get { return Component as Activity; } }
-
-        public virtual string Text { get { return Activity != null ? Activity.Name : string.Empty; } }
-
-        public bool IsSelected
-        {
-            get
-            {
-                ISelectionService s = GetService(typeof(ISelectionService)) as ISelectionService;
-                return s != null && s.GetComponentSelected(Component);
-            }
-        }
-
         ViewTechnology[] IRootDesigner.SupportedTechnologies { get { return new ViewTechnology[] { ViewTechnology.Default }; } }
 
         object IRootDesigner.GetView(ViewTechnology technology)
         {
-            if (view == null || view.IsDisposed)
-            {
-                IServiceProvider provider = GetService(typeof(IDesignerHost)) as IServiceProvider ?? Component.Site;
-                view = new WorkflowView(provider);
-            }
+            if (view == null || view.IsDisposed) view = new WorkflowView((IServiceProvider)GetService(typeof(IDesignerHost)));
             return view;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && view != null && !view.IsDisposed) view.Dispose();
-            view = null;
-            base.Dispose(disposing);
         }
     }
 
@@ -143,7 +84,6 @@ namespace System.Workflow.ComponentModel.Design
         private static readonly Guid CommandGuid = new Guid("7c9a1f52-5d2e-4b8a-9e0f-3a6b1c2d4e51");
 
         public static readonly CommandID SelectionMenu = new CommandID(MenuGuid, 1);
-        public static readonly CommandID DesignerActionsMenu = new CommandID(MenuGuid, 2);
         public static readonly CommandID ZoomIn = new CommandID(CommandGuid, 1);
         public static readonly CommandID ZoomOut = new CommandID(CommandGuid, 2);
         public static readonly CommandID Pan = new CommandID(CommandGuid, 3);
@@ -160,34 +100,22 @@ namespace System.Workflow.ComponentModel.Design
         public static readonly CommandID Zoom50Mode = new CommandID(CommandGuid, 16);
     }
 
-    public sealed class WorkflowTheme : IDisposable
+    public sealed class WorkflowTheme
     {
-        private static WorkflowTheme currentTheme = new WorkflowTheme();
-        private readonly AmbientTheme ambientTheme;
-
-        public WorkflowTheme() { ambientTheme = new AmbientTheme(this); ReadOnly = true; Name = "Default"; }
-
-        public static WorkflowTheme CurrentTheme
-        {
-            get { return currentTheme; }
-            set { currentTheme = value ?? new WorkflowTheme(); }
-        }
-
-        public string Name { get; set; }
+        private WorkflowTheme() { AmbientTheme = new AmbientTheme(this); ReadOnly = true; }
+        public static WorkflowTheme CurrentTheme { get; } = new WorkflowTheme();
         public bool ReadOnly { get; set; }
-        public AmbientTheme AmbientTheme { get { return ambientTheme; } }
-        public void Dispose() { }
+        public AmbientTheme AmbientTheme { get; }
     }
 
     public sealed class AmbientTheme
     {
         private readonly WorkflowTheme owner;
         private bool showConfigErrors = true;
-        private Font font;
 
         internal AmbientTheme(WorkflowTheme owner) { this.owner = owner; }
 
-        public Font Font { get { return font ?? (font = new Font(Control.DefaultFont.FontFamily, 9f)); } }
+        public Font Font { get; } = new Font(Control.DefaultFont.FontFamily, 9f);
 
         public bool ShowConfigErrors
         {
@@ -200,17 +128,8 @@ namespace System.Workflow.ComponentModel.Design
         }
     }
 
-    public sealed class DesignerAction
-    {
-        public DesignerAction(ActivityDesigner activityDesigner, int actionId, string text)
-        {
-            ActivityDesigner = activityDesigner; ActionId = actionId; Text = text;
-        }
-        public ActivityDesigner ActivityDesigner { get; }
-        public int ActionId { get; }
-        public string Text { get; }
-        public string PropertyName { get; set; }
-    }
+    /// <summary>An action a designer offers; IExtendedUIService.AddDesignerActions takes them (nothing here makes any).</summary>
+    public sealed class DesignerAction { }
 
     public interface IExtendedUIService
     {
@@ -229,21 +148,18 @@ namespace System.Workflow.ComponentModel.Design
     /// <summary>Page setup of the view's print document: orientation and margins (hundredths of an inch).</summary>
     public sealed class WorkflowPageSetupDialog : Form
     {
-        private readonly WorkflowView view;
+        private readonly WorkflowPrintDocument page;
         private CheckBox landscapeBox;
         private NumericUpDown leftBox, rightBox, topBox, bottomBox;
         private Button okButton, cancelButton;
 
         public WorkflowPageSetupDialog(IServiceProvider serviceProvider)
         {
-            if (serviceProvider == null) throw new ArgumentNullException("serviceProvider");
-            view = serviceProvider.GetService(typeof(WorkflowView)) as WorkflowView;
-            if (view == null) throw new InvalidOperationException("没有工作流视图。");
+            page = (WorkflowPrintDocument)((WorkflowView)serviceProvider.GetService(typeof(WorkflowView))).PrintDocument;
             InitializeComponent();
-            WorkflowPrintDocument doc = (WorkflowPrintDocument)view.PrintDocument;
-            landscapeBox.Checked = doc.Landscape;
-            leftBox.Value = doc.Margins.Left; rightBox.Value = doc.Margins.Right;
-            topBox.Value = doc.Margins.Top; bottomBox.Value = doc.Margins.Bottom;
+            landscapeBox.Checked = page.Landscape;
+            leftBox.Value = page.Margins.Left; rightBox.Value = page.Margins.Right;
+            topBox.Value = page.Margins.Top; bottomBox.Value = page.Margins.Bottom;
         }
 
         private NumericUpDown AddMargin(string text, int y)
@@ -278,9 +194,8 @@ namespace System.Workflow.ComponentModel.Design
 
         private void OnOk(object sender, EventArgs e)
         {
-            WorkflowPrintDocument doc = (WorkflowPrintDocument)view.PrintDocument;
-            doc.Landscape = landscapeBox.Checked;
-            doc.Margins = new Margins((int)leftBox.Value, (int)rightBox.Value, (int)topBox.Value, (int)bottomBox.Value);
+            page.Landscape = landscapeBox.Checked;
+            page.Margins = new Margins((int)leftBox.Value, (int)rightBox.Value, (int)topBox.Value, (int)bottomBox.Value);
             DialogResult = DialogResult.OK;
             Close();
         }

@@ -14,20 +14,12 @@ namespace System.Workflow.Activities.Rules
     {
         public static readonly DependencyProperty RuleDefinitionsProperty = DependencyProperty.RegisterAttached("RuleDefinitions", typeof(RuleDefinitions), typeof(RuleDefinitions));
 
-        private readonly RuleConditionCollection conditions = new RuleConditionCollection();
-        public RuleConditionCollection Conditions { get { return conditions; } }
+        public RuleConditionCollection Conditions { get; } = new RuleConditionCollection();
     }
 
     public sealed class RuleConditionCollection : KeyedCollection<string, RuleCondition>
     {
         protected override string GetKeyForItem(RuleCondition item) { return item.Name; }
-
-        protected override void InsertItem(int index, RuleCondition item)
-        {
-            if (item == null) throw new ArgumentNullException("item");
-            if (item.Name == null) throw new ArgumentException("条件名称不能为空。");
-            base.InsertItem(index, item);
-        }
     }
 
     public abstract class RuleCondition
@@ -37,26 +29,18 @@ namespace System.Workflow.Activities.Rules
 
     public sealed class RuleExpressionCondition : RuleCondition
     {
-        private string name;
         public RuleExpressionCondition() { }
-        public RuleExpressionCondition(CodeExpression expression) { Expression = expression; }
-        public RuleExpressionCondition(string conditionName) { name = conditionName; }
-        public RuleExpressionCondition(string conditionName, CodeExpression expression) { name = conditionName; Expression = expression; }
+        public RuleExpressionCondition(string conditionName, CodeExpression expression) { Name = conditionName; Expression = expression; }
 
-        public override string Name { get { return name; } set { name = value; } }
+        public override string Name { get; set; }
         public CodeExpression Expression { get; set; }
 
-        /// <summary>The expression's text: a snippet's own text, otherwise the expression written as C#.</summary>
+        /// <summary>The expression written as C# (a snippet gives its own text).</summary>
         public override string ToString()
         {
-            if (Expression == null) return string.Empty;
-            CodeSnippetExpression snippet = Expression as CodeSnippetExpression;
-            if (snippet != null) return snippet.Value ?? string.Empty;
-            using (StringWriter w = new StringWriter())
-            {
-                new CSharpCodeProvider().GenerateCodeFromExpression(Expression, w, new CodeGeneratorOptions());
-                return w.ToString();
-            }
+            StringWriter w = new StringWriter();
+            if (Expression != null) new CSharpCodeProvider().GenerateCodeFromExpression(Expression, w, new CodeGeneratorOptions());
+            return w.ToString();
         }
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for the rule dialogs of Windows Workflow Foundation 3 (System.Workflow.Activities.Rules.Design):
 // RuleConditionDialog, a text box for the condition whose text becomes the Expression, and RuleNameDialog,
-// a text box for a name that the caller's validator must accept.
+// a text box for a name that the caller's validator must accept. Both share RuleTextDialog's layout.
 using System.CodeDom;
 using System.Drawing;
 using System.Windows.Forms;
@@ -8,50 +8,52 @@ using System.Workflow.ComponentModel;
 
 namespace System.Workflow.Activities.Rules.Design
 {
-    public sealed class RuleConditionDialog : Form
+    /// <summary>A label, a text box, OK and Cancel; OK closes the dialog only when Accept takes the trimmed text.</summary>
+    public abstract class RuleTextDialog : Form
     {
-        private TextBox conditionTextBox;
-        private Label conditionLabel;
-        private Button okButton;
+        private readonly string refusal;
+        private Label label;
+        internal TextBox textBox;
+        internal Button okButton;
         private Button cancelButton;
-        private CodeExpression expression;
 
-        public RuleConditionDialog(Activity activity, CodeExpression expression)
+        internal RuleTextDialog(string title, string caption, string refusal)
         {
             InitializeComponent();
-            this.expression = expression;
-            if (expression != null) conditionTextBox.Text = new RuleExpressionCondition(expression).ToString();
+            Text = title;
+            label.Text = caption;
+            this.refusal = refusal;
         }
 
-        /// <summary>The condition's text as a snippet expression (after OK), or the expression given.</summary>
-        public CodeExpression Expression { get { return expression; } }
+        internal abstract bool Accept(string text);
 
         private void InitializeComponent()
         {
-            this.conditionLabel = new Label();
-            this.conditionTextBox = new TextBox();
+            this.label = new Label();
+            this.textBox = new TextBox();
             this.okButton = new Button();
             this.cancelButton = new Button();
             this.SuspendLayout();
             // 
-            // conditionLabel
+            // label
             // 
-            this.conditionLabel.AutoSize = true;
-            this.conditionLabel.Location = new Point(10, 10);
-            this.conditionLabel.Name = "conditionLabel";
-            this.conditionLabel.Text = "条件表达式:";
+            this.label.AutoSize = true;
+            this.label.Location = new Point(10, 10);
+            this.label.Name = "label";
             // 
-            // conditionTextBox
+            // textBox
             // 
-            this.conditionTextBox.Location = new Point(12, 30);
-            this.conditionTextBox.Multiline = true;
-            this.conditionTextBox.Name = "conditionTextBox";
-            this.conditionTextBox.ScrollBars = ScrollBars.Vertical;
-            this.conditionTextBox.Size = new Size(440, 180);
-            this.conditionTextBox.TabIndex = 0;
+            this.textBox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.textBox.Location = new Point(12, 30);
+            this.textBox.Multiline = true;
+            this.textBox.Name = "textBox";
+            this.textBox.ScrollBars = ScrollBars.Vertical;
+            this.textBox.Size = new Size(440, 180);
+            this.textBox.TabIndex = 0;
             // 
             // okButton
             // 
+            this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.okButton.Location = new Point(296, 220);
             this.okButton.Name = "okButton";
             this.okButton.Size = new Size(75, 24);
@@ -61,6 +63,7 @@ namespace System.Workflow.Activities.Rules.Design
             // 
             // cancelButton
             // 
+            this.cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.cancelButton.DialogResult = DialogResult.Cancel;
             this.cancelButton.Location = new Point(377, 220);
             this.cancelButton.Name = "cancelButton";
@@ -68,136 +71,83 @@ namespace System.Workflow.Activities.Rules.Design
             this.cancelButton.TabIndex = 2;
             this.cancelButton.Text = "取消";
             // 
-            // RuleConditionDialog
+            // RuleTextDialog
             // 
             this.CancelButton = this.cancelButton;
             this.ClientSize = new Size(464, 254);
-            this.Controls.Add(this.conditionLabel);
-            this.Controls.Add(this.conditionTextBox);
+            this.Controls.Add(this.label);
+            this.Controls.Add(this.textBox);
             this.Controls.Add(this.okButton);
             this.Controls.Add(this.cancelButton);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "RuleConditionDialog";
+            this.Name = "RuleTextDialog";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "条件编辑器";
             this.ResumeLayout(false);
             this.PerformLayout();
         }
 
         private void OnOkClick(object sender, EventArgs e)
         {
-            string text = conditionTextBox.Text.Trim();
-            if (text.Length == 0)
+            if (!Accept(textBox.Text.Trim()))
             {
-                MessageBox.Show(this, "条件不能为空。", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                conditionTextBox.Focus();
+                MessageBox.Show(this, refusal, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                textBox.SelectAll();
+                textBox.Focus();
                 return;
             }
-            expression = new CodeSnippetExpression(text);
             DialogResult = DialogResult.OK;
             Close();
         }
     }
 
-    public sealed class RuleNameDialog : Form
+    public sealed class RuleConditionDialog : RuleTextDialog
+    {
+        private CodeExpression expression;
+
+        public RuleConditionDialog(Activity activity, CodeExpression expression) : base("条件编辑器", "条件表达式:", "条件不能为空。")
+        {
+            this.expression = expression;
+            if (expression != null) textBox.Text = new RuleExpressionCondition(null, expression).ToString();
+        }
+
+        /// <summary>The condition's text as a snippet expression (after OK), or the expression given.</summary>
+        public CodeExpression Expression { get { return expression; } }
+
+        internal override bool Accept(string text)
+        {
+            if (text.Length == 0) return false;
+            expression = new CodeSnippetExpression(text);
+            return true;
+        }
+    }
+
+    public sealed class RuleNameDialog : RuleTextDialog
     {
         public delegate bool NameValidator(string name);
 
         private readonly string originalName;
         private readonly NameValidator nameValidator;
-        private TextBox nameTextBox;
-        private Label nameLabel;
-        private Button okButton;
-        private Button cancelButton;
 
-        public RuleNameDialog(IServiceProvider serviceProvider, string name, NameValidator nameValidator)
+        public RuleNameDialog(IServiceProvider serviceProvider, string name, NameValidator nameValidator) : base("重命名", "名称:", "名称无效或已被使用。")
         {
-            InitializeComponent();
-            originalName = name ?? string.Empty;
+            originalName = NewName = textBox.Text = name ?? string.Empty;
             this.nameValidator = nameValidator;
-            nameTextBox.Text = originalName;
-            NewName = originalName;
+            textBox.Multiline = false;
+            ClientSize = new Size(464, 90);
+            AcceptButton = okButton;
         }
 
         public string NewName { get; private set; }
 
-        private void InitializeComponent()
+        /// <summary>The unchanged name is accepted; another name must pass the caller's validator.</summary>
+        internal override bool Accept(string name)
         {
-            this.nameLabel = new Label();
-            this.nameTextBox = new TextBox();
-            this.okButton = new Button();
-            this.cancelButton = new Button();
-            this.SuspendLayout();
-            // 
-            // nameLabel
-            // 
-            this.nameLabel.AutoSize = true;
-            this.nameLabel.Location = new Point(10, 15);
-            this.nameLabel.Name = "nameLabel";
-            this.nameLabel.Text = "名称:";
-            // 
-            // nameTextBox
-            // 
-            this.nameTextBox.Location = new Point(60, 12);
-            this.nameTextBox.Name = "nameTextBox";
-            this.nameTextBox.Size = new Size(250, 21);
-            this.nameTextBox.TabIndex = 0;
-            // 
-            // okButton
-            // 
-            this.okButton.Location = new Point(154, 45);
-            this.okButton.Name = "okButton";
-            this.okButton.Size = new Size(75, 24);
-            this.okButton.TabIndex = 1;
-            this.okButton.Text = "确定";
-            this.okButton.Click += new EventHandler(this.OnOkClick);
-            // 
-            // cancelButton
-            // 
-            this.cancelButton.DialogResult = DialogResult.Cancel;
-            this.cancelButton.Location = new Point(235, 45);
-            this.cancelButton.Name = "cancelButton";
-            this.cancelButton.Size = new Size(75, 24);
-            this.cancelButton.TabIndex = 2;
-            this.cancelButton.Text = "取消";
-            // 
-            // RuleNameDialog
-            // 
-            this.AcceptButton = this.okButton;
-            this.CancelButton = this.cancelButton;
-            this.ClientSize = new Size(322, 80);
-            this.Controls.Add(this.nameLabel);
-            this.Controls.Add(this.nameTextBox);
-            this.Controls.Add(this.okButton);
-            this.Controls.Add(this.cancelButton);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "RuleNameDialog";
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "重命名";
-            this.ResumeLayout(false);
-            this.PerformLayout();
-        }
-
-        private void OnOkClick(object sender, EventArgs e)
-        {
-            string name = nameTextBox.Text.Trim();
-            // The unchanged name is accepted; another name must pass the caller's validator.
-            if (name.Length == 0 || (name != originalName && nameValidator != null && !nameValidator(name)))
-            {
-                MessageBox.Show(this, "名称无效或已被使用。", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                nameTextBox.SelectAll();
-                nameTextBox.Focus();
-                return;
-            }
+            if (name.Length == 0 || (name != originalName && nameValidator != null && !nameValidator(name))) return false;
             NewName = name;
-            DialogResult = DialogResult.OK;
-            Close();
+            return true;
         }
     }
 }

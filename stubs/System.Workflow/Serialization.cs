@@ -9,7 +9,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Globalization;
 using System.Reflection;
 using System.Xml;
 
@@ -29,14 +28,17 @@ namespace System.Workflow.ComponentModel.Serialization
 
         public static readonly DependencyProperty XClassProperty = DependencyProperty.RegisterAttached("Class", typeof(string), typeof(WorkflowMarkupSerializer));
 
-        private static readonly Dictionary<Type, object> defaults = new Dictionary<Type, object>();
-        private static Dictionary<string, Type> workflowTypes;
+        // The public types of this assembly, which the workflow namespace holds, by name.
+        private static readonly Dictionary<string, Type> workflowTypes = new Dictionary<string, Type>();
+
+        static WorkflowMarkupSerializer()
+        {
+            foreach (Type t in typeof(WorkflowMarkupSerializer).Assembly.GetExportedTypes()) workflowTypes[t.Name] = t;
+        }
 
         #region Writing
         public void Serialize(XmlWriter writer, object obj)
         {
-            if (writer == null) throw new ArgumentNullException("writer");
-            if (obj == null) throw new ArgumentNullException("obj");
             Dictionary<string, string> prefixes = new Dictionary<string, string>();
             Collect(obj, prefixes);
             WriteObject(writer, obj, prefixes, true);
@@ -88,7 +90,8 @@ namespace System.Workflow.ComponentModel.Serialization
             string xClass = d != null ? d.GetValue(XClassProperty) as string : null;
             if (root && !string.IsNullOrEmpty(xClass)) writer.WriteAttributeString("x", "Class", XamlNamespace, xClass);
 
-            object def = DefaultInstance(t);
+            // Simple values are written only where they differ from a new instance's.
+            object def = t.IsAbstract || t.GetConstructor(Type.EmptyTypes) == null ? null : Activator.CreateInstance(t);
             List<PropertyInfo> complex = new List<PropertyInfo>();
             foreach (PropertyInfo p in SerializableProperties(t))
             {
@@ -110,21 +113,6 @@ namespace System.Workflow.ComponentModel.Serialization
             CompositeActivity c = obj as CompositeActivity;
             if (c != null) foreach (Activity a in c.Activities) WriteObject(writer, a, prefixes, false);
             writer.WriteEndElement();
-        }
-
-        private static object DefaultInstance(Type t)
-        {
-            lock (defaults)
-            {
-                object d;
-                if (!defaults.TryGetValue(t, out d))
-                {
-                    try { d = t.IsAbstract || t.GetConstructor(Type.EmptyTypes) == null ? null : Activator.CreateInstance(t); }
-                    catch { d = null; }
-                    defaults[t] = d;
-                }
-                return d;
-            }
         }
 
         /// <summary>Public instance properties worth writing: writable ones and read-only lists, not the component plumbing.</summary>
@@ -156,7 +144,6 @@ namespace System.Workflow.ComponentModel.Serialization
         #region Reading
         public object Deserialize(XmlReader reader)
         {
-            if (reader == null) throw new ArgumentNullException("reader");
             XmlDocument doc = new XmlDocument();
             doc.Load(reader);
             if (doc.DocumentElement == null) throw new WorkflowMarkupSerializationException("标记中没有根元素。");
@@ -229,21 +216,12 @@ namespace System.Workflow.ComponentModel.Serialization
                 throw new WorkflowMarkupSerializationException("属性“" + name + "”是只读的。");
         }
 
-        internal static Type ResolveType(string ns, string name)
+        private static Type ResolveType(string ns, string name)
         {
             if (ns == WorkflowNamespace)
             {
-                lock (defaults)
-                {
-                    if (workflowTypes == null)
-                    {
-                        workflowTypes = new Dictionary<string, Type>();
-                        foreach (Type wt in typeof(WorkflowMarkupSerializer).Assembly.GetTypes())
-                            if (wt.IsPublic && !workflowTypes.ContainsKey(wt.Name)) workflowTypes.Add(wt.Name, wt);
-                    }
-                    Type found;
-                    return workflowTypes.TryGetValue(name, out found) ? found : null;
-                }
+                Type found;
+                return workflowTypes.TryGetValue(name, out found) ? found : null;
             }
             if (!ns.StartsWith("clr-namespace:", StringComparison.Ordinal)) return null;
             string rest = ns.Substring("clr-namespace:".Length);

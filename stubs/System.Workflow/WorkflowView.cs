@@ -3,7 +3,6 @@
 // ISelectionService, opens the context menu through IMenuCommandService, zooms, scrolls, prints, saves an
 // image, takes toolbox items dropped on it, and carries the view and edit commands (zoom, show all, pan,
 // expand / collapse, cut / copy / paste / delete) on the designer's IMenuCommandService.
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
@@ -14,15 +13,15 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
-using System.Workflow.Activities;
 using System.Workflow.ComponentModel.Serialization;
 using System.Xml;
 
 namespace System.Workflow.ComponentModel.Design
 {
+    /// <summary>The view of a designer host's activity tree; it expects the host's usual services.</summary>
     public class WorkflowView : UserControl, IServiceProvider
     {
-        private const int Margin0 = 20, Header = 26, Pad = 12, Gap = 12, LeafHeight = 36, MinWidth = 120;
+        private const int Margin0 = 20, Header = 26, Pad = 12, LeafHeight = 36, MinWidth = 120;
         private static readonly int[] ZoomSteps = { 10, 25, 50, 75, 100, 150, 200, 300, 400 };
         // Cut / copy keep the markup of the copied activities here, inside this process.
         private static readonly List<string> clipboard = new List<string>();
@@ -32,15 +31,12 @@ namespace System.Workflow.ComponentModel.Design
         private readonly VScrollBar vScrollBar = new VScrollBar();
         private readonly Dictionary<Activity, Rectangle> bounds = new Dictionary<Activity, Rectangle>();
         private readonly HashSet<Activity> collapsed = new HashSet<Activity>();
-        private readonly List<MenuCommand> commands = new List<MenuCommand>();
-        private readonly WorkflowPrintDocument printDocument;
+        private readonly WorkflowPrintDocument printDocument = new WorkflowPrintDocument();
         private Size extent;
         private int zoom = 100;
         private bool printPreviewMode, panMode, panning;
         private Point panStart, panScrollStart;
         private CompositeActivity dropTarget;
-
-        public WorkflowView() : this(null) { }
 
         public WorkflowView(IServiceProvider serviceProvider)
         {
@@ -54,20 +50,16 @@ namespace System.Workflow.ComponentModel.Design
             vScrollBar.ValueChanged += delegate { Invalidate(); };
             Controls.Add(hScrollBar);
             Controls.Add(vScrollBar);
-            printDocument = new WorkflowPrintDocument(this);
+            printDocument.PrintPage += new PrintPageEventHandler(OnPrintPage);
 
-            IServiceContainer container = GetService(typeof(IServiceContainer)) as IServiceContainer;
-            if (container != null && container.GetService(typeof(WorkflowView)) == null) container.AddService(typeof(WorkflowView), this);
-            IComponentChangeService change = GetService(typeof(IComponentChangeService)) as IComponentChangeService;
-            if (change != null)
-            {
-                change.ComponentAdded += new ComponentEventHandler(OnComponentAdded);
-                change.ComponentRemoved += new ComponentEventHandler(OnComponentRemoved);
-                change.ComponentChanged += new ComponentChangedEventHandler(OnComponentChanged);
-                change.ComponentRename += new ComponentRenameEventHandler(OnComponentRename);
-            }
-            ISelectionService selection = GetService(typeof(ISelectionService)) as ISelectionService;
-            if (selection != null) selection.SelectionChanged += new EventHandler(OnSelectionChanged);
+            IServiceContainer container = (IServiceContainer)GetService(typeof(IServiceContainer));
+            if (container.GetService(typeof(WorkflowView)) == null) container.AddService(typeof(WorkflowView), this);
+            IComponentChangeService change = (IComponentChangeService)GetService(typeof(IComponentChangeService));
+            change.ComponentAdded += new ComponentEventHandler(OnComponentAdded);
+            change.ComponentRemoved += new ComponentEventHandler(OnComponentRemoved);
+            change.ComponentChanged += delegate { PerformLayoutOfActivities(); Invalidate(); };
+            change.ComponentRename += delegate { PerformLayoutOfActivities(); Invalidate(); };
+            Selection.SelectionChanged += delegate { Invalidate(); };
             AddCommands();
             PerformLayoutOfActivities();
         }
@@ -76,11 +68,6 @@ namespace System.Workflow.ComponentModel.Design
         public HScrollBar HScrollBar { get { return hScrollBar; } }
         public VScrollBar VScrollBar { get { return vScrollBar; } }
 
-        internal Activity RootActivity
-        {
-            get { IDesignerHost host = Host; return host != null ? host.RootComponent as Activity : null; }
-        }
-
         /// <summary>Zoom in percent, 10 to 400.</summary>
         public int Zoom
         {
@@ -88,15 +75,11 @@ namespace System.Workflow.ComponentModel.Design
             set
             {
                 if (value < 10 || value > 400) throw new ArgumentOutOfRangeException("value", value, "缩放比例必须在 10% 到 400% 之间。");
-                if (zoom == value) return;
                 zoom = value;
                 UpdateScrollBars();
                 Invalidate();
-                if (ZoomChanged != null) ZoomChanged(this, EventArgs.Empty);
             }
         }
-
-        public event EventHandler ZoomChanged;
 
         public bool PrintPreviewMode
         {
@@ -111,18 +94,15 @@ namespace System.Workflow.ComponentModel.Design
             Activity a = selectableObject as Activity;
             Rectangle r;
             if (a == null || !bounds.TryGetValue(a, out r)) return;
-            Rectangle s = Scale(r);
+            Rectangle s = new Rectangle(r.X * zoom / 100, r.Y * zoom / 100, r.Width * zoom / 100, r.Height * zoom / 100);
             Rectangle view = ViewRectangle;
             if (s.Left < view.Left || s.Right > view.Right) SetScroll(hScrollBar, s.Left - Margin0);
             if (s.Top < view.Top || s.Bottom > view.Bottom) SetScroll(vScrollBar, s.Top - Margin0);
-            Invalidate();
         }
 
         /// <summary>Writes the whole diagram, at 100%, as an image.</summary>
         public void SaveWorkflowImage(Stream stream, ImageFormat imageFormat)
         {
-            if (stream == null) throw new ArgumentNullException("stream");
-            if (imageFormat == null) throw new ArgumentNullException("imageFormat");
             PerformLayoutOfActivities();
             using (Bitmap bmp = new Bitmap(Math.Max(1, extent.Width), Math.Max(1, extent.Height)))
             {
@@ -137,36 +117,27 @@ namespace System.Workflow.ComponentModel.Design
 
         public new object GetService(Type serviceType)
         {
-            if (serviceType == typeof(WorkflowView)) return this;
-            object service = serviceProvider != null ? serviceProvider.GetService(serviceType) : null;
-            return service ?? base.GetService(serviceType);
+            return serviceType == typeof(WorkflowView) ? this : serviceProvider.GetService(serviceType);
         }
-
-        object IServiceProvider.GetService(Type serviceType) { return GetService(serviceType); }
         #endregion
 
         #region Services
-        private IDesignerHost Host { get { return GetService(typeof(IDesignerHost)) as IDesignerHost; } }
-        private ISelectionService Selection { get { return GetService(typeof(ISelectionService)) as ISelectionService; } }
+        private IDesignerHost Host { get { return (IDesignerHost)GetService(typeof(IDesignerHost)); } }
+        private ISelectionService Selection { get { return (ISelectionService)GetService(typeof(ISelectionService)); } }
+        private Activity RootActivity { get { return Host.RootComponent as Activity; } }
 
         private List<Activity> SelectedActivities()
         {
             List<Activity> list = new List<Activity>();
-            ISelectionService s = Selection;
-            if (s != null) foreach (object o in s.GetSelectedComponents()) if (o is Activity) list.Add((Activity)o);
+            foreach (object o in Selection.GetSelectedComponents()) if (o is Activity) list.Add((Activity)o);
             return list;
         }
 
-        private void Select(object component)
-        {
-            ISelectionService s = Selection;
-            if (s != null) s.SetSelectedComponents(component == null ? new object[0] : new object[] { component }, SelectionTypes.Replace);
-        }
+        private void Select(params object[] components) { Selection.SetSelectedComponents(components, SelectionTypes.Replace); }
 
-        private void NotifyChanged(object component)
+        private void Changed(CompositeActivity parent)
         {
-            IComponentChangeService change = GetService(typeof(IComponentChangeService)) as IComponentChangeService;
-            if (change != null && component != null) change.OnComponentChanged(component, null, null, null);
+            ((IComponentChangeService)GetService(typeof(IComponentChangeService))).OnComponentChanged(parent, null, null, null);
         }
         #endregion
 
@@ -195,13 +166,10 @@ namespace System.Workflow.ComponentModel.Design
 
         private void Add(CommandID id, EventHandler handler)
         {
-            IMenuCommandService mcs = GetService(typeof(IMenuCommandService)) as IMenuCommandService;
-            if (mcs == null) return;
+            IMenuCommandService mcs = (IMenuCommandService)GetService(typeof(IMenuCommandService));
             MenuCommand old = mcs.FindCommand(id);
             if (old != null) mcs.RemoveCommand(old);
-            MenuCommand cmd = new MenuCommand(handler, id);
-            mcs.AddCommand(cmd);
-            commands.Add(cmd);
+            mcs.AddCommand(new MenuCommand(handler, id));
         }
 
         private void ShowAll()
@@ -216,10 +184,10 @@ namespace System.Workflow.ComponentModel.Design
         /// <summary>Collapses or expands the selected composite activities, or all of them when none is selected.</summary>
         private void SetCollapsed(bool collapse)
         {
-            List<Activity> targets = new List<Activity>();
-            foreach (Activity a in SelectedActivities()) if (a is CompositeActivity && a != RootActivity) targets.Add(a);
-            if (targets.Count == 0) foreach (Activity a in bounds.Keys) if (a is CompositeActivity && a != RootActivity) targets.Add(a);
-            foreach (Activity a in targets) { if (collapse) collapsed.Add(a); else collapsed.Remove(a); }
+            List<Activity> targets = SelectedActivities();
+            if (!targets.Exists(a => a is CompositeActivity && a != RootActivity)) targets = Activity.Tree(RootActivity);
+            foreach (Activity a in targets)
+                if (a is CompositeActivity && a != RootActivity) { if (collapse) collapsed.Add(a); else collapsed.Remove(a); }
             PerformLayoutOfActivities();
             Invalidate();
         }
@@ -228,15 +196,12 @@ namespace System.Workflow.ComponentModel.Design
         private List<Activity> TopSelection()
         {
             List<Activity> sel = SelectedActivities();
-            List<Activity> result = new List<Activity>();
-            foreach (Activity a in sel)
+            return sel.FindAll(a =>
             {
-                if (a == RootActivity || a.Parent == null) continue;
-                bool nested = false;
-                for (Activity p = a.Parent; p != null; p = p.Parent) if (sel.Contains(p)) nested = true;
-                if (!nested) result.Add(a);
-            }
-            return result;
+                if (a.Parent == null) return false;
+                for (Activity p = a.Parent; p != null; p = p.Parent) if (sel.Contains(p)) return false;
+                return true;
+            });
         }
 
         private void Copy()
@@ -256,91 +221,62 @@ namespace System.Workflow.ComponentModel.Design
         /// <summary>Removes the selected activities from their parents and from the host (ComponentRemoved is raised).</summary>
         private void Delete()
         {
-            IDesignerHost host = Host;
             List<Activity> sel = TopSelection();
-            if (host == null || sel.Count == 0) return;
-            CompositeActivity lastParent = null;
+            if (sel.Count == 0) return;
+            CompositeActivity parent = null;
             foreach (Activity a in sel)
             {
-                CompositeActivity parent = a.Parent;
+                parent = a.Parent;
+                List<Activity> tree = Activity.Tree(a);
+                tree.Reverse();
                 // Removed from the host first: a read-only host refuses (CheckoutException) before anything changes.
-                try { DestroyTree(host, a); }
+                try { foreach (Activity t in tree) if (t.Site != null) Host.DestroyComponent(t); }
                 catch (CheckoutException) { return; }
                 parent.Activities.Remove(a);
-                NotifyChanged(parent);
-                lastParent = parent;
+                Changed(parent);
             }
-            Select(lastParent);
+            Select(parent);
             PerformLayoutOfActivities();
             Invalidate();
-        }
-
-        private static void DestroyTree(IDesignerHost host, Activity a)
-        {
-            CompositeActivity c = a as CompositeActivity;
-            if (c != null) foreach (Activity child in c.Activities) DestroyTree(host, child);
-            if (a.Site != null) host.DestroyComponent(a);
         }
 
         /// <summary>Adds copies of the copied activities to the selected composite (or the selected activity's parent, or the root) through the host.</summary>
         private void Paste()
         {
             IDesignerHost host = Host;
-            if (host == null || clipboard.Count == 0) return;
             CompositeActivity target = TargetForNewActivity();
-            if (target == null) return;
+            if (clipboard.Count == 0 || target == null) return;
+            INameCreationService names = (INameCreationService)GetService(typeof(INameCreationService));
             List<Activity> pasted = new List<Activity>();
             foreach (string markup in clipboard)
             {
                 Activity a;
                 using (XmlReader r = XmlReader.Create(new StringReader(markup)))
-                    a = new WorkflowMarkupSerializer().Deserialize(r) as Activity;
-                if (a == null) continue;
-                MakeNamesUnique(host, a);
+                    a = (Activity)new WorkflowMarkupSerializer().Deserialize(r);
+                List<Activity> tree = Activity.Tree(a);
+                foreach (Activity t in tree)
+                    if (string.IsNullOrEmpty(t.Name) || host.Container.Components[t.Name] != null)
+                    {
+                        string baseName = names.CreateName(host.Container, t.GetType());
+                        t.Name = baseName;
+                        for (int i = 1; host.Container.Components[t.Name] != null; i++) t.Name = baseName + "_" + i;
+                    }
                 target.Activities.Add(a);
-                try { AddTree(host, a); }
+                try { foreach (Activity t in tree) host.Container.Add(t, t.Name); }
                 catch (CheckoutException) { target.Activities.Remove(a); return; }
                 pasted.Add(a);
             }
-            NotifyChanged(target);
+            Changed(target);
             PerformLayoutOfActivities();
-            ISelectionService s = Selection;
-            if (s != null) s.SetSelectedComponents(pasted.ToArray(), SelectionTypes.Replace);
+            Select(pasted.ToArray());
             Invalidate();
-        }
-
-        private static void AddTree(IDesignerHost host, Activity a)
-        {
-            host.Container.Add(a, a.Name);
-            CompositeActivity c = a as CompositeActivity;
-            if (c != null) foreach (Activity child in c.Activities) AddTree(host, child);
-        }
-
-        private static void MakeNamesUnique(IDesignerHost host, Activity a)
-        {
-            INameCreationService names = host.GetService(typeof(INameCreationService)) as INameCreationService;
-            string name = a.Name;
-            if (string.IsNullOrEmpty(name) || host.Container.Components[name] != null)
-            {
-                string baseName = names != null ? names.CreateName(host.Container, a.GetType()) : a.GetType().Name + "1";
-                name = baseName;
-                for (int i = 1; host.Container.Components[name] != null; i++) name = baseName + "_" + i;
-                a.Name = name;
-            }
-            CompositeActivity c = a as CompositeActivity;
-            if (c != null) foreach (Activity child in c.Activities) MakeNamesUnique(host, child);
         }
 
         private CompositeActivity TargetForNewActivity()
         {
             if (dropTarget != null) return dropTarget;
             List<Activity> sel = SelectedActivities();
-            if (sel.Count > 0)
-            {
-                CompositeActivity c = sel[0] as CompositeActivity;
-                if (c != null) return c;
-                if (sel[0].Parent != null) return sel[0].Parent;
-            }
+            if (sel.Count > 0) return sel[0] as CompositeActivity ?? sel[0].Parent ?? RootActivity as CompositeActivity;
             return RootActivity as CompositeActivity;
         }
         #endregion
@@ -354,11 +290,11 @@ namespace System.Workflow.ComponentModel.Design
         {
             IDesignerHost host = Host;
             Activity a = e.Component as Activity;
-            if (host == null || host.Loading || a == null || a.Parent != null || a == host.RootComponent) return;
+            if (host.Loading || a == null || a.Parent != null || a == host.RootComponent) return;
             CompositeActivity target = TargetForNewActivity();
             if (target == null || target == a) return;
             target.Activities.Add(a);
-            NotifyChanged(target);
+            Changed(target);
             PerformLayoutOfActivities();
             Select(a);
             Invalidate();
@@ -370,10 +306,6 @@ namespace System.Workflow.ComponentModel.Design
             if (a != null) { bounds.Remove(a); collapsed.Remove(a); }
             Invalidate();
         }
-
-        private void OnComponentChanged(object sender, ComponentChangedEventArgs e) { PerformLayoutOfActivities(); Invalidate(); }
-        private void OnComponentRename(object sender, ComponentRenameEventArgs e) { PerformLayoutOfActivities(); Invalidate(); }
-        private void OnSelectionChanged(object sender, EventArgs e) { Invalidate(); }
         #endregion
 
         #region Layout and drawing
@@ -387,82 +319,56 @@ namespace System.Workflow.ComponentModel.Design
             }
         }
 
-        private Rectangle Scale(Rectangle r)
-        {
-            return new Rectangle(r.X * zoom / 100, r.Y * zoom / 100, r.Width * zoom / 100, r.Height * zoom / 100);
-        }
-
         private Font TextFont { get { return WorkflowTheme.CurrentTheme.AmbientTheme.Font; } }
 
-        /// <summary>Lays the tree out at 100%: leaves as boxes, composites as boxes with a title band holding their children.</summary>
-        internal void PerformLayoutOfActivities()
+        /// <summary>Lays the tree out at 100%.</summary>
+        private void PerformLayoutOfActivities()
         {
             bounds.Clear();
+            extent = Size.Empty;
             Activity root = RootActivity;
-            if (root == null) { extent = Size.Empty; UpdateScrollBars(); return; }
-            using (Bitmap b = new Bitmap(1, 1))
-            using (Graphics g = Graphics.FromImage(b))
-            {
-                Size s = Measure(g, root);
-                Place(root, new Point(Margin0, Margin0), s);
-                extent = new Size(s.Width + 2 * Margin0, s.Height + 2 * Margin0);
-            }
+            if (root != null)
+                using (Bitmap b = new Bitmap(1, 1))
+                using (Graphics g = Graphics.FromImage(b))
+                {
+                    Size s = Place(g, root, Margin0, Margin0);
+                    extent = new Size(s.Width + 2 * Margin0, s.Height + 2 * Margin0);
+                }
             UpdateScrollBars();
         }
 
-        private readonly Dictionary<Activity, Size> sizes = new Dictionary<Activity, Size>();
-
-        private static bool Horizontal(Activity a) { return a is ParallelActivity || a is IfElseActivity; }
-
-        private Size Measure(Graphics g, Activity a)
+        /// <summary>Places the activity's box at (x, y): a leaf is a box with its name, a composite a box with a title band above its children.</summary>
+        private Size Place(Graphics g, Activity a, int x, int y)
         {
-            int textWidth = (int)g.MeasureString(a.Name ?? string.Empty, TextFont).Width + 24;
+            Size s = new Size(Math.Max(MinWidth, (int)g.MeasureString(a.Name, TextFont).Width + 24), LeafHeight);
             CompositeActivity c = a as CompositeActivity;
-            Size s;
-            if (c == null) s = new Size(Math.Max(MinWidth, textWidth), LeafHeight);
-            else if (collapsed.Contains(a) || c.Activities.Count == 0) s = new Size(Math.Max(MinWidth, textWidth), Header + (collapsed.Contains(a) ? 0 : 2 * Pad));
-            else
+            if (c != null)
             {
-                int w = 0, h = 0;
-                foreach (Activity child in c.Activities)
+                s.Height = Header;
+                if (!collapsed.Contains(a))
                 {
-                    Size cs = Measure(g, child);
-                    if (Horizontal(a)) { w += cs.Width + Gap; h = Math.Max(h, cs.Height); }
-                    else { h += cs.Height + Gap; w = Math.Max(w, cs.Width); }
+                    s.Height += Pad;
+                    foreach (Activity child in c.Activities)
+                    {
+                        Size cs = Place(g, child, x + Pad, y + s.Height);
+                        s.Width = Math.Max(s.Width, cs.Width + 2 * Pad);
+                        s.Height += cs.Height + Pad;
+                    }
                 }
-                if (Horizontal(a)) w -= Gap; else h -= Gap;
-                s = new Size(Math.Max(Math.Max(MinWidth, textWidth), w + 2 * Pad), Header + h + 2 * Pad);
             }
-            sizes[a] = s;
+            bounds[a] = new Rectangle(new Point(x, y), s);
             return s;
-        }
-
-        private void Place(Activity a, Point at, Size s)
-        {
-            bounds[a] = new Rectangle(at, s);
-            CompositeActivity c = a as CompositeActivity;
-            if (c == null || collapsed.Contains(a)) return;
-            int x = at.X + Pad, y = at.Y + Header + Pad;
-            foreach (Activity child in c.Activities)
-            {
-                Size cs = sizes[child];
-                if (Horizontal(a)) { Place(child, new Point(x, y), cs); x += cs.Width + Gap; }
-                else { Place(child, new Point(at.X + (s.Width - cs.Width) / 2, y), cs); y += cs.Height + Gap; }
-            }
         }
 
         private void UpdateScrollBars()
         {
-            if (hScrollBar == null || vScrollBar == null) return;
-            Size scaled = new Size(extent.Width * zoom / 100, extent.Height * zoom / 100);
             Rectangle view = ViewRectangle;
-            Configure(hScrollBar, scaled.Width, view.Width);
-            Configure(vScrollBar, scaled.Height, view.Height);
+            Configure(hScrollBar, extent.Width * zoom / 100, view.Width);
+            Configure(vScrollBar, extent.Height * zoom / 100, view.Height);
         }
 
         private static void Configure(ScrollBar bar, int total, int visible)
         {
-            bar.Minimum = 0;
             bar.Maximum = Math.Max(0, total);
             bar.LargeChange = Math.Max(1, visible);
             bar.SmallChange = 20;
@@ -472,8 +378,7 @@ namespace System.Workflow.ComponentModel.Design
 
         private static void SetScroll(ScrollBar bar, int value)
         {
-            int max = Math.Max(0, bar.Maximum - bar.LargeChange + 1);
-            bar.Value = Math.Max(0, Math.Min(max, value));
+            bar.Value = Math.Max(0, Math.Min(Math.Max(0, bar.Maximum - bar.LargeChange + 1), value));
         }
 
         protected override void OnResize(EventArgs e)
@@ -491,71 +396,69 @@ namespace System.Workflow.ComponentModel.Design
             g.ScaleTransform(zoom / 100f, zoom / 100f);
             if (printPreviewMode)
             {
-                // Pages, at 100 units per inch, as white sheets behind the diagram.
-                Size page = printDocument.PageSizeInHundredths;
-                for (int y = 0; y < Math.Max(extent.Height, 1); y += page.Height + Gap)
-                    for (int x = 0; x < Math.Max(extent.Width, 1); x += page.Width + Gap)
-                        g.FillRectangle(Brushes.White, x, y, page.Width, page.Height);
+                // A4 pages within the margins, at 100 units per inch, as white sheets behind the diagram.
+                Margins m = printDocument.Margins;
+                int w = Math.Max(1, (printDocument.Landscape ? 1169 : 827) - m.Left - m.Right);
+                int h = Math.Max(1, (printDocument.Landscape ? 827 : 1169) - m.Top - m.Bottom);
+                for (int y = 0; y < Math.Max(extent.Height, 1); y += h + Pad)
+                    for (int x = 0; x < Math.Max(extent.Width, 1); x += w + Pad)
+                        g.FillRectangle(Brushes.White, x, y, w, h);
             }
             DrawActivities(g, true);
         }
 
-        internal Size Extent { get { return extent; } }
+        /// <summary>Prints the diagram on one page, scaled down to the margins when it is larger.</summary>
+        private void OnPrintPage(object sender, PrintPageEventArgs e)
+        {
+            PerformLayoutOfActivities();
+            Rectangle m = e.MarginBounds;
+            float scale = Math.Min(1f, Math.Min(m.Width / (float)Math.Max(1, extent.Width), m.Height / (float)Math.Max(1, extent.Height)));
+            e.Graphics.TranslateTransform(m.Left, m.Top);
+            e.Graphics.ScaleTransform(scale, scale);
+            DrawActivities(e.Graphics, false);
+        }
 
-        internal void DrawActivities(Graphics g, bool showSelection)
+        private void DrawActivities(Graphics g, bool showSelection)
         {
             Activity root = RootActivity;
             if (root == null) return;
             if (bounds.Count == 0) PerformLayoutOfActivities();
             List<Activity> sel = showSelection ? SelectedActivities() : new List<Activity>();
-            Draw(g, root, sel);
-        }
-
-        private void Draw(Graphics g, Activity a, List<Activity> sel)
-        {
-            Rectangle r;
-            if (!bounds.TryGetValue(a, out r)) return;
-            CompositeActivity c = a as CompositeActivity;
             using (StringFormat f = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter })
-            {
-                if (c == null)
+                foreach (Activity a in Activity.Tree(root))
                 {
-                    g.FillRectangle(Brushes.AliceBlue, r);
-                    g.DrawString(a.Name, TextFont, Brushes.Black, r, f);
+                    Rectangle r;
+                    if (!bounds.TryGetValue(a, out r)) continue;
+                    if (a is CompositeActivity)
+                    {
+                        Rectangle head = new Rectangle(r.X, r.Y, r.Width, Header);
+                        g.FillRectangle(Brushes.White, r);
+                        g.FillRectangle(Brushes.LightSteelBlue, head);
+                        g.DrawString((collapsed.Contains(a) ? "+ " : string.Empty) + a.Name, TextFont, Brushes.Black, head, f);
+                    }
+                    else
+                    {
+                        g.FillRectangle(Brushes.AliceBlue, r);
+                        g.DrawString(a.Name, TextFont, Brushes.Black, r, f);
+                    }
+                    if (sel.Contains(a)) using (Pen p = new Pen(Color.Blue, 2f)) g.DrawRectangle(p, r);
+                    else g.DrawRectangle(Pens.Gray, r);
                 }
-                else
-                {
-                    Rectangle head = new Rectangle(r.X, r.Y, r.Width, Header);
-                    g.FillRectangle(Brushes.White, r);
-                    g.FillRectangle(Brushes.LightSteelBlue, head);
-                    g.DrawString((collapsed.Contains(a) ? "+ " : string.Empty) + a.Name, TextFont, Brushes.Black, head, f);
-                    if (!collapsed.Contains(a)) foreach (Activity child in c.Activities) Draw(g, child, sel);
-                }
-            }
-            if (sel.Contains(a)) using (Pen p = new Pen(Color.Blue, 2f)) g.DrawRectangle(p, r);
-            else g.DrawRectangle(Pens.Gray, r);
         }
 
         /// <summary>The deepest activity whose box holds the point (control coordinates).</summary>
         private Activity HitTest(Point client)
         {
             Point p = new Point((client.X + hScrollBar.Value) * 100 / zoom, (client.Y + vScrollBar.Value) * 100 / zoom);
-            Activity root = RootActivity;
-            return root != null ? HitTest(root, p) : null;
-        }
-
-        private Activity HitTest(Activity a, Point p)
-        {
+            Activity hit = null;
             Rectangle r;
-            if (!bounds.TryGetValue(a, out r) || !r.Contains(p)) return null;
-            CompositeActivity c = a as CompositeActivity;
-            if (c != null && !collapsed.Contains(a))
-                foreach (Activity child in c.Activities) { Activity hit = HitTest(child, p); if (hit != null) return hit; }
-            return a;
+            if (RootActivity != null)
+                foreach (Activity a in Activity.Tree(RootActivity)) if (bounds.TryGetValue(a, out r) && r.Contains(p)) hit = a;
+            return hit;
         }
         #endregion
 
-        #region Mouse, keyboard, drag and drop
+        #region Mouse, drag and drop
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
@@ -566,17 +469,14 @@ namespace System.Workflow.ComponentModel.Design
                 return;
             }
             Activity hit = HitTest(e.Location) ?? RootActivity;
-            ISelectionService s = Selection;
+            if (hit == null) return;
             if (e.Button == MouseButtons.Left)
-            {
-                if (s != null && hit != null) s.SetSelectedComponents(new object[] { hit }, (ModifierKeys & Keys.Control) != 0 ? SelectionTypes.Toggle : SelectionTypes.Replace);
-            }
+                Selection.SetSelectedComponents(new object[] { hit }, (ModifierKeys & Keys.Control) != 0 ? SelectionTypes.Toggle : SelectionTypes.Replace);
             else if (e.Button == MouseButtons.Right)
             {
-                if (s != null && hit != null && !s.GetComponentSelected(hit)) s.SetSelectedComponents(new object[] { hit }, SelectionTypes.Replace);
-                IMenuCommandService mcs = GetService(typeof(IMenuCommandService)) as IMenuCommandService;
+                if (!Selection.GetComponentSelected(hit)) Select(hit);
                 Point screen = PointToScreen(e.Location);
-                if (mcs != null) mcs.ShowContextMenu(WorkflowMenuCommands.SelectionMenu, screen.X, screen.Y);
+                ((IMenuCommandService)GetService(typeof(IMenuCommandService))).ShowContextMenu(WorkflowMenuCommands.SelectionMenu, screen.X, screen.Y);
             }
         }
 
@@ -589,20 +489,6 @@ namespace System.Workflow.ComponentModel.Design
         }
 
         protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); panning = false; }
-
-        protected override void OnMouseWheel(MouseEventArgs e)
-        {
-            base.OnMouseWheel(e);
-            SetScroll(vScrollBar, vScrollBar.Value - e.Delta);
-        }
-
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            base.OnKeyDown(e);
-            if (e.KeyCode != Keys.Delete) return;
-            IMenuCommandService mcs = GetService(typeof(IMenuCommandService)) as IMenuCommandService;
-            if (mcs != null) mcs.GlobalInvoke(StandardCommands.Delete);
-        }
 
         private ToolboxItem ToolboxItemOf(IDataObject data)
         {
@@ -620,94 +506,36 @@ namespace System.Workflow.ComponentModel.Design
         protected override void OnDragOver(DragEventArgs e)
         {
             base.OnDragOver(e);
-            e.Effect = Host != null && ToolboxItemOf(e.Data) != null ? DragDropEffects.Copy : DragDropEffects.None;
+            e.Effect = ToolboxItemOf(e.Data) != null ? DragDropEffects.Copy : DragDropEffects.None;
         }
 
         /// <summary>A toolbox item dropped on the view is created through the host into the composite under the point.</summary>
         protected override void OnDragDrop(DragEventArgs e)
         {
             base.OnDragDrop(e);
-            IDesignerHost host = Host;
             ToolboxItem item = ToolboxItemOf(e.Data);
-            if (host == null || item == null) return;
+            if (item == null) return;
             Activity hit = HitTest(PointToClient(new Point(e.X, e.Y)));
             dropTarget = hit as CompositeActivity ?? (hit != null ? hit.Parent : null) ?? RootActivity as CompositeActivity;
-            try { item.CreateComponents(host); }
+            try { item.CreateComponents(Host); }
             finally { dropTarget = null; }
             IToolboxService toolbox = GetService(typeof(IToolboxService)) as IToolboxService;
             if (toolbox != null) toolbox.SelectedToolboxItemUsed();
         }
         #endregion
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                try { Unhook(); } catch (ObjectDisposedException) { }
-                printDocument.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-        private void Unhook()
-        {
-            {
-                IMenuCommandService mcs = GetService(typeof(IMenuCommandService)) as IMenuCommandService;
-                if (mcs != null) foreach (MenuCommand cmd in commands) if (mcs.FindCommand(cmd.CommandID) == cmd) mcs.RemoveCommand(cmd);
-                commands.Clear();
-                IComponentChangeService change = GetService(typeof(IComponentChangeService)) as IComponentChangeService;
-                if (change != null)
-                {
-                    change.ComponentAdded -= new ComponentEventHandler(OnComponentAdded);
-                    change.ComponentRemoved -= new ComponentEventHandler(OnComponentRemoved);
-                    change.ComponentChanged -= new ComponentChangedEventHandler(OnComponentChanged);
-                    change.ComponentRename -= new ComponentRenameEventHandler(OnComponentRename);
-                }
-                ISelectionService selection = Selection;
-                if (selection != null) selection.SelectionChanged -= new EventHandler(OnSelectionChanged);
-                IServiceContainer container = GetService(typeof(IServiceContainer)) as IServiceContainer;
-                if (container != null && serviceProvider != null && serviceProvider.GetService(typeof(WorkflowView)) == this) container.RemoveService(typeof(WorkflowView));
-            }
-        }
     }
 
-    /// <summary>Prints the diagram on one page per copy, scaled down to the margins when it is larger.</summary>
+    /// <summary>The view's print document; it keeps orientation and margins itself, as the framework's page settings need an installed printer.</summary>
     internal sealed class WorkflowPrintDocument : PrintDocument
     {
-        private readonly WorkflowView view;
-        public WorkflowPrintDocument(WorkflowView view) { this.view = view; Margins = new Margins(50, 50, 50, 50); }
-
         public bool Landscape { get; set; }
-        public Margins Margins { get; set; }
-
-        /// <summary>Printable size of an A4 page in hundredths of an inch, for the preview.</summary>
-        internal Size PageSizeInHundredths
-        {
-            get
-            {
-                Size s = Landscape ? new Size(1169, 827) : new Size(827, 1169);
-                return new Size(Math.Max(1, s.Width - Margins.Left - Margins.Right), Math.Max(1, s.Height - Margins.Top - Margins.Bottom));
-            }
-        }
+        public Margins Margins { get; set; } = new Margins(50, 50, 50, 50);
 
         protected override void OnQueryPageSettings(QueryPageSettingsEventArgs e)
         {
             base.OnQueryPageSettings(e);
             e.PageSettings.Landscape = Landscape;
             e.PageSettings.Margins = (Margins)Margins.Clone();
-        }
-
-        protected override void OnPrintPage(PrintPageEventArgs e)
-        {
-            base.OnPrintPage(e);
-            view.PerformLayoutOfActivities();
-            Size ext = view.Extent;
-            Rectangle m = e.MarginBounds;
-            float scale = ext.Width > 0 && ext.Height > 0 ? Math.Min(1f, Math.Min((float)m.Width / ext.Width, (float)m.Height / ext.Height)) : 1f;
-            e.Graphics.TranslateTransform(m.Left, m.Top);
-            e.Graphics.ScaleTransform(scale, scale);
-            view.DrawActivities(e.Graphics, false);
-            e.HasMorePages = false;
         }
     }
 }
