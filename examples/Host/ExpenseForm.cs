@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
@@ -33,7 +32,6 @@ namespace BpmHost
         public const string ModuleGuid = "5e73ed7d-d959-4d61-bbdb-fea4f54adb0e";
         public const string FlowID = "624e1d98-0388-4d6f-bdf3-c29511e00ec2";
 
-        private IContainer components;
         private Label lblInstance;
         private ComboBox cboInstances;
         private Button btnRefresh;
@@ -84,7 +82,7 @@ namespace BpmHost
         }
 
         /// <summary>
-        /// Shows the result's error, or the instance's state read back through the runtime.
+        /// Shows the result's error, or the instance's state from the result.
         /// </summary>
         private bool ShowResult(WorkflowResult result, string done)
         {
@@ -95,7 +93,7 @@ namespace BpmHost
             }
             if (result.Cancel)
                 return false;
-            lblStateValue.Text = Runtime.GetWorkFlowResult(InstanceId).IsComplete ? "已完成" : "流转中";
+            lblStateValue.Text = result.IsComplete ? "已完成" : "流转中";
             if (done != null)
                 MessageBox.Show(this, done, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
             return true;
@@ -142,29 +140,27 @@ namespace BpmHost
         }
 
         /// <summary>
-        /// A new form is created as an instance first; then its data is saved with it.
+        /// A new form is created as an instance, its data kept with it.
         /// </summary>
+        private bool Create(string done)
+        {
+            WorkflowResult created = Runtime.CreateWorkflow(this, GetData());
+            InstanceId = created.InstanceId;
+            return ShowResult(created, done);
+        }
+
         private void btnSave_Click(object sender, EventArgs e)
         {
             if (InstanceId == Guid.Empty)
-            {
-                WorkflowResult created = Runtime.CreateWorkflow(this, GetData());
-                InstanceId = created.InstanceId;
-                ShowResult(created, "已新建流程实例。");
-            }
+                Create("已新建流程实例。");
             else
                 ShowResult(Runtime.Save(InstanceId, GetData()), "已保存。");
         }
 
         private void btnSubmit_Click(object sender, EventArgs e)
         {
-            if (InstanceId == Guid.Empty)
-            {
-                WorkflowResult created = Runtime.CreateWorkflow(this, GetData());
-                InstanceId = created.InstanceId;
-                if (!ShowResult(created, null))
-                    return;
-            }
+            if (InstanceId == Guid.Empty && !Create(null))
+                return;
             if (ShowResult(Runtime.Submit(this, GetData()), "已提交。"))
                 btnRefresh_Click(btnRefresh, EventArgs.Empty);
         }
@@ -178,13 +174,6 @@ namespace BpmHost
         private void btnClose_Click(object sender, EventArgs e)
         {
             ZENSANIA.Application.Instance.CloseModule();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-                components.Dispose();
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

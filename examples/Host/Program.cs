@@ -5,7 +5,6 @@ using ZENSANIA.BPM.BLL;
 using ZENSANIA.BPM.WinUI;
 using ZENSANIA.Explorer.Entities;
 using ZENSANIA.Services;
-using ZENSANIA.Sessions;
 using ZENSANIA.Workflow;
 
 namespace BpmHost

@@ -9,12 +9,7 @@ namespace ZENSANIA.BPM.Activities
     [Serializable]
     public class VariableDefine
     {
-        public VariableDefine()
-        {
-            Variables = new List<Variable>();
-        }
-
-        public List<Variable> Variables { get; set; }
+        public List<Variable> Variables { get; set; } = new List<Variable>();
     }
 
     /// <summary>

@@ -11,6 +11,7 @@ using System.Xml;
 using ZENSANIA.BPM.Activities;
 using ZENSANIA.BPM.Entities;
 using ZENSANIA.Data.Linq;
+using ZENSANIA.Data.ORM;
 using ZENSANIA.Explorer;
 using ZENSANIA.Explorer.Entities;
 using ZENSANIA.Serialization;
@@ -41,9 +42,8 @@ namespace ZENSANIA.BPM.BLL
             HashSet<string> objects = new HashSet<string>(root.States.Select(s => s.ID));
             objects.Add(root.FlowID);
             root.Permissions = new DataEntityQuery<ACL>().Where(a => objects.Contains(a.PObject)).ToList();
-            WFVariables variables = new WFVariables { FlowID = root.FlowID };
-            variables.Read();
-            root.Variables = variables.Exists ? variables.Variables : SerializeHelper.SerializeXml<VariableDefine>(new VariableDefine());
+            if (string.IsNullOrEmpty(root.Variables))
+                root.Variables = SerializeHelper.SerializeXml<VariableDefine>(new VariableDefine());
             return root;
         }
 
@@ -70,12 +70,6 @@ namespace ZENSANIA.BPM.BLL
             }
             foreach (ACL acl in root.Permissions)
                 acl.Save();
-
-            WFVariables variables = new WFVariables { FlowID = root.FlowID, Variables = root.Variables };
-            if (root.Variables == null)
-                variables.Delete();
-            else
-                variables.Save();
         }
 
         /// <summary>
@@ -169,12 +163,7 @@ namespace ZENSANIA.BPM.BLL
             instance.Creator = loginID;
             instance.CreateTime = instance.TimeFrom = instance.StartTime = now;
             instance.State = instance.StateCaption = define.InitialState;
-            KeepData(instance, wfData);
-            instance.Save();
-
-            result = ResultOf(instance);
-            result.DataEntity = wfData;
-            return result;
+            return Keep(instance, wfData);
         }
 
         public WorkflowResult Submit(Guid instanceID, string loginID, string comment)
@@ -200,19 +189,13 @@ namespace ZENSANIA.BPM.BLL
         public WorkflowResult Save(Guid instanceID, IWorkflowDataEntity wfData)
         {
             WFInstance instance = FindInstance(instanceID);
-            if (instance == null)
-                return NoInstance(instanceID);
-            KeepData(instance, wfData);
-            instance.Save();
-            WorkflowResult result = ResultOf(instance);
-            result.DataEntity = wfData;
-            return result;
+            return instance == null ? NoInstance(instanceID) : Keep(instance, wfData);
         }
 
         public WorkflowResult GetWorkFlowResult(Guid instanceID)
         {
             WFInstance instance = FindInstance(instanceID);
-            return instance == null ? NoInstance(instanceID) : ResultOf(instance);
+            return instance == null ? NoInstance(instanceID) : ResultOf(instance, null);
         }
 
         public WorkflowResult GetWorkflowDataEntity(Guid instanceID)
@@ -220,10 +203,8 @@ namespace ZENSANIA.BPM.BLL
             WFInstance instance = FindInstance(instanceID);
             if (instance == null)
                 return NoInstance(instanceID);
-            WorkflowResult result = ResultOf(instance);
-            if (!string.IsNullOrEmpty(instance.DataType))
-                result.DataEntity = (IWorkflowDataEntity)SerializeHelper.DeserializeXml(Type.GetType(instance.DataType, true), instance.Data);
-            return result;
+            return ResultOf(instance, string.IsNullOrEmpty(instance.DataType) ? null
+                : (IWorkflowDataEntity)SerializeHelper.DeserializeXml(Type.GetType(instance.DataType, true), instance.Data));
         }
 
         /// <summary>
@@ -231,13 +212,8 @@ namespace ZENSANIA.BPM.BLL
         /// </summary>
         public IList<WFInstance> GetToDoWorkflows(string loginID, string flowID, DateTime startTime, DateTime endTime)
         {
-            List<string> roles = RolesOf(loginID);
-            List<WFState> states = new DataEntityQuery<WFState>().ToList();
-            List<ACL> acls = new DataEntityQuery<ACL>().ToList();
-            return new DataEntityQuery<WFInstance>().ToList()
-                .Where(i => !i.IsComplete && OfFlow(i, flowID) && i.CreateTime >= startTime && i.CreateTime < endTime
-                            && !HandlersOf(i).Contains(loginID) && IsHandler(i, loginID, roles, states, acls))
-                .ToList();
+            Func<WFInstance, bool> mayHandle = HandlerTest(loginID);
+            return Instances(flowID, startTime, endTime).Where(i => !i.IsComplete && !HandlersOf(i).Contains(loginID) && mayHandle(i)).ToList();
         }
 
         /// <summary>
@@ -247,10 +223,7 @@ namespace ZENSANIA.BPM.BLL
         {
             Dictionary<string, DateTime> lastDeal = new DataEntityQuery<WFRecord>().Where(r => r.LoginID == loginID).ToList()
                 .GroupBy(r => r.InstanceID).ToDictionary(g => g.Key, g => g.Max(r => r.DealTime));
-            List<WFInstance> list = new DataEntityQuery<WFInstance>().ToList()
-                .Where(i => lastDeal.ContainsKey(i.ID) && OfFlow(i, flowID) && i.CreateTime >= startTime && i.CreateTime < endTime
-                            && i.IsComplete == (isComplete == 1))
-                .ToList();
+            List<WFInstance> list = Instances(flowID, startTime, endTime).Where(i => lastDeal.ContainsKey(i.ID) && i.IsComplete == (isComplete == 1)).ToList();
             foreach (WFInstance instance in list)
                 instance.ProcessTime = lastDeal[instance.ID];
             return list;
@@ -265,8 +238,8 @@ namespace ZENSANIA.BPM.BLL
             WFInstance instance = FindInstance(instanceID);
             if (instance == null)
                 return NoInstance(instanceID);
-            if (!IsHandler(instance, loginID, RolesOf(loginID), new DataEntityQuery<WFState>().ToList(), new DataEntityQuery<ACL>().ToList()))
-                return Fail(ResultOf(instance), string.Format("“{0}”无权处理流程实例“{1}”的当前步骤“{2}”。", loginID, instance.ID, instance.State));
+            if (!HandlerTest(loginID)(instance))
+                return Fail(ResultOf(instance, null), string.Format("“{0}”无权处理流程实例“{1}”的当前步骤“{2}”。", loginID, instance.ID, instance.State));
 
             DateTime now = DateTime.Now;
             WFRecord record = new WFRecord();
@@ -296,12 +269,7 @@ namespace ZENSANIA.BPM.BLL
                 instance.ActEndTime = now;
             }
             instance.LastDealTime = now;
-            KeepData(instance, wfData);
-            instance.Save();
-
-            WorkflowResult result = ResultOf(instance);
-            result.DataEntity = wfData;
-            return result;
+            return Keep(instance, wfData);
         }
 
         #endregion
@@ -344,26 +312,22 @@ namespace ZENSANIA.BPM.BLL
             }
         }
 
-        private static bool IsHandler(WFInstance instance, string loginID, List<string> roles, List<WFState> states, List<ACL> acls)
-        {
-            WFState state = states.FirstOrDefault(s => s.FlowID == instance.FlowID && s.Name == instance.State);
-            if (state == null)
-                return false;
-            return acls.Any(a => a.PObject == state.ID
-                                 && ((a.PType == PTypeAccount && a.Privileger == loginID) || (a.PType == PTypeRole && roles.Contains(a.Privileger))));
-        }
-
         /// <summary>
-        /// 账户行 Roles 列中逗号分隔的角色名。
+        /// 判断登录名能否处理实例：实例当前状态（按名称）的 ACL 含该登录名（PType 2）或其账户行 Roles 列中逗号分隔的某个角色（PType 1）。
         /// </summary>
-        private static List<string> RolesOf(string loginID)
+        private static Func<WFInstance, bool> HandlerTest(string loginID)
         {
-            Account account = new Account();
-            account.LoginID = loginID;
+            Account account = new Account { LoginID = loginID };
             account.Read();
-            if (!account.Exists || string.IsNullOrEmpty(account.Roles))
-                return new List<string>();
-            return account.Roles.Split(',').Select(r => r.Trim()).Where(r => r.Length > 0).ToList();
+            List<string> roles = (account.Roles ?? string.Empty).Split(',').Select(r => r.Trim()).Where(r => r.Length > 0).ToList();
+            List<WFState> states = new DataEntityQuery<WFState>().ToList();
+            List<ACL> acls = new DataEntityQuery<ACL>().ToList();
+            return instance =>
+            {
+                WFState state = states.FirstOrDefault(s => s.FlowID == instance.FlowID && s.Name == instance.State);
+                return state != null && acls.Any(a => a.PObject == state.ID
+                    && ((a.PType == PTypeAccount && a.Privileger == loginID) || (a.PType == PTypeRole && roles.Contains(a.Privileger))));
+            };
         }
 
         private static string[] HandlersOf(WFInstance instance)
@@ -371,41 +335,55 @@ namespace ZENSANIA.BPM.BLL
             return (instance.Handlers ?? string.Empty).Split(',');
         }
 
-        private static bool OfFlow(WFInstance instance, string flowID)
+        /// <summary>
+        /// [startTime, endTime) 内创建的实例；flowID 不空时只取该流程的。
+        /// </summary>
+        private static IEnumerable<WFInstance> Instances(string flowID, DateTime startTime, DateTime endTime)
         {
-            return string.IsNullOrEmpty(flowID) || string.Equals(instance.FlowID, flowID, StringComparison.OrdinalIgnoreCase);
+            return new DataEntityQuery<WFInstance>().ToList().Where(i => (string.IsNullOrEmpty(flowID) || string.Equals(i.FlowID, flowID, StringComparison.OrdinalIgnoreCase))
+                                                                         && i.CreateTime >= startTime && i.CreateTime < endTime);
         }
 
-        private static bool SameID(string id, Guid guid)
+        /// <summary>
+        /// ID 列（任意写法的 Guid 文本）等于 id 的行；没有时为 null。
+        /// </summary>
+        private static T Find<T>(Guid id, Func<T, string> idOf) where T : DataEntity<T>, new()
         {
             Guid parsed;
-            return Guid.TryParse(id, out parsed) && parsed == guid;
+            return new DataEntityQuery<T>().ToList().FirstOrDefault(row => Guid.TryParse(idOf(row), out parsed) && parsed == id);
         }
 
         private static WFDefine FindDefine(Guid flowID)
         {
-            return new DataEntityQuery<WFDefine>().ToList().FirstOrDefault(d => SameID(d.FlowID, flowID));
+            return Find(flowID, (WFDefine d) => d.FlowID);
         }
 
         private static WFInstance FindInstance(Guid instanceID)
         {
-            return new DataEntityQuery<WFInstance>().ToList().FirstOrDefault(i => SameID(i.ID, instanceID));
+            return Find(instanceID, (WFInstance i) => i.ID);
         }
 
-        private static void KeepData(WFInstance instance, IWorkflowDataEntity wfData)
+        /// <summary>
+        /// 保存实例及随它保存的业务数据（有时），返回实例的结果。
+        /// </summary>
+        private static WorkflowResult Keep(WFInstance instance, IWorkflowDataEntity wfData)
         {
-            if (wfData == null)
-                return;
-            instance.DataType = wfData.GetType().AssemblyQualifiedName;
-            instance.Data = SerializeHelper.SerializeXml((object)wfData);
+            if (wfData != null)
+            {
+                instance.DataType = wfData.GetType().AssemblyQualifiedName;
+                instance.Data = SerializeHelper.SerializeXml((object)wfData);
+            }
+            instance.Save();
+            return ResultOf(instance, wfData);
         }
 
-        private static WorkflowResult ResultOf(WFInstance instance)
+        private static WorkflowResult ResultOf(WFInstance instance, IWorkflowDataEntity wfData)
         {
             WorkflowResult result = new WorkflowResult();
             result.FlowID = new Guid(instance.FlowID);
             result.InstanceId = new Guid(instance.ID);
             result.IsComplete = instance.IsComplete;
+            result.DataEntity = wfData;
             return result;
         }
 

@@ -9,11 +9,6 @@ namespace ZENSANIA.BPM.Entities
     /// </summary>
     public class WFInstance : DataEntity<WFInstance>
     {
-        public WFInstance()
-        {
-            Handlers = string.Empty;
-        }
-
         [Key]
         public string ID { get; set; }
         public string FlowID { get; set; }
@@ -23,7 +18,7 @@ namespace ZENSANIA.BPM.Entities
         public string State { get; set; }
         public string StateCaption { get; set; }
         /// <summary>在当前状态已处理过的登录名，逗号分隔。</summary>
-        public string Handlers { get; set; }
+        public string Handlers { get; set; } = string.Empty;
         public string Creator { get; set; }
         public DateTime CreateTime { get; set; }
         public DateTime TimeFrom { get; set; }

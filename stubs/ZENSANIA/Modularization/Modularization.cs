@@ -5,20 +5,13 @@ using ZENSANIA.Sessions;
 
 namespace ZENSANIA.Modularization
 {
-    /// <summary>Marks a class as a module the shell can show.</summary>
+    /// <summary>Marks a class as a module the shell can show (nothing here reads its values).</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class ModuleAttribute : Attribute
     {
         public ModuleAttribute(string guid, string name, string description)
         {
-            Guid = guid;
-            Name = name;
-            Description = description;
         }
-
-        public string Guid { get; private set; }
-        public string Name { get; private set; }
-        public string Description { get; private set; }
     }
 
     /// <summary>Marks the parameterless method that starts a module.</summary>
@@ -36,15 +29,6 @@ namespace ZENSANIA.Modularization
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class AddInAttribute : Attribute
     {
-        public AddInAttribute()
-        {
-        }
-
-        public AddInAttribute(string description)
-        {
-            Description = description;
-        }
-
         public string Description { get; set; }
     }
 

@@ -18,16 +18,11 @@ namespace ZENSANIA.Services
             }
         }
 
-        /// <summary>Registers (or replaces) the service for T; null removes it.</summary>
+        /// <summary>Registers (or replaces) the service for T.</summary>
         public static void AddService<T>(T service)
         {
             lock (services)
-            {
-                if (service == null)
-                    services.Remove(typeof(T));
-                else
-                    services[typeof(T)] = service;
-            }
+                services[typeof(T)] = service;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for the platform's Windows application interface and its named parameter.
+// Stands in for the platform's Windows application interface.
 using System.Windows.Forms;
 
 namespace ZENSANIA.Windows
@@ -8,18 +8,5 @@ namespace ZENSANIA.Windows
     {
         /// <summary>The shell's main form.</summary>
         Form Shell { get; }
-    }
-
-    /// <summary>A named value handed to the application.</summary>
-    public class Parameter
-    {
-        public Parameter(string name, object value)
-        {
-            Name = name;
-            Value = value;
-        }
-
-        public string Name { get; private set; }
-        public object Value { get; set; }
     }
 }

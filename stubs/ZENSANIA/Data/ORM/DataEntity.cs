@@ -23,13 +23,16 @@ namespace ZENSANIA.Data.ORM
         /// <summary>Loads the stored row with this object's key into this object.</summary>
         public void Read()
         {
-            Load(typeof(T));
+            T row = LoadAll().Find(SameKey);
+            exists = row != null;
+            if (row != null)
+                Copy(row, this);
         }
 
-        /// <summary>Like Read, copying only the properties that TEntity holds.</summary>
+        /// <summary>Same as Read (its only caller reads T itself).</summary>
         public void Read<TEntity>()
         {
-            Load(typeof(TEntity));
+            Read();
         }
 
         public void Refresh()
@@ -43,7 +46,7 @@ namespace ZENSANIA.Data.ORM
             List<T> rows = LoadAll();
             int index = rows.FindIndex(SameKey);
             T row = new T();
-            Copy(this, row, typeof(T));
+            Copy(this, row);
             if (index >= 0)
                 rows[index] = row;
             else
@@ -59,14 +62,6 @@ namespace ZENSANIA.Data.ORM
             if (rows.RemoveAll(SameKey) > 0)
                 SaveAll(rows);
             exists = false;
-        }
-
-        private void Load(Type propertiesOf)
-        {
-            T row = LoadAll().Find(SameKey);
-            exists = row != null;
-            if (row != null)
-                Copy(row, this, propertiesOf);
         }
 
         private bool SameKey(T row)
@@ -85,12 +80,12 @@ namespace ZENSANIA.Data.ORM
             return keys;
         }
 
-        private static void Copy(object from, object to, Type propertiesOf)
+        private static void Copy(object from, object to)
         {
             foreach (PropertyInfo p in typeof(T).GetProperties())
             {
                 if (p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0
-                    && !p.IsDefined(typeof(XmlIgnoreAttribute), true) && p.DeclaringType.IsAssignableFrom(propertiesOf))
+                    && !p.IsDefined(typeof(XmlIgnoreAttribute), true))
                     p.SetValue(to, p.GetValue(from, null), null);
             }
         }

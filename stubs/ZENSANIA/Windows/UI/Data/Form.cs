@@ -18,13 +18,9 @@ namespace ZENSANIA.Windows.UI.Data
             }
         }
 
-        public event EventHandler DataEntityChanged;
-
+        /// <summary>Subclasses show the new entity here.</summary>
         protected virtual void OnDataEntityChanged(EventArgs e)
         {
-            EventHandler handler = DataEntityChanged;
-            if (handler != null)
-                handler(this, e);
         }
     }
 }
