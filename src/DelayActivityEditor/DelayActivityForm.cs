@@ -187,22 +187,9 @@ namespace DelayActivityEditor
 
 		private void OnOkButtonClick(object sender, EventArgs e)
 		{
-			string text = this.nameTextBox.Text.Trim();
-			if (text == string.Empty)
-			{
-				MessageBox.Show(this, "名称不允许为空。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-				this.tabControl.SelectedIndex = 0;
-				this.nameTextBox.Focus();
+			string text = AdvUtil.CheckActivityName(this, this.tabControl, this.nameTextBox, this.originalName);
+			if (text == null)
 				return;
-			}
-			if (this.originalName != text && !AdvUtil.IsActivityNameUnique(text))
-			{
-				MessageBox.Show(this, string.Format("名称 [{0}] 已经存在。", text), "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-				this.tabControl.SelectedIndex = 0;
-				this.nameTextBox.SelectAll();
-				this.nameTextBox.Focus();
-				return;
-			}
 			TimeSpan timeout;
 			if (!TimeSpan.TryParse(this.timeoutTextBox.Text.Trim(), out timeout))
 			{

@@ -191,7 +191,7 @@ namespace Session
         /// </summary>
         internal void NewDefinition()
         {
-            Define = new WFDefine { FlowID = Guid.NewGuid().ToString(), Name = string.Empty, IsEnable = 1, IsPublish = 0, FCTime = DateTime.Now, LMTime = DateTime.Now, PublishTime = DateTime.Now, StartTime = DateTime.Today, EndTime = DateTime.Today.AddYears(1) };
+            Define = new WFDefine { FlowID = Guid.NewGuid().ToString(), FCTime = DateTime.Now, LMTime = DateTime.Now, PublishTime = DateTime.Now, StartTime = DateTime.Today, EndTime = DateTime.Today.AddYears(1) };
             states = new List<WFState>();
             permissions = new List<ACL>();
             vds = new VariableDefine();

@@ -32,16 +32,11 @@ namespace VariableEditing2
         private Variable variable;
         private string originalName;
 
-        /// <summary>
-        /// The variable types the type box offers; DataBrowserForm gives a column's type in the
-        /// same form.
-        /// </summary>
-        internal static readonly string[] VariableTypes = new string[] { typeof(string).FullName, typeof(int).FullName, typeof(long).FullName, typeof(decimal).FullName, typeof(double).FullName, typeof(bool).FullName, typeof(DateTime).FullName, typeof(Guid).FullName };
-
         public VariableEditorForm()
         {
             this.InitializeComponent();
-            this.typeComboBox.Items.AddRange(VariableTypes);
+            // The variable types, as full type names like the column types DataBrowserForm gives.
+            this.typeComboBox.Items.AddRange(new string[] { typeof(string).FullName, typeof(int).FullName, typeof(long).FullName, typeof(decimal).FullName, typeof(double).FullName, typeof(bool).FullName, typeof(DateTime).FullName, typeof(Guid).FullName });
             this.typeComboBox.SelectedIndex = 0;
             // Empty marks a new variable for the OK check until EditedVariable is set.
             this.originalName = string.Empty;

@@ -203,22 +203,9 @@ namespace App.StateEditor
 
 		private void OnOkButtonClick(object sender, EventArgs e)
 		{
-			string text = this.nameTextBox.Text.Trim();
-			if (text == string.Empty)
-			{
-				MessageBox.Show(this, "名称不允许为空。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-				this.tabControl.SelectedIndex = 0;
-				this.nameTextBox.Focus();
+			string text = AdvUtil.CheckActivityName(this, this.tabControl, this.nameTextBox, this.originalName);
+			if (text == null)
 				return;
-			}
-			if (this.originalName != text && !AdvUtil.IsActivityNameUnique(text))
-			{
-				MessageBox.Show(this, string.Format("名称 [{0}] 已经存在。", text), "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-				this.tabControl.SelectedIndex = 0;
-				this.nameTextBox.SelectAll();
-				this.nameTextBox.Focus();
-				return;
-			}
 			GetActivity().TargetStateName = this.GetTargetStateName();
 			GetActivity().Name = text;
 			base.DialogResult = DialogResult.OK;

@@ -232,22 +232,9 @@ namespace Workflow.StateEditor
 
 		private void OnOkButtonClick(object sender, EventArgs e)
 		{
-			string text = this.nameTextBox.Text.Trim();
-			if (text == string.Empty)
-			{
-				MessageBox.Show(this, "名称不允许为空。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-				this.tabControl.SelectedIndex = 0;
-				this.nameTextBox.Focus();
+			string text = AdvUtil.CheckActivityName(this, this.tabControl, this.nameTextBox, this.originalName);
+			if (text == null)
 				return;
-			}
-			if (this.originalName != text && !AdvUtil.IsActivityNameUnique(text))
-			{
-				MessageBox.Show(this, string.Format("名称 [{0}] 已经存在。", text), "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-				this.tabControl.SelectedIndex = 0;
-				this.nameTextBox.SelectAll();
-				this.nameTextBox.Focus();
-				return;
-			}
 			// The state is found by its activity's name, so it takes the new name too.
 			this.GetState().Name = text;
 			this.GetState().AddLimit = (int)this.addLimitUpDown.Value;

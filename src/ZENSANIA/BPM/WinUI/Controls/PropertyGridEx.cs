@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -23,9 +24,7 @@ namespace ZENSANIA.BPM.WinUI.Controls
             docComment = (Control)(GetField(this, typeof(PropertyGrid), "help_panel") ?? GetField(this, typeof(PropertyGrid), "doccomment"));
             docCommentTitle = (Label)(GetField(this, typeof(PropertyGrid), "help_title_label") ?? GetField(docComment, null, "m_labelTitle"));
             docCommentDescription = (Label)(GetField(this, typeof(PropertyGrid), "help_description_label") ?? GetField(docComment, null, "m_labelDesc"));
-            foreach (Control control in Controls)
-                if (toolStrip == null)
-                    toolStrip = control as ToolStrip;
+            toolStrip = Controls.OfType<ToolStrip>().FirstOrDefault();
         }
 
         private static object GetField(object owner, Type type, string name)
