@@ -37,17 +37,10 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Dispose();
         }
 
-        private void Login()
-        {
-            Account account = new Account { LoginID = "alice" };
-            account.Read();
-            ZENSANIA.Application.Instance = new ZENSANIA.Application(Shell, new ZENSANIA.Sessions.Session(account));
-        }
-
         /// <summary>A new workflow: the form as the definitions list's create button makes it, shown.</summary>
         private WorkflowDesignerForm NewWorkflow()
         {
-            Login();
+            Login("alice");
             Form = new WorkflowDesignerForm();
             Form.Show();
             return Form;
@@ -308,7 +301,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         {
             string flowID = Flow("请假");
             WFState check = Service.GetWFDefineRoot(new Guid(flowID)).States.Single(s => s.Name == "Check");
-            Login();
+            Login("alice");
             Form = new WorkflowDesignerForm();
             Form.SetDefinition(new WFDefine { FlowID = flowID });
             Form.Show();

@@ -26,7 +26,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 
         private static void Pick(Form selector)
         {
-            Get<ListView>(selector, selector is ZENSANIA.Explorer.WinUI.ModuleSelector ? "listModules" : "listPrivilegers").Items[0].Selected = true;
+            Get<ListView>(selector, "list").Items[0].Selected = true;
             Ok(selector);
         }
 
@@ -99,7 +99,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
                 Assert.Equal("Cond1", list.Items[0].SubItems[1].Text);
                 Dialog(() => Click(panel, "newCondition"), c =>
                 {
-                    Put(c, "conditionTextBox", "this.Amount > 1000");
+                    Put(c, "textBox", "this.Amount > 1000");
                     Click(c, "okButton");
                 });
                 ListViewItem added = list.Items[1];
@@ -107,15 +107,15 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
                 Assert.Equal("条件1", added.SubItems[1].Text);
                 Dialog(() => Click(panel, "btnRename"), n =>
                 {
-                    Put(n, "nameTextBox", "Cond1");
+                    Put(n, "textBox", "Cond1");
                     Refused(() => Click(n, "okButton"));
-                    Put(n, "nameTextBox", "大额");
+                    Put(n, "textBox", "大额");
                     Click(n, "okButton");
                 });
                 Assert.Contains("大额", Site.GetResourceFile());
                 Dialog(() => Click(panel, "btnModify"), c =>
                 {
-                    Put(c, "conditionTextBox", "this.Amount > 5000");
+                    Put(c, "textBox", "this.Amount > 5000");
                     Click(c, "okButton");
                 });
                 Assert.Equal(new[] { "", "大额" }, added.SubItems.Cast<ListViewItem.ListViewSubItem>().Take(2).Select(s => s.Text));

@@ -26,21 +26,15 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
     /// A designer as the designer form joins it: a design site holding a loaded workflow with one
     /// activity of each kind the menu's editors fit, a fresh definition, alice logged in.
     /// </summary>
-    public abstract class EditorDesigner : IDisposable
+    public abstract class EditorDesigner : ModuleHost, IDisposable
     {
-        protected readonly Form Shell = new Form();
         internal readonly DesignSite Site = new DesignSite(false);
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "bpm-ed-" + Guid.NewGuid().ToString("N"));
         internal static WorkflowDefinitionEditor Editor { get { return WorkflowDefinitionEditor.GetInstance(); } }
 
         protected EditorDesigner()
         {
-            Environment.SetEnvironmentVariable("ZENSANIA_DATA", folder);
-            Account alice = new Account { LoginID = "alice", Name = "Alice" };
-            alice.Save();
             new Role { Name = "mgr", Caption = "经理" }.Save();
-            ZENSANIA.Application.Instance = new ZENSANIA.Application(Shell, new ZENSANIA.Sessions.Session(alice));
-            ZENSANIA.Services.ServiceContainer.AddService<IWorkflowService>(new WorkflowService());
+            Login("alice");
             Editor.NewDefinition();
             Editor.GetStates().Add(new WFState { ID = "S1", Name = "Draft" });
             Site.Dock = DockStyle.Fill;
@@ -65,14 +59,10 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Shell.Show();
         }
 
-        public void Dispose()
+        void IDisposable.Dispose()
         {
             Editor.SetDesignSite(null);
-            Shell.Dispose();
-            ZENSANIA.Application.Instance = null;
-            Environment.SetEnvironmentVariable("ZENSANIA_DATA", null);
-            if (Directory.Exists(folder))
-                Directory.Delete(folder, true);
+            Dispose();
         }
 
         private static string Markup(object value)
@@ -230,7 +220,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
                 Get<TabControl>(f, "tabControl").SelectedIndex = 1;
                 Dialog(() => Click(Get<object>(f, "aclEditor"), "addPrivilegerBt"), p =>
                 {
-                    Get<ListView>(p, "listPrivilegers").Items.Cast<ListViewItem>().First(i => i.Text == "mgr").Selected = true;
+                    Get<ListView>(p, "list").Items.Cast<ListViewItem>().First(i => i.Text == "mgr").Selected = true;
                     Ok(p);
                 });
                 Click(f, "okButton");

@@ -45,11 +45,17 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
                 Directory.Delete(folder, true);
         }
 
-        protected T Start<T>(string login) where T : Control, new()
+        /// <summary>As the host does: the application with the shell and a session for the login.</summary>
+        protected void Login(string login)
         {
             Account account = new Account { LoginID = login };
             account.Read();
             ZENSANIA.Application.Instance = new ZENSANIA.Application(Shell, new ZENSANIA.Sessions.Session(account));
+        }
+
+        protected T Start<T>(string login) where T : Control, new()
+        {
+            Login(login);
             T module = new T { Dock = DockStyle.Fill };
             Shell.Controls.Add(module);
             ZENSANIA.Application.Instance.Module = module;

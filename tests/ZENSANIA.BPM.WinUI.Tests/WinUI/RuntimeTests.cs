@@ -54,7 +54,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         public string Description { get { return "plain"; } }
     }
 
-    public class RuntimeTests : IDisposable
+    public class RuntimeTests : ModuleHost
     {
         // 申请 (employee) -> 审批 (manager) -> 完成
         private const string Xoml =
@@ -63,18 +63,14 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             "<StateActivity x:Name=\"审批\"><EventDrivenActivity x:Name=\"审核\"><ns0:WaitApprovalEventActivity x:Name=\"等待审批\" /><SetStateActivity x:Name=\"转完成\" TargetStateName=\"完成\" /></EventDrivenActivity></StateActivity>" +
             "<StateActivity x:Name=\"完成\" /></ns0:MainWorkflowActivity>";
 
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "bpm-runtime-" + Guid.NewGuid().ToString("N"));
-        private readonly Form shell = new Form();
         private readonly IWorkflowRuntime runtime = new WorkflowRuntime();
         private readonly ExpenseAddIn addIn = new ExpenseAddIn();
 
         /// <summary>As the host does: the store, the service, the runtime, the shell and a login.</summary>
         public RuntimeTests()
         {
-            Environment.SetEnvironmentVariable("ZENSANIA_DATA", folder);
             new Account { LoginID = "emp", Name = "员工", Roles = "employee" }.Save();
             new Account { LoginID = "mgr", Name = "经理", Roles = "manager" }.Save();
-            ServiceContainer.AddService<IWorkflowService>(new WorkflowService());
             ServiceContainer.AddService<IWorkflowRuntime>(runtime);
             WFDefineRoot root = new WFDefineRoot { FlowID = ExpenseAddIn.Flow, Name = "报销", InitialState = "申请", CompletedState = "完成", Xoml = Xoml };
             string[] handlers = { "employee", "manager", null };
@@ -91,23 +87,6 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Login("emp");
         }
 
-        public void Dispose()
-        {
-            ZENSANIA.Application.Instance = null;
-            ServiceContainer.AddService<IWorkflowRuntime>(null);
-            shell.Dispose();
-            Environment.SetEnvironmentVariable("ZENSANIA_DATA", null);
-            if (Directory.Exists(folder))
-                Directory.Delete(folder, true);
-        }
-
-        private void Login(string login)
-        {
-            Account account = new Account { LoginID = login };
-            account.Read();
-            ZENSANIA.Application.Instance = new ZENSANIA.Application(shell, new ZENSANIA.Sessions.Session(account));
-        }
-
         /// <summary>Once the comment dialog of that type is open, types the comment and clicks the button.</summary>
         private static void Answer(Type dialog, string button, string comment)
         {
@@ -118,15 +97,10 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
                 if (form == null)
                     return;
                 timer.Dispose();
-                ((TextBox)Field(form, "commentTextBox")).Text = comment;
-                ((Button)Field(form, button)).PerformClick();
+                (Get<TextBox>(form, "commentTextBox")).Text = comment;
+                (Get<Button>(form, button)).PerformClick();
             };
             timer.Start();
-        }
-
-        private static object Field(object target, string name)
-        {
-            return target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         private Guid Create(string text)
@@ -137,7 +111,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             return addIn.InstanceId = created.InstanceId;
         }
 
-        private static WFInstance Instance(Guid id)
+        private static WFInstance Read(Guid id)
         {
             WFInstance instance = new WFInstance { ID = id.ToString() };
             instance.Read();
@@ -152,7 +126,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             WorkflowResult submitted = runtime.Submit(addIn, new ExpenseData { Text = "差旅费" });
             Assert.Null(submitted.Error);
             Assert.Equal(id, submitted.InstanceId);
-            Assert.Equal("审批", Instance(id).State);
+            Assert.Equal("审批", Read(id).State);
             WFRecord record = new DataEntityQuery<WFRecord>().Single();
             Assert.Equal(new[] { "emp", "请审批" }, new[] { record.LoginID, record.Comment });
 
@@ -177,7 +151,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             WorkflowResult rejected = runtime.Approval(addIn, new ExpenseData { Text = "办公用品（退回）" });
             Assert.Null(rejected.Error);
             Assert.False(rejected.IsComplete);
-            Assert.Equal("申请", Instance(id).State);
+            Assert.Equal("申请", Read(id).State);
             Assert.Contains(new DataEntityQuery<WFRecord>().ToList(), r => r.Comment == "金额不符");
 
             Assert.Null(runtime.Save(id, new ExpenseData { Text = "办公用品 200 元" }).Error);
@@ -193,7 +167,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.True(result.Cancel);
             Assert.Null(result.Error);
             Assert.Equal(id, result.InstanceId);
-            Assert.Equal("申请", Instance(id).State);
+            Assert.Equal("申请", Read(id).State);
             Assert.Empty(new DataEntityQuery<WFRecord>());
         }
 
@@ -221,7 +195,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 
             PlainAddIn plain = new PlainAddIn();
             WorkflowHelper.StartAddIn(plain);
-            Assert.Same(shell, plain.Args[0]);
+            Assert.Same(Shell, plain.Args[0]);
             Assert.Equal("emp", ((IAccount)plain.Args[1]).LoginID);
             Assert.Same(ZENSANIA.Application.Instance.Session, plain.Args[2]);
         }

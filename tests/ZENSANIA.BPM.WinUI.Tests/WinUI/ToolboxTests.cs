@@ -24,9 +24,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         [Fact]
         public void AnItemDroppedOnTheViewIsAddedToTheCompositeUnderThePoint()
         {
-            Account account = new Account { LoginID = "alice" };
-            account.Read();
-            ZENSANIA.Application.Instance = new ZENSANIA.Application(Shell, new ZENSANIA.Sessions.Session(account));
+            Login("alice");
             using (WorkflowDesignerForm form = new WorkflowDesignerForm())
             {
                 form.Show();
