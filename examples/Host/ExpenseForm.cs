@@ -54,11 +54,28 @@ namespace BpmHost
             InitializeComponent();
         }
 
+        private Guid instanceId;
+
         /// <summary>
-        /// 当前单据的流程实例ID
+        /// 当前单据的流程实例ID；设为某个实例时载入该实例的数据（宿主打开实例时只设置它）
         /// </summary>
         [WorkflowInstanceId]
-        public Guid InstanceId { get; set; }
+        public Guid InstanceId
+        {
+            get { return instanceId; }
+            set
+            {
+                instanceId = value;
+                if (value == Guid.Empty)
+                    return;
+                WorkflowResult result = Runtime.GetWorkflowDataEntity(value);
+                ExpenseData data = result.DataEntity as ExpenseData ?? new ExpenseData();
+                txtApplicant.Text = data.Applicant;
+                numAmount.Value = data.Amount;
+                txtReason.Text = data.Reason;
+                lblStateValue.Text = result.IsComplete ? "已完成" : "流转中";
+            }
+        }
 
         private IWorkflowRuntime Runtime
         {
@@ -82,13 +99,18 @@ namespace BpmHost
         }
 
         /// <summary>
-        /// Shows the result's error, or the instance's state from the result.
+        /// Shows the result's error, that no instance was handled, or the instance's state from the result.
         /// </summary>
         private bool ShowResult(WorkflowResult result, string done)
         {
             if (result.Error != null)
             {
                 MessageBox.Show(this, "操作失败：" + result.Error.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
+            }
+            if (result.InstanceId == Guid.Empty)
+            {
+                MessageBox.Show(this, "没有流程实例，未做任何处理。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
             if (result.Cancel)
@@ -122,10 +144,6 @@ namespace BpmHost
             if (instance == null)
                 return;
             InstanceId = new Guid(instance.ID);
-            ExpenseData data = Runtime.GetWorkflowDataEntity(InstanceId).DataEntity as ExpenseData ?? new ExpenseData();
-            txtApplicant.Text = data.Applicant;
-            numAmount.Value = data.Amount;
-            txtReason.Text = data.Reason;
             lblStateValue.Text = instance.State;
         }
 

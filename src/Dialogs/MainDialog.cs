@@ -90,6 +90,7 @@ namespace Dialogs
 			okButton.TabIndex = 3;
 			SetText(okButton, Localization.ResourceStrings.rMt7aO7dMR(21584));
 			okButton.UseVisualStyleBackColor = true;
+			SetDialogResult(okButton, DialogResult.OK);
 			AddControl(GetControls(contentPanel), workflowExecuteControl);
 			contentPanel.Dock = DockStyle.Fill;
 			SetLocation(contentPanel, new global::System.Drawing.Point(0, 0));

@@ -1,5 +1,6 @@
 namespace Session
 {
+    using SessionAccess;
     using WorkflowDesigner4;
     using ZENSANIA.BPM.Activities;
     using ZENSANIA.BPM.BLL;
@@ -186,27 +187,29 @@ namespace Session
         }
 
         /// <summary>
-        /// A new workflow works on a fresh definition: new FlowID, enabled, unpublished, with no
-        /// states, permissions or variables.
+        /// A new workflow works on a fresh definition: new FlowID, created by the current login,
+        /// enabled, unpublished, with no states, permissions or variables.
         /// </summary>
         internal void NewDefinition()
         {
-            Define = new WFDefine { FlowID = Guid.NewGuid().ToString(), FCTime = DateTime.Now, LMTime = DateTime.Now, PublishTime = DateTime.Now, StartTime = DateTime.Today, EndTime = DateTime.Today.AddYears(1) };
+            Define = new WFDefine { FlowID = Guid.NewGuid().ToString(), Creator = SessionAccessor.Account.LoginID, FCTime = DateTime.Now, LMTime = DateTime.Now, PublishTime = DateTime.Now, StartTime = DateTime.Today, EndTime = DateTime.Today.AddYears(1) };
             states = new List<WFState>();
             permissions = new List<ACL>();
             vds = new VariableDefine();
         }
 
         /// <summary>
-        /// The definition to save: the designer is flushed and its markup, rules and layout, the
-        /// root's initial and completed states, and the states, permissions and variables are
-        /// copied into a WFDefineRoot. Null without a definition or a design site.
+        /// The definition to save: the designer is flushed, the states and permissions are synced
+        /// with the canvas, and its markup, rules and layout, the root's initial and completed
+        /// states, and the states, permissions and variables are copied into a WFDefineRoot. Null
+        /// without a definition or a design site.
         /// </summary>
         public WFDefineRoot GetDefinitionRoot()
         {
             if (Define == null || designSite == null)
                 return null;
             designSite.ReloadFromLoader();
+            SyncStatesAndPermissions();
             Define.Xoml = designSite.GetSourceText();
             Define.Rules = designSite.GetResourceFile();
             Define.Layout = designSite.GetResourceName();

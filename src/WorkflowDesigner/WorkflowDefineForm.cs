@@ -219,12 +219,12 @@ namespace WorkflowDesigner
             if (this.chkIsPublish.Checked)
             {
                 this.GetWorkflowDefine().IsPublish = 1;
-                this.GetWorkflowDefine().Publisher = string.Empty;
+                this.GetWorkflowDefine().Publisher = SessionAccessor.Account.LoginID;
             }
             else
             {
                 this.GetWorkflowDefine().IsPublish = 0;
-                this.GetWorkflowDefine().Publisher = SessionAccessor.Account.LoginID;
+                this.GetWorkflowDefine().Publisher = string.Empty;
             }
 
             // The access-rights edits must be merged before the dialog closes, or they are lost.

@@ -46,8 +46,9 @@ namespace WorkflowSearchUi
 				InitialState = f.InitialState,
 				CompletedState = f.CompletedState
 			}).ToList<WFDefine>();
-			// A reload replaces the rows, so selection must be re-established before the select
-			// button is enabled again.
+			// A reload replaces the rows and the grid selects the first by itself, so that
+			// selection is cleared: a click on a row enables the select button again.
+			dgList.ClearSelection();
 			selectButton.Enabled = false;
 		}
 

@@ -43,7 +43,9 @@ namespace iQtQuFG9nCS8HP8Ugx
             Type type = reference == null ? null : reference.ResolveType();
             if (type == null)
                 return null;
-            ToolboxItem item = new ToolboxItem(type);
+            // The activity's own toolbox item, as IfElse's, creates it.
+            ToolboxItemAttribute attribute = (ToolboxItemAttribute)TypeDescriptor.GetAttributes(type)[typeof(ToolboxItemAttribute)];
+            ToolboxItem item = (ToolboxItem)Activator.CreateInstance(attribute.ToolboxItemType ?? typeof(ToolboxItem), type);
             item.DisplayName = reference.Name;
             return item;
         }

@@ -1,6 +1,10 @@
 // Stand-in for the activities of Windows Workflow Foundation 3 (System.Workflow.Activities): the state
 // machine root, states, set-state, event-driven and state-initialization sequences, if/else, while,
-// parallel, sequence and delay. Plain data holders; nothing runs them here.
+// parallel, sequence and delay. Plain data holders; nothing runs them here. The IfElse toolbox item
+// adds the IfElse with two branches.
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing.Design;
 using System.Workflow.ComponentModel;
 
 namespace System.Workflow.Activities
@@ -41,10 +45,30 @@ namespace System.Workflow.Activities
 
     public sealed class StateInitializationActivity : SequenceActivity { }
 
+    [ToolboxItem(typeof(IfElseToolboxItem))]
     public sealed class IfElseActivity : CompositeActivity
     {
         public IfElseActivity() { }
         public IfElseActivity(string name) : base(name) { }
+    }
+
+    /// <summary>Creates an IfElse holding two branches; the branches join the host before the IfElse.</summary>
+    public class IfElseToolboxItem : ToolboxItem
+    {
+        public IfElseToolboxItem(Type type) : base(type) { }
+
+        protected override IComponent[] CreateComponentsCore(IDesignerHost host)
+        {
+            IfElseActivity ifElse = new IfElseActivity();
+            for (int i = 0; i < 2; i++)
+            {
+                IfElseBranchActivity branch = new IfElseBranchActivity();
+                ifElse.Activities.Add(branch);
+                host.Container.Add(branch);
+            }
+            host.Container.Add(ifElse);
+            return new IComponent[] { ifElse };
+        }
     }
 
     public sealed class IfElseBranchActivity : SequenceActivity

@@ -1,7 +1,7 @@
 // Stand-in for the workflow view of Windows Workflow Foundation 3 (System.Workflow.ComponentModel.Design.WorkflowView)
 // and its print document: draws the activity tree as plain nested boxes with names, selects through
 // ISelectionService, opens the context menu through IMenuCommandService, zooms, scrolls, prints, saves an
-// image, takes toolbox items dropped on it, and carries the view and edit commands (zoom, show all, pan,
+// image, takes toolbox items dropped on it, re-points the references to a renamed state, and carries the view and edit commands (zoom, show all, pan,
 // expand / collapse, cut / copy / paste / delete) on the designer's IMenuCommandService.
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,6 +13,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
+using System.Workflow.Activities;
 using System.Workflow.ComponentModel.Serialization;
 using System.Xml;
 
@@ -58,7 +59,7 @@ namespace System.Workflow.ComponentModel.Design
             change.ComponentAdded += new ComponentEventHandler(OnComponentAdded);
             change.ComponentRemoved += new ComponentEventHandler(OnComponentRemoved);
             change.ComponentChanged += delegate { PerformLayoutOfActivities(); Invalidate(); };
-            change.ComponentRename += delegate { PerformLayoutOfActivities(); Invalidate(); };
+            change.ComponentRename += new ComponentRenameEventHandler(OnComponentRename);
             Selection.SelectionChanged += delegate { Invalidate(); };
             AddCommands();
             PerformLayoutOfActivities();
@@ -304,6 +305,24 @@ namespace System.Workflow.ComponentModel.Design
         {
             Activity a = e.Component as Activity;
             if (a != null) { bounds.Remove(a); collapsed.Remove(a); }
+            Invalidate();
+        }
+
+        /// <summary>A renamed state's set-state targets and the root's initial and completed state names take the new name.</summary>
+        private void OnComponentRename(object sender, ComponentRenameEventArgs e)
+        {
+            StateMachineWorkflowActivity machine = RootActivity as StateMachineWorkflowActivity;
+            if (e.Component is StateActivity && machine != null && e.Component != machine)
+            {
+                foreach (Activity a in Activity.Tree(machine))
+                {
+                    SetStateActivity set = a as SetStateActivity;
+                    if (set != null && set.TargetStateName == e.OldName) set.TargetStateName = e.NewName;
+                }
+                if (machine.InitialStateName == e.OldName) machine.InitialStateName = e.NewName;
+                if (machine.CompletedStateName == e.OldName) machine.CompletedStateName = e.NewName;
+            }
+            PerformLayoutOfActivities();
             Invalidate();
         }
         #endregion

@@ -313,7 +313,8 @@ namespace ZENSANIA.BPM.BLL
         }
 
         /// <summary>
-        /// 判断登录名能否处理实例：实例当前状态（按名称）的 ACL 含该登录名（PType 2）或其账户行 Roles 列中逗号分隔的某个角色（PType 1）。
+        /// 判断登录名能否处理实例：实例当前状态（按名称）的 ACL 含该登录名（PType 2）或其账户行 Roles 列中逗号分隔的某个角色（PType 1）；
+        /// 处于流程初始状态的实例只由其创建人处理。
         /// </summary>
         private static Func<WFInstance, bool> HandlerTest(string loginID)
         {
@@ -322,10 +323,12 @@ namespace ZENSANIA.BPM.BLL
             List<string> roles = (account.Roles ?? string.Empty).Split(',').Select(r => r.Trim()).Where(r => r.Length > 0).ToList();
             List<WFState> states = new DataEntityQuery<WFState>().ToList();
             List<ACL> acls = new DataEntityQuery<ACL>().ToList();
+            List<WFDefine> defines = new DataEntityQuery<WFDefine>().ToList();
             return instance =>
             {
                 WFState state = states.FirstOrDefault(s => s.FlowID == instance.FlowID && s.Name == instance.State);
-                return state != null && acls.Any(a => a.PObject == state.ID
+                bool initial = defines.Any(d => d.FlowID == instance.FlowID && d.InitialState == instance.State);
+                return state != null && (!initial || instance.Creator == loginID) && acls.Any(a => a.PObject == state.ID
                     && ((a.PType == PTypeAccount && a.Privileger == loginID) || (a.PType == PTypeRole && roles.Contains(a.Privileger))));
             };
         }

@@ -138,6 +138,9 @@ namespace ZENSANIA.BPM.WinUI.Tests.Model
             Assert.NotNull(service.Submit(id, "carol", "x").Error);
             Assert.NotNull(service.Approval(id, "bob", true, "x").Error);
             Assert.Equal("Draft", Instance(id).State);
+            // In the initial state only the creator handles it, not alice with Draft's right.
+            Guid carols = service.CreateWorkflow(new Guid(root.FlowID), null, "carol").InstanceId;
+            Assert.NotNull(service.Submit(carols, "alice", "x").Error);
             Assert.Empty(new DataEntityQuery<WFRecord>());
         }
 

@@ -91,6 +91,9 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.Same(Root, state.Parent);
             Activity terminate = AddFromToolbox(typeof(TerminateActivity));
             Assert.Same(state, terminate.Parent);
+            IfElseActivity ifElse = (IfElseActivity)AddFromToolbox(typeof(IfElseActivity));
+            Assert.Same(state, ifElse.Parent);
+            Assert.Equal(2, ifElse.Activities.OfType<IfElseBranchActivity>().Count(b => Host.Container.Components[b.Name] == b));
             Assert.Equal(new[] { state.Name }, Editor.GetStates().Select(s => s.Name));
 
             TypeDescriptor.GetProperties(state)["Name"].SetValue(state, "审批");
@@ -277,6 +280,9 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Activity done = AddFromToolbox(typeof(StateActivity));
             Select(Root);
             Activity check = AddFromToolbox(typeof(StateActivity));
+            Select(Root);
+            AddFromToolbox(typeof(StateActivity));
+            Menu("deleteFileMenuItem");
             Editor.GetPermissions().Add(new ACL { PObject = StateOf(draft).ID, Privileger = "alice", PType = 2 });
             StateOf(check).AddLimit = 1;
             Root.CompletedStateName = done.Name;
@@ -310,7 +316,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 
             Activity state = Root.Activities[1];
             TypeDescriptor.GetProperties(state)["Name"].SetValue(state, "复核");
-            ((SetStateActivity)Host.Container.Components["DraftSet"]).TargetStateName = "复核";
+            Assert.Equal("复核", ((SetStateActivity)Host.Container.Components["DraftSet"]).TargetStateName);
             Assert.Empty(Answer(Save));
             WFDefineRoot stored = Service.GetWFDefineRoot(new Guid(flowID));
             Assert.Equal(check.ID, stored.States.Single(s => s.Name == "复核").ID);

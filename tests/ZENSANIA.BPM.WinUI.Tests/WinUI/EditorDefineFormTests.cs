@@ -48,7 +48,8 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
                 Click(f, "btnPreview");
             });
             WFDefine define = Editor.Definition;
-            Assert.Equal(new[] { "请假流程", "请假模块", Entity, "请假模块", "alice" }, new[] { define.Name, define.Module, define.DataType, define.SilverModule, define.Publisher });
+            // Unpublished: no publisher; the new definition's creator is the login.
+            Assert.Equal(new[] { "请假流程", "请假模块", Entity, "请假模块", "alice", "" }, new[] { define.Name, define.Module, define.DataType, define.SilverModule, define.Creator, define.Publisher });
             Assert.Equal("6f0c8d4e-2b1a-4c5d-9e7f-0a1b2c3d4e5f", define.FlowID);
             Assert.Contains(Editor.GetPermissions(), a => a.PObject == define.FlowID && a.Privileger == "mgr");
             Assert.Equal("请假说明", Find("Flow").Description);

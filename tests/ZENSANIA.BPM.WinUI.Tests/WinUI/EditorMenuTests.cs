@@ -230,6 +230,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.Equal(2, state.AddLimit);
             Assert.Contains(Editor.GetPermissions(), a => a.PObject == "S1" && a.Privileger == "mgr" && a.PType == 1);
             Assert.IsType<StateActivity>(Find("Edit"));
+            Assert.Equal("Edit", ((MainWorkflowActivity)Editor.GetActivity()).InitialStateName);
         }
 
         [Fact]

@@ -187,14 +187,15 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             dialog.DialogResult = DialogResult.Cancel;
         }
 
-        /// <summary>Picks the workflow named in the search dialog the way a user does: type, select the row, OK.</summary>
+        /// <summary>Picks the workflow named in the search dialog the way a user does: type, click the (only) listed row, OK.</summary>
         internal static Action<Form> Pick(string name)
         {
             return dialog =>
             {
                 WorkflowSearchUi.WorkflowSearchForm search = (WorkflowSearchUi.WorkflowSearchForm)dialog;
                 search.txtSearch.Text = name;
-                Select(Get<DataGridView>(search, "dgList"), 0);
+                Get<DataGridView>(search, "dgList").Rows[0].Selected = true;
+                Assert.True(search.selectButton.Enabled);
                 search.selectButton.PerformClick();
             };
         }
