@@ -163,7 +163,7 @@ namespace BpmHost
         private bool Create(string done)
         {
             WorkflowResult created = Runtime.CreateWorkflow(this, GetData());
-            InstanceId = created.InstanceId;
+            instanceId = created.InstanceId;
             return ShowResult(created, done);
         }
 

@@ -1,178 +1,36 @@
-using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Workflow.ComponentModel;
-using Validation;
+using ActivityEditor;
 
 namespace TerminateActivityEditor
 {
 	/// <summary>
 	/// Edits a TerminateActivity's name, description and error text; set Activity before showing.
 	/// </summary>
-	internal class TerminateActivityDialog : Form
+	internal class TerminateActivityDialog : ActivityDialog<TerminateActivity>
 	{
-		private IContainer components;
+		private readonly TextBox errorTextBox;
 
-		private TabControl tabControl;
-
-		private TabPage generalTabPage;
-
-		private Button okButton;
-
-		private Button cancelButton;
-
-		private TextBox descriptionTextBox;
-
-		private TextBox nameTextBox;
-
-		private TextBox errorTextBox;
-
-		private Label descriptionLabel;
-
-		private Label nameLabel;
-
-		private Label errorLabel;
-
-		private string originalName;
-
-		private TerminateActivity activity;
-
-		public TerminateActivityDialog()
+		public TerminateActivityDialog() : this(new TextBox { Name = "errorTextBox", Multiline = true, ScrollBars = ScrollBars.Vertical, Size = new Size(376, 100) })
 		{
-			InitializeComponent();
 		}
 
-		protected override void Dispose(bool disposing)
+		private TerminateActivityDialog(TextBox errorTextBox) : base("TerminateActivityDialog", "终止属性", 59, "错误(&E)：", errorTextBox)
 		{
-			if (disposing && components != null)
-			{
-				components.Dispose();
-			}
-			base.Dispose(disposing);
-		}
-
-		private void InitializeComponent()
-		{
-			tabControl = new TabControl();
-			generalTabPage = new TabPage();
-			descriptionTextBox = new TextBox();
-			nameTextBox = new TextBox();
-			errorTextBox = new TextBox();
-			descriptionLabel = new Label();
-			nameLabel = new Label();
-			errorLabel = new Label();
-			okButton = new Button();
-			cancelButton = new Button();
-			tabControl.SuspendLayout();
-			generalTabPage.SuspendLayout();
-			base.SuspendLayout();
-			tabControl.Controls.Add(generalTabPage);
-			tabControl.Location = new Point(12, 13);
-			tabControl.Name = "tabControl";
-			tabControl.SelectedIndex = 0;
-			tabControl.Size = new Size(458, 312);
-			tabControl.TabIndex = 0;
-			generalTabPage.Controls.Add(errorTextBox);
-			generalTabPage.Controls.Add(descriptionTextBox);
-			generalTabPage.Controls.Add(nameTextBox);
-			generalTabPage.Controls.Add(errorLabel);
-			generalTabPage.Controls.Add(descriptionLabel);
-			generalTabPage.Controls.Add(nameLabel);
-			generalTabPage.Location = new Point(4, 22);
-			generalTabPage.Name = "generalTabPage";
-			generalTabPage.Padding = new Padding(3);
-			generalTabPage.Size = new Size(450, 286);
-			generalTabPage.TabIndex = 0;
-			generalTabPage.Text = "常规";
-			generalTabPage.UseVisualStyleBackColor = true;
-			nameTextBox.Location = new Point(67, 24);
-			nameTextBox.Name = "nameTextBox";
-			nameTextBox.Size = new Size(376, 21);
-			nameTextBox.TabIndex = 17;
-			descriptionTextBox.Location = new Point(67, 65);
-			descriptionTextBox.Name = "descriptionTextBox";
-			descriptionTextBox.Size = new Size(376, 21);
-			descriptionTextBox.TabIndex = 19;
-			descriptionTextBox.TextChanged += new EventHandler(OnDescriptionTextChanged);
-			errorTextBox.Location = new Point(67, 106);
-			errorTextBox.Multiline = true;
-			errorTextBox.Name = "errorTextBox";
-			errorTextBox.ScrollBars = ScrollBars.Vertical;
-			errorTextBox.Size = new Size(376, 100);
-			errorTextBox.TabIndex = 21;
-			nameLabel.AutoSize = true;
-			nameLabel.Location = new Point(10, 28);
-			nameLabel.Name = "nameLabel";
-			nameLabel.Size = new Size(59, 12);
-			nameLabel.TabIndex = 16;
-			nameLabel.Text = "名称(&N)：";
-			nameLabel.TextAlign = ContentAlignment.MiddleLeft;
-			descriptionLabel.AutoSize = true;
-			descriptionLabel.Location = new Point(10, 69);
-			descriptionLabel.Name = "descriptionLabel";
-			descriptionLabel.Size = new Size(59, 12);
-			descriptionLabel.TabIndex = 18;
-			descriptionLabel.Text = "描述(&D)：";
-			descriptionLabel.TextAlign = ContentAlignment.MiddleLeft;
-			errorLabel.AutoSize = true;
-			errorLabel.Location = new Point(10, 110);
-			errorLabel.Name = "errorLabel";
-			errorLabel.Size = new Size(59, 12);
-			errorLabel.TabIndex = 20;
-			errorLabel.Text = "错误(&E)：";
-			errorLabel.TextAlign = ContentAlignment.MiddleLeft;
-			okButton.Location = new Point(292, 331);
-			okButton.Name = "okButton";
-			okButton.Size = new Size(75, 24);
-			okButton.TabIndex = 1;
-			okButton.Text = "确定(&O)";
-			okButton.UseVisualStyleBackColor = true;
-			okButton.Click += new EventHandler(OnOkButtonClick);
-			cancelButton.DialogResult = DialogResult.Cancel;
-			cancelButton.Location = new Point(391, 331);
-			cancelButton.Name = "cancelButton";
-			cancelButton.Size = new Size(75, 24);
-			cancelButton.TabIndex = 2;
-			cancelButton.Text = "取消(&C)";
-			cancelButton.UseVisualStyleBackColor = true;
-			AutoScaleDimensions = new SizeF(6f, 12f);
-			AutoScaleMode = AutoScaleMode.Font;
-			CancelButton = cancelButton;
-			base.ClientSize = new Size(476, 362);
-			base.Controls.Add(cancelButton);
-			base.Controls.Add(okButton);
-			base.Controls.Add(tabControl);
-			FormBorderStyle = FormBorderStyle.FixedSingle;
-			base.MaximizeBox = false;
-			base.MinimizeBox = false;
-			base.Name = "TerminateActivityDialog";
-			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.CenterParent;
-			Text = "终止属性";
-			tabControl.ResumeLayout(false);
-			generalTabPage.ResumeLayout(false);
-			generalTabPage.PerformLayout();
-			base.ResumeLayout(false);
+			this.errorTextBox = errorTextBox;
 		}
 
 		public TerminateActivity Activity
 		{
 			get
 			{
-				return activity;
+				return GetActivity();
 			}
 			set
 			{
-				activity = value;
-				if (value == null)
-				{
-					return;
-				}
-				originalName = value.Name;
-				nameTextBox.Text = value.Name;
-				descriptionTextBox.Text = value.Description;
-				errorTextBox.Text = value.Error;
+				if (ShowActivity(value))
+					errorTextBox.Text = value.Error;
 			}
 		}
 
@@ -181,23 +39,13 @@ namespace TerminateActivityEditor
 		/// </summary>
 		public bool IsNameChanged()
 		{
-			return this.originalName != this.nameTextBox.Text.Trim();
+			return HasNameChanged();
 		}
 
-		private void OnDescriptionTextChanged(object sender, EventArgs e)
+		protected override bool StoreFields(string name)
 		{
-			this.Activity.Description = this.descriptionTextBox.Text;
-		}
-
-		private void OnOkButtonClick(object sender, EventArgs e)
-		{
-			string text = AdvUtil.CheckActivityName(this, this.tabControl, this.nameTextBox, this.originalName);
-			if (text == null)
-				return;
 			this.Activity.Error = this.errorTextBox.Text;
-			this.Activity.Name = text;
-			base.DialogResult = DialogResult.OK;
-			base.Close();
+			return true;
 		}
 	}
 }

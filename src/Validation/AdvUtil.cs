@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 using System.Workflow.ComponentModel.Design;
 using System.Workflow.ComponentModel;
 using System.Reflection;
-using System.Windows.Forms;
 using Session;
 using System.Workflow.Activities;
 
@@ -129,25 +128,6 @@ namespace Validation
             // The comparison is ordinal and case-sensitive, and the root workflow's name is not in
             // the list, so it is not counted as taken.
             return !names.Contains(name);
-        }
-
-        /// <summary>
-        /// The activity editors' name check on OK: the trimmed name is required and, when it
-        /// differs from originalName, unique. A refusal shows its message, selects the first tab,
-        /// focuses the name box and gives null; otherwise the trimmed name is returned.
-        /// </summary>
-        internal static string CheckActivityName(Form owner, TabControl tabControl, TextBox nameTextBox, string originalName)
-        {
-            string text = nameTextBox.Text.Trim();
-            bool empty = text == string.Empty;
-            if (!empty && (originalName == text || IsActivityNameUnique(text)))
-                return text;
-            MessageBox.Show(owner, empty ? "名称不允许为空。" : string.Format("名称 [{0}] 已经存在。", text), "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-            tabControl.SelectedIndex = 0;
-            if (!empty)
-                nameTextBox.SelectAll();
-            nameTextBox.Focus();
-            return null;
         }
     }
 }
