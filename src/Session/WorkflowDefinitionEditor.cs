@@ -153,10 +153,10 @@ namespace Session
         }
 
         /// <summary>
-        /// Removes states whose names are no longer state activity names, together with the ACL
-        /// entries whose PObject matches the removed state's ID, then adds a state for each name
-        /// that has none. Removal runs first so the ACL lookup still sees the IDs of the states
-        /// being dropped.
+        /// Removes states whose names are no longer state activity names, and each later state whose
+        /// name an earlier one already has, together with the ACL entries whose PObject matches the
+        /// removed state's ID, then adds a state for each name that has none. Removal runs first so
+        /// the ACL lookup still sees the IDs of the states being dropped.
         /// </summary>
         internal void SyncStatesAndPermissions()
         {
@@ -164,7 +164,7 @@ namespace Session
 
             // ToList takes a snapshot so states can be removed inside the loop without changing
             // the sequence being enumerated.
-            var removed = states.Where(a => !keepIDs.Contains(a.Name)).ToList();
+            var removed = states.Where((a, i) => !keepIDs.Contains(a.Name) || states.Take(i).Any(b => b.Name == a.Name)).ToList();
 
             foreach (var item in removed)
             {

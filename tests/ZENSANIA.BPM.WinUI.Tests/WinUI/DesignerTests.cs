@@ -218,6 +218,10 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         public void SaveAsAndOpenAnXmlFile()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            // Mono's file dialog spins when the last folder it remembers (~/.mono/mwf_config) is gone.
+            Type config = typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig");
+            if (config != null)
+                config.GetMethod("RemoveClassValue", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, new object[] { "FileDialog", "LastFolder" });
             NewWorkflow();
             TypeDescriptor.GetProperties(AddFromToolbox(typeof(StateActivity)))["Name"].SetValue(Root.Activities[0], "草稿");
             Answer(() => Menu("saveAsMenuItem"), FileName(path));
@@ -283,7 +287,12 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Select(Root);
             AddFromToolbox(typeof(StateActivity));
             Menu("deleteFileMenuItem");
-            Editor.GetPermissions().Add(new ACL { PObject = StateOf(draft).ID, Privileger = "alice", PType = 2 });
+            string draftID = StateOf(draft).ID;
+            Editor.GetPermissions().Add(new ACL { PObject = draftID, Privileger = "alice", PType = 2 });
+            Select(draft);
+            Menu("cutFileMenuItem");
+            Select(Root);
+            Menu("pasteFileMenuItem");
             StateOf(check).AddLimit = 1;
             Root.CompletedStateName = done.Name;
             Assert.IsType<ErrorReporting.ErrorDialog>(Answer(Save, Cancel).Single());
@@ -298,6 +307,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.Equal(done.Name, stored.CompletedState);
             Assert.Equal(3, stored.States.Count);
             Assert.Equal(2, stored.Permissions.Count);
+            Assert.Equal(draftID, stored.States.Single(s => s.Name == draft.Name).ID);
             Assert.Contains(check.Name, stored.Xoml);
             Assert.NotEmpty(stored.Photo);
         }
