@@ -119,6 +119,7 @@ namespace AclPrivilegeEditor
 	                }
 	            }
 	        }
+	        privilegerSelector.Dispose();
 	    }
 
 	    private void removeBt_Click(object sender, EventArgs e)

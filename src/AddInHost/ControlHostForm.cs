@@ -86,6 +86,7 @@ namespace AddInHost
                 // a window whose add-in is already running.
                 ZENSANIA.Application.Instance.AddInClosing += new ZENSANIA.Modularization.AddInEventHandler(this.OnAddInClosing);
             }
+            base.OnLoad(e);
         }
 
         protected override void OnClosed(EventArgs e)

@@ -55,7 +55,6 @@ namespace NameCreation
                     // the numbering of their base type.
                     if (component != null && component.GetType() == dataType)
                     {
-                        count = count + 1;
                         // Each component in the container is expected to be sited, because Site is
                         // dereferenced without a check.
                         string siteName = component.Site.Name;
@@ -66,8 +65,9 @@ namespace NameCreation
                             {
                                 // The part after the type name must parse as an int. Names such as
                                 // "Button" (empty suffix) or "ButtonA" throw here, are traced, and
-                                // take no part in lowest or highest.
+                                // take no part in count, lowest or highest.
                                 int number = int.Parse(siteName.Substring(dataType.Name.Length));
+                                count = count + 1;
                                 if (number < lowest)
                                 {
                                     lowest = number;
@@ -85,7 +85,7 @@ namespace NameCreation
                     }
                 }
 
-                // Now we've found all components with a matching type.  If we found at least one,
+                // Now we've found all numbered components of the type.  If we found at least one,
                 // the new name is the component's type name followed by one less than our lowest
                 // number, or, when that is not above zero, one more than our highest number.
                 if (count == 0)

@@ -126,9 +126,9 @@ namespace RuleConditionEditor {
                 }
                 else {
                     // The stored name no longer matches any loaded condition, so the reference is
-                    // dropped and the step's Condition is cleared; the name text box still shows
-                    // the stale name.
+                    // dropped, the step's Condition is cleared and both text boxes are emptied.
                     this.conditionReference = null;
+                    this.conditionNameTextBox.Text = this.expressionTextBox.Text = string.Empty;
                     if ((this.activity is IfElseBranchActivity)) {
                         (this.activity as IfElseBranchActivity).Condition = null;
                     }
@@ -164,6 +164,7 @@ namespace RuleConditionEditor {
                     this.ShowCondition();
                 }
             }
+            dialog.Dispose();
         }
     }
 }

@@ -463,6 +463,7 @@ namespace RuleConditionEditor2
 
                     // Display the modified condition
                     this.UpdateConditionItem(newCondition, item);
+                    this.OnSelectedIndexChanged(this, EventArgs.Empty);
 
                     // notify the designer that something changed
                     this.MarkComponentAsChanged();

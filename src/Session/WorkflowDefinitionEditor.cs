@@ -123,7 +123,7 @@ namespace Session
             var service = ServiceContainer.GetService<IWorkflowService>();
 
             // FlowID must be a GUID string, or the Guid constructor throws. When the service
-            // returns null, the previous states, permissions and variables stay in place.
+            // returns null, the definition starts with no states, permissions or variables.
             var root = service.GetWFDefineRoot(new Guid(Definition.FlowID));
             if (root != null)
             {
@@ -131,11 +131,17 @@ namespace Session
                 permissions = root.Permissions;
                 vds = SerializeHelper.DeserializeXml<VariableDefine>(root.Variables);
             }
+            else
+            {
+                states = new List<WFState>();
+                permissions = new List<ACL>();
+                vds = new VariableDefine();
+            }
         }
 
         /// <summary>
-        /// Matches by activity name only. When there is no match, the new state has a fresh ID but
-        /// no Name or FlowID, so a second call for the same activity adds another state.
+        /// Matches by activity name only. When there is no match, a state with a fresh ID, the
+        /// activity's name and the definition's FlowID is added, so a second call finds it.
         /// </summary>
         internal WFState FindStateForActivity(Activity ac)
         {
@@ -145,7 +151,7 @@ namespace Session
 
             if (state == null)
             {
-                state = new WFState { ID = Guid.NewGuid().ToString() };
+                state = new WFState { FlowID = Definition.FlowID, ID = Guid.NewGuid().ToString(), Name = activity.Name };
                 GetStates().Add(state);
             }
 

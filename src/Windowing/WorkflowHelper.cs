@@ -80,9 +80,11 @@ namespace Windowing
 				return;
 			}
 
-			// Non-visual forms receive the instance id through a marked property rather than being
+			// Non-visual forms receive the instance id through a marked property and are then
 			// started.
-			SetInstanceId(CreateInstance(type), editable, new Guid(instance.ID));
+			object addIn = CreateInstance(type);
+			SetInstanceId(addIn, editable, new Guid(instance.ID));
+			StartAddIn(addIn);
 		}
 
 		internal static void StartAddIn(object addIn)

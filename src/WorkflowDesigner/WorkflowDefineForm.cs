@@ -25,6 +25,7 @@ namespace WorkflowDesigner
         protected override void OnLoad(EventArgs e)
         {
             this.designerShell.LoadConditions();
+            base.OnLoad(e);
         }
         /// <summary>
         /// Returns null when DataEntity is unset or is not a WFDefine.

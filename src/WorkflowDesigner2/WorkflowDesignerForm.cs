@@ -134,6 +134,7 @@ namespace WorkflowDesigner2
                 DesignerControl.SaveWorkflow();
             }
             PlaceToolbox();
+            base.OnLoad(e);
         }
 
         public WFDefine GetDefinition()
@@ -193,9 +194,9 @@ namespace WorkflowDesigner2
                     break;
                 }
             }
-            // Xoml, rules and layout are set in this order, and the shared editor gets the
-            // definition only after the designer holds them.
-            DesignerControl.SetSourceText(GetDefinition().Xoml);
+            // Xoml (as left after the removals above), rules and layout are set in this order, and
+            // the shared editor gets the definition only after the designer holds them.
+            DesignerControl.SetSourceText(doc.OuterXml);
             DesignerControl.SetResourceFile(GetDefinition().Rules);
             DesignerControl.SetResourceName(GetDefinition().Layout);
             WorkflowDefinitionEditor.GetInstance().Definition = GetDefinition();

@@ -387,10 +387,10 @@ namespace WorkflowDesigner4
                     designer.AcCmGCPiKv(fileName);
                 // Flushed before the resource values are read so they match the designer.
                 designer.Flush();
+                m_ResourceName = designer.k8CmdrHFhB();
+                m_ResourceFile = designer.qCom9utEXi();
+                m_SourceText = designer.h8umBxIyWT();
             }
-            m_ResourceName = designer.k8CmdrHFhB();
-            m_ResourceFile = designer.qCom9utEXi();
-            m_SourceText = designer.h8umBxIyWT();
             int pathLength = WorkflowFilePath.Length;
         }
 

@@ -120,9 +120,9 @@ namespace WorkflowDesignerMenus
                 WorkflowDesigner.WorkflowDefineForm workflowForm = new WorkflowDesigner.WorkflowDefineForm();
                 workflowForm.Workflow = activity as MainWorkflowActivity;
                 workflowForm.DataEntity = WorkflowDefinitionEditor.GetInstance().Definition;
-                // The diagram is refreshed only when the dialog returns OK and the dialog reports
-                // a change; a cancelled dialog leaves the view untouched.
-                if (workflowForm.ShowDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite().ParentForm) == DialogResult.OK && workflowForm.IsEditLocked())
+                // The diagram is refreshed only when the dialog returns OK and its edits are not
+                // locked; a cancelled dialog leaves the view untouched.
+                if (workflowForm.ShowDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite().ParentForm) == DialogResult.OK && !workflowForm.IsEditLocked())
                 {
                     RefreshActivity(activity, false);
                 }

@@ -20,7 +20,7 @@ namespace WorkflowRules
 
 		/// <summary>
 		/// Returns the rules already attached to the activity; otherwise loads them from the rules
-		/// file or the design site, then attaches the result.
+		/// file or the design site, then attaches the result unless the rules file failed to read.
 		/// </summary>
 		private static RuleDefinitions ReadRuleDefinitions(IServiceProvider c, DependencyObject e)
 		{
@@ -65,9 +65,9 @@ namespace WorkflowRules
 					}
 					catch (Exception)
 					{
-						// Any read or parse failure is swallowed and replaced by an empty rule
-						// set, so the designer still opens.
-						ruleDefinitions = new RuleDefinitions();
+						// A read or parse failure gives an empty rule set that is not attached,
+						// so the designer still opens and no later save overwrites the file.
+						return new RuleDefinitions();
 					}
 				}
 				else

@@ -221,11 +221,15 @@ namespace ZENSANIA.BPM.BLL
         /// </summary>
         public IList<WFInstance> GetDoWorkflows(string loginID, string flowID, DateTime startTime, DateTime endTime, int isComplete)
         {
-            Dictionary<string, DateTime> lastDeal = new DataEntityQuery<WFRecord>().Where(r => r.LoginID == loginID).ToList()
-                .GroupBy(r => r.InstanceID).ToDictionary(g => g.Key, g => g.Max(r => r.DealTime));
+            Dictionary<string, WFRecord> lastDeal = new DataEntityQuery<WFRecord>().Where(r => r.LoginID == loginID).ToList()
+                .GroupBy(r => r.InstanceID).ToDictionary(g => g.Key, g => g.OrderBy(r => r.DealTime).Last());
             List<WFInstance> list = Instances(flowID, startTime, endTime).Where(i => lastDeal.ContainsKey(i.ID) && i.IsComplete == (isComplete == 1)).ToList();
             foreach (WFInstance instance in list)
-                instance.ProcessTime = lastDeal[instance.ID];
+            {
+                instance.ProcessTime = lastDeal[instance.ID].DealTime;
+                instance.Instruction = lastDeal[instance.ID].Comment;
+                instance.ProcessID = lastDeal[instance.ID].ID;
+            }
             return list;
         }
 

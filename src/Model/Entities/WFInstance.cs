@@ -31,8 +31,12 @@ namespace ZENSANIA.BPM.Entities
         public string DataType { get; set; }
         /// <summary>业务数据（XML）。</summary>
         public string Data { get; set; }
-        /// <summary>查询已办时填入该登录名最后一次处理的时间，不保存。</summary>
+        /// <summary>查询已办时填入该登录名最后一次处理的时间、意见和处理记录编号，不保存。</summary>
         [XmlIgnore]
         public DateTime? ProcessTime { get; set; }
+        [XmlIgnore]
+        public string Instruction { get; set; }
+        [XmlIgnore]
+        public string ProcessID { get; set; }
     }
 }

@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using System.Workflow.Activities;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
@@ -317,10 +318,21 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
         {
             string flowID = Flow("请假");
             WFState check = Service.GetWFDefineRoot(new Guid(flowID)).States.Single(s => s.Name == "Check");
+            // Opening drops a SequentialWorkflow node under the root before the designer reads it.
+            WFDefine define = new WFDefine { FlowID = flowID };
+            define.Read();
+            XmlDocument xoml = new XmlDocument();
+            xoml.LoadXml(define.Xoml);
+            xoml.DocumentElement.AppendChild(xoml.CreateElement("SequentialWorkflow", "http://schemas.microsoft.com/winfx/2006/xaml/workflow"));
+            define.Xoml = xoml.OuterXml;
+            define.Save();
             Login("alice");
             Form = new WorkflowDesignerForm();
             Form.SetDefinition(new WFDefine { FlowID = flowID });
+            bool loaded = false;
+            Form.Load += (sender, e) => loaded = true;
             Form.Show();
+            Assert.True(loaded);
             Assert.Equal(new[] { "Draft", "Check", "Done" }, Root.Activities.Select(a => a.Name));
             Assert.Equal("请假", Editor.Definition.Name);
 
@@ -332,6 +344,14 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.Equal(check.ID, stored.States.Single(s => s.Name == "复核").ID);
             Assert.Contains(stored.Permissions, acl => acl.PObject == check.ID);
             Assert.Contains("复核", stored.Xoml);
+
+            // A new state takes the next number although the states' names carry none.
+            Select(Root);
+            Assert.Equal("StateActivity1", AddFromToolbox(typeof(StateActivity)).Name);
+            // A definition the service has no root for starts with no states or rights.
+            Editor.Definition = new WFDefine { FlowID = Guid.NewGuid().ToString() };
+            Assert.Empty(Editor.GetStates());
+            Assert.Empty(Editor.GetPermissions());
         }
 
         [Fact]
@@ -342,6 +362,8 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             {
                 Shell.Controls.Add(site);
                 site.SetSourceText(Service.GetWFDefineRoot(new Guid(flowID)).Xoml);
+                // Before any load there is no loader to read from, and the source text stays.
+                site.ReloadFromLoader();
                 site.ClearWorkflow();
                 IDesignerHost host = (IDesignerHost)site.GetService(typeof(IDesignerHost));
                 CompositeActivity root = (CompositeActivity)host.RootComponent;

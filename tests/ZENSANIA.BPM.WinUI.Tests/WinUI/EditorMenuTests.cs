@@ -231,6 +231,11 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.Contains(Editor.GetPermissions(), a => a.PObject == "S1" && a.Privileger == "mgr" && a.PType == 1);
             Assert.IsType<StateActivity>(Find("Edit"));
             Assert.Equal("Edit", ((MainWorkflowActivity)Editor.GetActivity()).InitialStateName);
+
+            // A state without a row gets one, named for it, which the next edit finds.
+            Edit("Done", Cancel);
+            Edit("Done", Cancel);
+            Assert.Equal("Done", Editor.GetStates().Single(s => s.ID != "S1").Name);
         }
 
         [Fact]

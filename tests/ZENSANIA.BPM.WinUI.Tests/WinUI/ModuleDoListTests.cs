@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using ZENSANIA.BPM.Entities;
 using ZENSANIA.Report.Controls;
 using ZENSANIA.Windows.UI.Controls;
 
@@ -26,6 +27,8 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 
             WFDoList list = Start<WFDoList>("alice");
             Assert.Equal(new[] { running, other }.OrderBy(x => x), Rows(Grid(list)).OrderBy(x => x));
+            DataGridViewRow row = Grid(list).Rows.Cast<DataGridViewRow>().Single(r => ((WFInstance)r.DataBoundItem).ID == running);
+            Assert.Equal(new object[] { "Check", "alice", "请审批" }, new[] { "chState", "chDrafter", "chOpinion" }.Select(c => row.Cells[c].Value));
 
             DataPager pager = Get<DataPager>(list, "dataPager");
             pager.PageSize = 1;

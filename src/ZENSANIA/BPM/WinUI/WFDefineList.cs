@@ -806,14 +806,15 @@ namespace ZENSANIA.BPM.WinUI
             if (this.gridView.SelectedRows.Count > 0)
             {
                 // FlowID must be a Guid string, otherwise the Guid constructor throws. The entity
-                // is not updated after publishing, so only the button is disabled, and the grid
-                // still shows the old state until the next query.
+                // is re-read after publishing, so selecting it again keeps the button disabled;
+                // the grid shows the new state from the next query.
                 WFDefine entity = this.gridView.SelectedRows[0].DataBoundItem as WFDefine;
 
                 if (MessageBox.Show(this, string.Format(@"你确定发布：{0} ？", entity.Name), "信息提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                 {
                     IWorkflowService service = ServiceContainer.GetService<IWorkflowService>();
                     service.PublishWorkflow(new Guid(entity.FlowID), SessionAccessor.Account.LoginID);
+                    entity.Refresh();
                     MessageBox.Show(this, "发布成功.", "信息提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     this.toolBtnPublish.Enabled = false;
                 }

@@ -366,7 +366,7 @@ namespace ZENSANIA.BPM.WinUI
 			// 
 			// chState
 			// 
-			this.chState.DataPropertyName = "Process.Name";
+			this.chState.DataPropertyName = "StateCaption";
 			dataGridViewCellStyle2.Alignment =
 				System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
 			this.chState.DefaultCellStyle = dataGridViewCellStyle2;
@@ -377,7 +377,7 @@ namespace ZENSANIA.BPM.WinUI
 			// 
 			// chDrafter
 			// 
-			this.chDrafter.DataPropertyName = "CreatePerson.Name";
+			this.chDrafter.DataPropertyName = "Creator";
 			dataGridViewCellStyle3.Alignment =
 				System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
 			this.chDrafter.DefaultCellStyle = dataGridViewCellStyle3;
@@ -408,7 +408,7 @@ namespace ZENSANIA.BPM.WinUI
 			// 
 			// chOpinion
 			// 
-			this.chOpinion.DataPropertyName = "Process.Instruction";
+			this.chOpinion.DataPropertyName = "Instruction";
 			dataGridViewCellStyle6.Alignment =
 				System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
 			dataGridViewCellStyle6.Format = "yyyy年MM月dd日 HH时mm分ss秒";
@@ -434,7 +434,7 @@ namespace ZENSANIA.BPM.WinUI
 			// 
 			// ChProcessID
 			// 
-			this.ChProcessID.DataPropertyName = "Process.ID";
+			this.ChProcessID.DataPropertyName = "ProcessID";
 			this.ChProcessID.HeaderText = "Column1";
 			this.ChProcessID.Name = "ChProcessID";
 			this.ChProcessID.ReadOnly = true;
@@ -598,10 +598,14 @@ namespace ZENSANIA.BPM.WinUI
 		{
 			WorkflowSearchForm form = new WorkflowSearchForm();
 			if (form.ShowDialog(this.ParentForm) != DialogResult.OK)
+			{
+				form.Dispose();
 				return;
+			}
 			this.textWorkflow.Text = form.GetSelectedDefinition().Name;
 			// Tag carries the selected FlowID for the next query while Text shows its name.
 			this.textWorkflow.Tag = form.GetSelectedDefinition().FlowID;
+			form.Dispose();
 		}
 
 		private void dataGridList_SelectionChanged(object sender, EventArgs e)
@@ -619,6 +623,7 @@ namespace ZENSANIA.BPM.WinUI
 			frmProcessingForm.InstanceID = instance.ID;
 
 			frmProcessingForm.ShowDialog(this.ParentForm);
+			frmProcessingForm.Dispose();
 		}
 
 		private void buttonForm_Click(object sender, EventArgs e)
@@ -630,6 +635,7 @@ namespace ZENSANIA.BPM.WinUI
 
 			form.InstanceID = instance.ID;
 			form.ShowDialog(this.ParentForm);
+			form.Dispose();
 		}
 
 		private void dataGridList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)

@@ -143,6 +143,7 @@ namespace ZENSANIA.BPM.WinUI
                 // shows only the name.
                 this.textFlow.Tag = f.GetSelectedDefinition().FlowID;
             }
+            f.Dispose();
         }
 
         private void btnView_Click(object sender, EventArgs e)
@@ -153,6 +154,7 @@ namespace ZENSANIA.BPM.WinUI
                 var editorForm = new WorkflowEditorForm();
                 editorForm.InstanceID = instance.ID;
                 editorForm.ShowDialog(this.ParentForm);
+                editorForm.Dispose();
             }
         }
 
@@ -193,6 +195,7 @@ namespace ZENSANIA.BPM.WinUI
                 var repariForm = new MainDialog();
                 repariForm.InstanceID = instance.ID;
                 repariForm.ShowDialog(this.ParentForm);
+                repariForm.Dispose();
             }
         }
 

@@ -155,6 +155,7 @@ namespace ZENSANIA.BPM.WinUI
 				txtWorkflowName.Text = searchForm.GetSelectedDefinition().Name;
 				txtWorkflowName.Tag = searchForm.GetSelectedDefinition().FlowID;
 			}
+			searchForm.Dispose();
 		}
 
 		#endregion
@@ -178,6 +179,7 @@ namespace ZENSANIA.BPM.WinUI
 			MainDialog FrmTaskView = new MainDialog();
 			FrmTaskView.InstanceID = flowID.ID;
 			FrmTaskView.ShowDialog(this.ParentForm);
+			FrmTaskView.Dispose();
 		}
 
 		#endregion
@@ -218,6 +220,7 @@ namespace ZENSANIA.BPM.WinUI
 			WorkflowEditorForm editorForm = new WorkflowEditorForm();
 			editorForm.InstanceID = select.ID;
 			editorForm.ShowDialog(this.ParentForm);
+			editorForm.Dispose();
 		}
 
 		#endregion
