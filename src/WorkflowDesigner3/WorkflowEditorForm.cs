@@ -52,6 +52,7 @@ namespace WorkflowDesigner3
             {
                 designSite.ClearForms();
             }
+            base.OnLoad(e);
         }
 
         private void InitData()
