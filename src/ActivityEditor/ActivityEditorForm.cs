@@ -60,7 +60,7 @@ namespace ActivityEditor
 			base.SuspendLayout();
 			tabControl.Controls.Add(generalTabPage);
 			tabControl.Location = new Point(12, 13);
-			tabControl.Name = ResourceStrings.rMt7aO7dMR(11952);
+			tabControl.Name = ResourceStrings.GetString(11952);
 			tabControl.SelectedIndex = 0;
 			tabControl.Size = new Size(458, 312);
 			tabControl.TabIndex = 0;
@@ -69,48 +69,48 @@ namespace ActivityEditor
 			generalTabPage.Controls.Add(descriptionLabel);
 			generalTabPage.Controls.Add(nameLabel);
 			generalTabPage.Location = new Point(4, 22);
-			generalTabPage.Name = ResourceStrings.rMt7aO7dMR(11978);
+			generalTabPage.Name = ResourceStrings.GetString(11978);
 			generalTabPage.Padding = new Padding(3);
 			generalTabPage.Size = new Size(450, 286);
 			generalTabPage.TabIndex = 0;
-			generalTabPage.Text = ResourceStrings.rMt7aO7dMR(11998);
+			generalTabPage.Text = ResourceStrings.GetString(11998);
 			generalTabPage.UseVisualStyleBackColor = true;
 			descriptionTextBox.Location = new Point(67, 65);
-			descriptionTextBox.Name = ResourceStrings.rMt7aO7dMR(12010);
+			descriptionTextBox.Name = ResourceStrings.GetString(12010);
 			descriptionTextBox.Size = new Size(376, 21);
 			descriptionTextBox.TabIndex = 19;
 			descriptionTextBox.TextChanged += new EventHandler(OnDescriptionTextChanged);
 			nameTextBox.Location = new Point(67, 24);
-			nameTextBox.Name = ResourceStrings.rMt7aO7dMR(12040);
+			nameTextBox.Name = ResourceStrings.GetString(12040);
 			nameTextBox.Size = new Size(376, 21);
 			nameTextBox.TabIndex = 17;
 			descriptionLabel.AutoSize = true;
 			descriptionLabel.Location = new Point(10, 69);
-			descriptionLabel.Name = ResourceStrings.rMt7aO7dMR(12056);
+			descriptionLabel.Name = ResourceStrings.GetString(12056);
 			descriptionLabel.Size = new Size(59, 12);
 			descriptionLabel.TabIndex = 18;
-			descriptionLabel.Text = ResourceStrings.rMt7aO7dMR(12084);
+			descriptionLabel.Text = ResourceStrings.GetString(12084);
 			descriptionLabel.TextAlign = ContentAlignment.MiddleLeft;
 			nameLabel.AutoSize = true;
 			nameLabel.Location = new Point(10, 28);
-			nameLabel.Name = ResourceStrings.rMt7aO7dMR(12102);
+			nameLabel.Name = ResourceStrings.GetString(12102);
 			nameLabel.Size = new Size(59, 12);
 			nameLabel.TabIndex = 16;
-			nameLabel.Text = ResourceStrings.rMt7aO7dMR(12124);
+			nameLabel.Text = ResourceStrings.GetString(12124);
 			nameLabel.TextAlign = ContentAlignment.MiddleLeft;
 			okButton.Location = new Point(292, 331);
-			okButton.Name = ResourceStrings.rMt7aO7dMR(12142);
+			okButton.Name = ResourceStrings.GetString(12142);
 			okButton.Size = new Size(75, 24);
 			okButton.TabIndex = 1;
-			okButton.Text = ResourceStrings.rMt7aO7dMR(12156);
+			okButton.Text = ResourceStrings.GetString(12156);
 			okButton.UseVisualStyleBackColor = true;
 			okButton.Click += new EventHandler(OnOkButtonClick);
 			cancelButton.DialogResult = DialogResult.Cancel;
 			cancelButton.Location = new Point(391, 331);
-			cancelButton.Name = ResourceStrings.rMt7aO7dMR(12172);
+			cancelButton.Name = ResourceStrings.GetString(12172);
 			cancelButton.Size = new Size(75, 24);
 			cancelButton.TabIndex = 2;
-			cancelButton.Text = ResourceStrings.rMt7aO7dMR(12192);
+			cancelButton.Text = ResourceStrings.GetString(12192);
 			cancelButton.UseVisualStyleBackColor = true;
 			AutoScaleDimensions = new SizeF(6f, 12f);
 			AutoScaleMode = AutoScaleMode.Font;
@@ -122,10 +122,10 @@ namespace ActivityEditor
 			FormBorderStyle = FormBorderStyle.FixedSingle;
 			base.MaximizeBox = false;
 			base.MinimizeBox = false;
-			base.Name = ResourceStrings.rMt7aO7dMR(12208);
+			base.Name = ResourceStrings.GetString(12208);
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterParent;
-			Text = ResourceStrings.rMt7aO7dMR(12244);
+			Text = ResourceStrings.GetString(12244);
 			tabControl.ResumeLayout(false);
 			generalTabPage.ResumeLayout(false);
 			generalTabPage.PerformLayout();
@@ -169,7 +169,7 @@ namespace ActivityEditor
 			string text = this.nameTextBox.Text.Trim();
 			if (text == string.Empty)
 			{
-				MessageBox.Show(this, ResourceStrings.rMt7aO7dMR(12256), ResourceStrings.rMt7aO7dMR(12298), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(this, ResourceStrings.GetString(12256), ResourceStrings.GetString(12298), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				this.tabControl.SelectedIndex = 0;
 				this.nameTextBox.Focus();
 				return;
@@ -178,7 +178,7 @@ namespace ActivityEditor
 			// keeping the step's own name is never rejected as a duplicate of itself.
 			if (this.originalName != text && !Validation.AdvUtil.IsActivityNameUnique(text))
 			{
-				MessageBox.Show(this, string.Format(ResourceStrings.rMt7aO7dMR(12306), text), ResourceStrings.rMt7aO7dMR(12362), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(this, string.Format(ResourceStrings.GetString(12306), text), ResourceStrings.GetString(12362), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				this.tabControl.SelectedIndex = 0;
 				this.nameTextBox.SelectAll();
 				this.nameTextBox.Focus();

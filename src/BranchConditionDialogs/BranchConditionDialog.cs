@@ -86,7 +86,7 @@ namespace BranchConditionDialogs
 			this.tabControl.Controls.Add(this.generalTabPage);
 			this.tabControl.Controls.Add(this.conditionTabPage);
 			this.tabControl.Location = new System.Drawing.Point(8, 11);
-			this.tabControl.Name = ResourceStrings.rMt7aO7dMR(1654);
+			this.tabControl.Name = ResourceStrings.GetString(1654);
 			this.tabControl.SelectedIndex = 0;
 			this.tabControl.Size = new System.Drawing.Size(458, 312);
 			this.tabControl.TabIndex = 0;
@@ -98,17 +98,17 @@ namespace BranchConditionDialogs
 			this.generalTabPage.Controls.Add(this.descriptionLabel);
 			this.generalTabPage.Controls.Add(this.nameLabel);
 			this.generalTabPage.Location = new System.Drawing.Point(4, 22);
-			this.generalTabPage.Name = ResourceStrings.rMt7aO7dMR(1680);
+			this.generalTabPage.Name = ResourceStrings.GetString(1680);
 			this.generalTabPage.Padding = new System.Windows.Forms.Padding(3);
 			this.generalTabPage.Size = new System.Drawing.Size(450, 286);
 			this.generalTabPage.TabIndex = 0;
-			this.generalTabPage.Text = ResourceStrings.rMt7aO7dMR(1700);
+			this.generalTabPage.Text = ResourceStrings.GetString(1700);
 			this.generalTabPage.UseVisualStyleBackColor = true;
 			// 
 			// descriptionTextBox
 			// 
 			this.descriptionTextBox.Location = new System.Drawing.Point(67, 65);
-			this.descriptionTextBox.Name = ResourceStrings.rMt7aO7dMR(1712);
+			this.descriptionTextBox.Name = ResourceStrings.GetString(1712);
 			this.descriptionTextBox.Size = new System.Drawing.Size(376, 21);
 			this.descriptionTextBox.TabIndex = 19;
 			this.descriptionTextBox.TextChanged += new System.EventHandler(descriptionTextBox_TextChanged);
@@ -116,7 +116,7 @@ namespace BranchConditionDialogs
 			// nameTextBox
 			// 
 			this.nameTextBox.Location = new System.Drawing.Point(67, 24);
-			this.nameTextBox.Name = ResourceStrings.rMt7aO7dMR(1742);
+			this.nameTextBox.Name = ResourceStrings.GetString(1742);
 			this.nameTextBox.Size = new System.Drawing.Size(376, 21);
 			this.nameTextBox.TabIndex = 17;
 			// 
@@ -124,47 +124,47 @@ namespace BranchConditionDialogs
 			// 
 			this.descriptionLabel.AutoSize = true;
 			this.descriptionLabel.Location = new System.Drawing.Point(10, 69);
-			this.descriptionLabel.Name = ResourceStrings.rMt7aO7dMR(1758);
+			this.descriptionLabel.Name = ResourceStrings.GetString(1758);
 			this.descriptionLabel.Size = new System.Drawing.Size(59, 12);
 			this.descriptionLabel.TabIndex = 18;
-			this.descriptionLabel.Text = ResourceStrings.rMt7aO7dMR(1786);
+			this.descriptionLabel.Text = ResourceStrings.GetString(1786);
 			this.descriptionLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// nameLabel
 			// 
 			this.nameLabel.AutoSize = true;
 			this.nameLabel.Location = new System.Drawing.Point(10, 28);
-			this.nameLabel.Name = ResourceStrings.rMt7aO7dMR(1804);
+			this.nameLabel.Name = ResourceStrings.GetString(1804);
 			this.nameLabel.Size = new System.Drawing.Size(59, 12);
 			this.nameLabel.TabIndex = 16;
-			this.nameLabel.Text = ResourceStrings.rMt7aO7dMR(1826);
+			this.nameLabel.Text = ResourceStrings.GetString(1826);
 			this.nameLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// conditionTabPage
 			// 
 			this.conditionTabPage.Controls.Add(this.ruleConditionEditor);
 			this.conditionTabPage.Location = new System.Drawing.Point(4, 22);
-			this.conditionTabPage.Name = ResourceStrings.rMt7aO7dMR(1844);
+			this.conditionTabPage.Name = ResourceStrings.GetString(1844);
 			this.conditionTabPage.Size = new System.Drawing.Size(450, 286);
 			this.conditionTabPage.TabIndex = 1;
-			this.conditionTabPage.Text = ResourceStrings.rMt7aO7dMR(1864);
+			this.conditionTabPage.Text = ResourceStrings.GetString(1864);
 			this.conditionTabPage.UseVisualStyleBackColor = true;
 			// 
 			// ruleConditionEditor
 			// 
 			this.ruleConditionEditor.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.ruleConditionEditor.Location = new System.Drawing.Point(0, 0);
-			this.ruleConditionEditor.Name = ResourceStrings.rMt7aO7dMR(1942);
+			this.ruleConditionEditor.Name = ResourceStrings.GetString(1942);
 			this.ruleConditionEditor.Size = new System.Drawing.Size(450, 286);
 			this.ruleConditionEditor.TabIndex = 0;
 			// 
 			// okButton
 			// 
 			this.okButton.Location = new System.Drawing.Point(292, 331);
-			this.okButton.Name = ResourceStrings.rMt7aO7dMR(1876);
+			this.okButton.Name = ResourceStrings.GetString(1876);
 			this.okButton.Size = new System.Drawing.Size(75, 24);
 			this.okButton.TabIndex = 1;
-			this.okButton.Text = ResourceStrings.rMt7aO7dMR(1890);
+			this.okButton.Text = ResourceStrings.GetString(1890);
 			this.okButton.UseVisualStyleBackColor = true;
 			this.okButton.Click += new System.EventHandler(okButton_Click);
 			// 
@@ -172,10 +172,10 @@ namespace BranchConditionDialogs
 			// 
 			this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.cancelButton.Location = new System.Drawing.Point(391, 331);
-			this.cancelButton.Name = ResourceStrings.rMt7aO7dMR(1906);
+			this.cancelButton.Name = ResourceStrings.GetString(1906);
 			this.cancelButton.Size = new System.Drawing.Size(75, 24);
 			this.cancelButton.TabIndex = 2;
-			this.cancelButton.Text = ResourceStrings.rMt7aO7dMR(1926);
+			this.cancelButton.Text = ResourceStrings.GetString(1926);
 			this.cancelButton.UseVisualStyleBackColor = true;
 			// 
 			// BranchConditionDialog
@@ -190,10 +190,10 @@ namespace BranchConditionDialogs
 			this.ClientSize = new System.Drawing.Size(476, 362);
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
-			this.Name = ResourceStrings.rMt7aO7dMR(1996);
+			this.Name = ResourceStrings.GetString(1996);
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = ResourceStrings.rMt7aO7dMR(2040);
+			this.Text = ResourceStrings.GetString(2040);
 			this.tabControl.ResumeLayout(false);
 			this.generalTabPage.ResumeLayout(false);
 			this.generalTabPage.PerformLayout();
@@ -283,7 +283,7 @@ namespace BranchConditionDialogs
 
 			{
 
-				MessageBox.Show(this, ResourceStrings.rMt7aO7dMR(2056), ResourceStrings.rMt7aO7dMR(2098), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(this, ResourceStrings.GetString(2056), ResourceStrings.GetString(2098), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
 				tabControl.SelectedIndex = 0;
 
@@ -299,7 +299,7 @@ namespace BranchConditionDialogs
 
 			{
 
-				MessageBox.Show(this, string.Format(ResourceStrings.rMt7aO7dMR(2106), text), ResourceStrings.rMt7aO7dMR(2162), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(this, string.Format(ResourceStrings.GetString(2106), text), ResourceStrings.GetString(2162), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
 				tabControl.SelectedIndex = 0;
 

@@ -28,14 +28,6 @@ namespace DelayActivityEditor
 				this.timeoutTextBox.Text = value.TimeoutDuration.ToString();
 		}
 
-		/// <summary>
-		/// Whether the trimmed name differs from the name the activity had when it was set.
-		/// </summary>
-		public bool m6qPWAGT6k()
-		{
-			return HasNameChanged();
-		}
-
 		protected override bool StoreFields(string name)
 		{
 			TimeSpan timeout;

@@ -64,27 +64,27 @@ namespace ErrorReporting
             SuspendLayout();
             messageLabel.BackColor = System.Drawing.SystemColors.Control;
             messageLabel.Location = new System.Drawing.Point(8, 8);
-            messageLabel.Name = Localization.ResourceStrings.rMt7aO7dMR(13314);
+            messageLabel.Name = Localization.ResourceStrings.GetString(13314);
             messageLabel.Size = new System.Drawing.Size(168, 16);
             messageLabel.TabIndex = 0;
-            messageLabel.Text = Localization.ResourceStrings.rMt7aO7dMR(13330);
+            messageLabel.Text = Localization.ResourceStrings.GetString(13330);
             messageTextBox.BackColor = System.Drawing.SystemColors.Window;
             messageTextBox.ForeColor = System.Drawing.Color.Black;
             messageTextBox.Location = new System.Drawing.Point(10, 24);
-            messageTextBox.Name = Localization.ResourceStrings.rMt7aO7dMR(13364);
+            messageTextBox.Name = Localization.ResourceStrings.GetString(13364);
             messageTextBox.ReadOnly = true;
             messageTextBox.Size = new System.Drawing.Size(471, 312);
             messageTextBox.TabIndex = 1;
-            messageTextBox.Text = Localization.ResourceStrings.rMt7aO7dMR(13374);
-            ignoreButton.Name = Localization.ResourceStrings.rMt7aO7dMR(13400);
+            messageTextBox.Text = Localization.ResourceStrings.GetString(13374);
+            ignoreButton.Name = Localization.ResourceStrings.GetString(13400);
             ignoreButton.Size = new System.Drawing.Size(75, 23);
             ignoreButton.TabIndex = 3;
             ignoreButton.BackColor = System.Drawing.SystemColors.Control;
             ignoreButton.DialogResult = System.Windows.Forms.DialogResult.Ignore;
             ignoreButton.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             ignoreButton.Location = new System.Drawing.Point(406, 344);
-            ignoreButton.Text = Localization.ResourceStrings.rMt7aO7dMR(13428);
-            toolTip.SetToolTip(ignoreButton, Localization.ResourceStrings.rMt7aO7dMR(13444));
+            ignoreButton.Text = Localization.ResourceStrings.GetString(13428);
+            toolTip.SetToolTip(ignoreButton, Localization.ResourceStrings.GetString(13444));
             ignoreButton.UseVisualStyleBackColor = false;
             ignoreButton.Click += new System.EventHandler(OnIgnoreButtonClick);
             Controls.Add(ignoreButton);
@@ -95,12 +95,12 @@ namespace ErrorReporting
             BackColor = System.Drawing.SystemColors.Control;
             ClientSize = new System.Drawing.Size(490, 375);
             ControlBox = false;
-            Icon = ((System.Drawing.Icon)(resources.GetObject(Localization.ResourceStrings.rMt7aO7dMR(13490))));
+            Icon = ((System.Drawing.Icon)(resources.GetObject(Localization.ResourceStrings.GetString(13490))));
             MaximizeBox = false;
             MinimizeBox = false;
-            Name = Localization.ResourceStrings.rMt7aO7dMR(13514);
+            Name = Localization.ResourceStrings.GetString(13514);
             StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            Text = Localization.ResourceStrings.rMt7aO7dMR(13534);
+            Text = Localization.ResourceStrings.GetString(13534);
             ResumeLayout(false);
         }
 
@@ -130,7 +130,7 @@ namespace ErrorReporting
                 if (value is System.Workflow.ComponentModel.Compiler.WorkflowValidationFailedException)
                 {
                     System.Workflow.ComponentModel.Compiler.WorkflowValidationFailedException ex = value as System.Workflow.ComponentModel.Compiler.WorkflowValidationFailedException;
-                    message = ex.Message + Localization.ResourceStrings.rMt7aO7dMR(13560);
+                    message = ex.Message + Localization.ResourceStrings.GetString(13560);
                     // The enumerator is walked by hand and disposed in the finally block, the same
                     // cleanup a foreach loop would do, so it is released even if reading an error
                     // throws.
@@ -143,7 +143,7 @@ namespace ErrorReporting
                             // Each error is followed by the same resource separator, so with two
                             // errors the text reads: message, separator, first error, separator,
                             // second error, separator.
-                            message += ver.ErrorText + Localization.ResourceStrings.rMt7aO7dMR(13568);
+                            message += ver.ErrorText + Localization.ResourceStrings.GetString(13568);
                         }
                     }
                     finally

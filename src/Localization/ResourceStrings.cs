@@ -6,14 +6,9 @@ namespace Localization
     /// </summary>
     internal static class ResourceStrings
     {
-        internal static string rMt7aO7dMR(int id)
-        {
-            return "s" + id;
-        }
-
         internal static string GetString(int id)
         {
-            return rMt7aO7dMR(id);
+            return "s" + id;
         }
     }
 }

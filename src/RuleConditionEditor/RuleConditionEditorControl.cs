@@ -39,37 +39,37 @@ namespace RuleConditionEditor {
             this.conditionNameLabel = new Label();
             this.SuspendLayout();
             this.selectButton.Location = new Point(366, 11);
-            this.selectButton.Name = Localization.ResourceStrings.rMt7aO7dMR(20588);
+            this.selectButton.Name = Localization.ResourceStrings.GetString(20588);
             this.selectButton.Size = new Size(75, 24);
             this.selectButton.TabIndex = 37;
-            this.selectButton.Text = Localization.ResourceStrings.rMt7aO7dMR(20610);
+            this.selectButton.Text = Localization.ResourceStrings.GetString(20610);
             this.selectButton.UseVisualStyleBackColor = true;
             this.selectButton.Click += new EventHandler(this.SelectButton_Click);
             this.expressionTextBox.Location = new Point(12, 84);
             this.expressionTextBox.Multiline = true;
-            this.expressionTextBox.Name = Localization.ResourceStrings.rMt7aO7dMR(20624);
+            this.expressionTextBox.Name = Localization.ResourceStrings.GetString(20624);
             this.expressionTextBox.ReadOnly = true;
             this.expressionTextBox.ScrollBars = ScrollBars.Vertical;
             this.expressionTextBox.Size = new Size(429, 153);
             this.expressionTextBox.TabIndex = 36;
             this.conditionNameTextBox.Location = new Point(89, 13);
-            this.conditionNameTextBox.Name = Localization.ResourceStrings.rMt7aO7dMR(20652);
+            this.conditionNameTextBox.Name = Localization.ResourceStrings.GetString(20652);
             this.conditionNameTextBox.ReadOnly = true;
             this.conditionNameTextBox.Size = new Size(271, 21);
             this.conditionNameTextBox.TabIndex = 34;
             this.expressionLabel.AutoSize = true;
             this.expressionLabel.Location = new Point(10, 58);
-            this.expressionLabel.Name = Localization.ResourceStrings.rMt7aO7dMR(20668);
+            this.expressionLabel.Name = Localization.ResourceStrings.GetString(20668);
             this.expressionLabel.Size = new Size(77, 12);
             this.expressionLabel.TabIndex = 35;
-            this.expressionLabel.Text = Localization.ResourceStrings.rMt7aO7dMR(20684);
+            this.expressionLabel.Text = Localization.ResourceStrings.GetString(20684);
             this.expressionLabel.TextAlign = ContentAlignment.MiddleLeft;
             this.conditionNameLabel.AutoSize = true;
             this.conditionNameLabel.Location = new Point(10, 17);
-            this.conditionNameLabel.Name = Localization.ResourceStrings.rMt7aO7dMR(20700);
+            this.conditionNameLabel.Name = Localization.ResourceStrings.GetString(20700);
             this.conditionNameLabel.Size = new Size(83, 12);
             this.conditionNameLabel.TabIndex = 33;
-            this.conditionNameLabel.Text = Localization.ResourceStrings.rMt7aO7dMR(20716);
+            this.conditionNameLabel.Text = Localization.ResourceStrings.GetString(20716);
             this.conditionNameLabel.TextAlign = ContentAlignment.MiddleLeft;
             this.AutoScaleDimensions = new SizeF(6, 12);
             this.AutoScaleMode = AutoScaleMode.Font;
@@ -78,7 +78,7 @@ namespace RuleConditionEditor {
             this.Controls.Add(this.conditionNameTextBox);
             this.Controls.Add(this.expressionLabel);
             this.Controls.Add(this.conditionNameLabel);
-            this.Name = Localization.ResourceStrings.rMt7aO7dMR(20738);
+            this.Name = Localization.ResourceStrings.GetString(20738);
             this.Size = new Size(450, 252);
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -122,7 +122,7 @@ namespace RuleConditionEditor {
                     // The cast yields null for a condition that is not a RuleExpressionCondition,
                     // which would make the ToString call throw.
                     RuleExpressionCondition condition = (ruleDefinitions.Conditions[this.conditionReference.ConditionName] as RuleExpressionCondition);
-                    this.expressionTextBox.Text = condition.ToString().Replace(Localization.ResourceStrings.rMt7aO7dMR(20790), Localization.ResourceStrings.rMt7aO7dMR(20796));
+                    this.expressionTextBox.Text = condition.ToString().Replace(Localization.ResourceStrings.GetString(20790), Localization.ResourceStrings.GetString(20796));
                 }
                 else {
                     // The stored name no longer matches any loaded condition, so the reference is
@@ -141,7 +141,7 @@ namespace RuleConditionEditor {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SelectButton_Click(object sender, EventArgs e) {
-            dcKoMJpgk1IHLETL8Eu.RuleEditor dialog = new dcKoMJpgk1IHLETL8Eu.RuleEditor();
+            RuleConditionEditor.RuleEditor dialog = new RuleConditionEditor.RuleEditor();
             // The activity and current name are passed in so the dialog opens with the existing
             // condition selected.
             dialog.SetRuleActivity(this.activity);

@@ -1,7 +1,7 @@
 namespace Session
 {
     using SessionAccess;
-    using WorkflowDesigner4;
+    using WorkflowDesigner;
     using ZENSANIA.BPM.Activities;
     using ZENSANIA.BPM.BLL;
     using ZENSANIA.BPM.Entities;

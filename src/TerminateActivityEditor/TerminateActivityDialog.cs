@@ -34,14 +34,6 @@ namespace TerminateActivityEditor
 			}
 		}
 
-		/// <summary>
-		/// Whether the trimmed name differs from the name the activity had when it was set.
-		/// </summary>
-		public bool IsNameChanged()
-		{
-			return HasNameChanged();
-		}
-
 		protected override bool StoreFields(string name)
 		{
 			this.Activity.Error = this.errorTextBox.Text;

@@ -65,7 +65,7 @@ namespace TypeReferences
 					{
 						// An unresolvable type falls back to a resource string, and that fallback
 						// is cached for good.
-						this.name = Localization.ResourceStrings.rMt7aO7dMR(20522);
+						this.name = Localization.ResourceStrings.GetString(20522);
 					}
 					else
 					{

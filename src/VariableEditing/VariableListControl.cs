@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ZENSANIA.BPM.Activities;
 using ZENSANIA.BPM.WinUI.Properties;
 using Session;
-using VariableEditing2;
 
 namespace VariableEditing
 {
@@ -34,7 +33,7 @@ namespace VariableEditing
         /// <summary>
         /// (Re)loads the list from the editor's variable definition.
         /// </summary>
-        public void XM3F94yFPS()
+        public void LoadVariables()
         {
             this.lvVariables.Items.Clear();
             VariableDefine define = WorkflowDefinitionEditor.GetInstance().GetVariableDefine();
@@ -69,7 +68,7 @@ namespace VariableEditing
             using (VariableEditorForm form = new VariableEditorForm())
             {
                 if (form.ShowDialog(this) == DialogResult.OK)
-                    this.XM3F94yFPS();
+                    this.LoadVariables();
             }
         }
 
@@ -82,7 +81,7 @@ namespace VariableEditing
                 form.Text = "编辑变量";
                 form.EditedVariable = this.SelectedVariable;
                 if (form.ShowDialog(this) == DialogResult.OK)
-                    this.XM3F94yFPS();
+                    this.LoadVariables();
             }
         }
 
@@ -91,7 +90,7 @@ namespace VariableEditing
             if (this.SelectedVariable == null)
                 return;
             WorkflowDefinitionEditor.GetInstance().GetVariableDefine().Variables.Remove(this.SelectedVariable);
-            this.XM3F94yFPS();
+            this.LoadVariables();
         }
 
         private void lvVariables_SelectedIndexChanged(object sender, EventArgs e)

@@ -22,7 +22,7 @@ namespace Windowing
 			Type type = ClassProvider.GetType(define.MType);
 			if (type == null)
 			{
-				MessageBox.Show(string.Format(ResourceStrings.rMt7aO7dMR(3858), define.Module), ResourceStrings.rMt7aO7dMR(3896), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(string.Format(ResourceStrings.GetString(3858), define.Module), ResourceStrings.GetString(3896), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
 			}
 
@@ -60,7 +60,7 @@ namespace Windowing
 			Type type = GetTypeByName(define.MType);
 			if (type == null)
 			{
-				ShowMessage(FormatText(ResourceStrings.rMt7aO7dMR(3904), define.Module), ResourceStrings.rMt7aO7dMR(3942), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				ShowMessage(FormatText(ResourceStrings.GetString(3904), define.Module), ResourceStrings.GetString(3942), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
 			}
 

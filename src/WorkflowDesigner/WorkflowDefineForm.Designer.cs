@@ -6,7 +6,7 @@ using ZENSANIA.BPM.Entities;
 using ZENSANIA.BPM.Activities;
 using AclPrivilegeEditor;
 using VariableEditing;
-using RuleConditionEditor2;
+using RuleConditionEditor;
 using Localization;
 namespace WorkflowDesigner
 {
@@ -62,7 +62,7 @@ namespace WorkflowDesigner
             this.tabPageRuntime = new System.Windows.Forms.TabPage();
             this.wfDefine = new AclEditorControl();
             this.tabPageDescription = new System.Windows.Forms.TabPage();
-            this.desginerControl = new VariableListControl();
+            this.variableListControl = new VariableListControl();
             this.tabPageApplication = new System.Windows.Forms.TabPage();
             this.designerShell = new ConditionEditorControl();
             this.il = new System.Windows.Forms.ImageList(this.components);
@@ -157,7 +157,7 @@ namespace WorkflowDesigner
             this.labFCTime.Name = "labFCTime";
             this.labFCTime.Size = new System.Drawing.Size(113, 12);
             this.labFCTime.TabIndex = 35;
-            this.labFCTime.Text = ResourceStrings.rMt7aO7dMR(2562);
+            this.labFCTime.Text = ResourceStrings.GetString(2562);
             this.labFCTime.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // chkIsPublish
@@ -277,7 +277,7 @@ namespace WorkflowDesigner
             this.label7.Name = "label7";
             this.label7.Size = new System.Drawing.Size(83, 12);
             this.label7.TabIndex = 26;
-            this.label7.Text = ResourceStrings.rMt7aO7dMR(2978);
+            this.label7.Text = ResourceStrings.GetString(2978);
             this.label7.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // label6
@@ -287,7 +287,7 @@ namespace WorkflowDesigner
             this.label6.Name = "label6";
             this.label6.Size = new System.Drawing.Size(83, 12);
             this.label6.TabIndex = 24;
-            this.label6.Text = ResourceStrings.rMt7aO7dMR(3036);
+            this.label6.Text = ResourceStrings.GetString(3036);
             this.label6.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // label5
@@ -297,7 +297,7 @@ namespace WorkflowDesigner
             this.label5.Name = "label5";
             this.label5.Size = new System.Drawing.Size(83, 12);
             this.label5.TabIndex = 22;
-            this.label5.Text = ResourceStrings.rMt7aO7dMR(3088);
+            this.label5.Text = ResourceStrings.GetString(3088);
             this.label5.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // label4
@@ -307,7 +307,7 @@ namespace WorkflowDesigner
             this.label4.Name = "label4";
             this.label4.Size = new System.Drawing.Size(83, 12);
             this.label4.TabIndex = 20;
-            this.label4.Text = ResourceStrings.rMt7aO7dMR(3134);
+            this.label4.Text = ResourceStrings.GetString(3134);
             this.label4.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // label3
@@ -317,7 +317,7 @@ namespace WorkflowDesigner
             this.label3.Name = "label3";
             this.label3.Size = new System.Drawing.Size(59, 12);
             this.label3.TabIndex = 18;
-            this.label3.Text = ResourceStrings.rMt7aO7dMR(3184);
+            this.label3.Text = ResourceStrings.GetString(3184);
             this.label3.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // labInfo
@@ -327,7 +327,7 @@ namespace WorkflowDesigner
             this.labInfo.Name = "labInfo";
             this.labInfo.Size = new System.Drawing.Size(59, 12);
             this.labInfo.TabIndex = 16;
-            this.labInfo.Text = ResourceStrings.rMt7aO7dMR(3224);
+            this.labInfo.Text = ResourceStrings.GetString(3224);
             this.labInfo.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // label8
@@ -337,7 +337,7 @@ namespace WorkflowDesigner
             this.label8.Name = "label8";
             this.label8.Size = new System.Drawing.Size(65, 12);
             this.label8.TabIndex = 14;
-            this.label8.Text = ResourceStrings.rMt7aO7dMR(3264);
+            this.label8.Text = ResourceStrings.GetString(3264);
             this.label8.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // tabPageRuntime
@@ -348,7 +348,7 @@ namespace WorkflowDesigner
             this.tabPageRuntime.Padding = new System.Windows.Forms.Padding(3);
             this.tabPageRuntime.Size = new System.Drawing.Size(530, 310);
             this.tabPageRuntime.TabIndex = 1;
-            this.tabPageRuntime.Text = ResourceStrings.rMt7aO7dMR(3302);
+            this.tabPageRuntime.Text = ResourceStrings.GetString(3302);
             this.tabPageRuntime.UseVisualStyleBackColor = true;
             // 
             // wfDefine
@@ -361,21 +361,21 @@ namespace WorkflowDesigner
             // 
             // tabPageDescription
             // 
-            this.tabPageDescription.Controls.Add(this.desginerControl);
+            this.tabPageDescription.Controls.Add(this.variableListControl);
             this.tabPageDescription.Location = new System.Drawing.Point(4, 22);
             this.tabPageDescription.Name = "tabPageDescription";
             this.tabPageDescription.Size = new System.Drawing.Size(530, 310);
             this.tabPageDescription.TabIndex = 2;
-            this.tabPageDescription.Text = ResourceStrings.rMt7aO7dMR(3376);
+            this.tabPageDescription.Text = ResourceStrings.GetString(3376);
             this.tabPageDescription.UseVisualStyleBackColor = true;
             // 
-            // desginerControl
+            // variableListControl
             // 
-            this.desginerControl.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.desginerControl.Location = new System.Drawing.Point(0, 0);
-            this.desginerControl.Name = "desginerControl";
-            this.desginerControl.Size = new System.Drawing.Size(530, 310);
-            this.desginerControl.TabIndex = 0;
+            this.variableListControl.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.variableListControl.Location = new System.Drawing.Point(0, 0);
+            this.variableListControl.Name = "variableListControl";
+            this.variableListControl.Size = new System.Drawing.Size(530, 310);
+            this.variableListControl.TabIndex = 0;
             // 
             // tabPageApplication
             // 
@@ -384,7 +384,7 @@ namespace WorkflowDesigner
             this.tabPageApplication.Name = "tabPageApplication";
             this.tabPageApplication.Size = new System.Drawing.Size(530, 310);
             this.tabPageApplication.TabIndex = 4;
-            this.tabPageApplication.Text = ResourceStrings.rMt7aO7dMR(3444);
+            this.tabPageApplication.Text = ResourceStrings.GetString(3444);
             this.tabPageApplication.UseVisualStyleBackColor = true;
             // 
             // designerShell
@@ -481,7 +481,7 @@ namespace WorkflowDesigner
         private TabPage tabPageApplication;
         private ConditionEditorControl designerShell;
         private AclEditorControl wfDefine;
-        private VariableListControl desginerControl;
+        private VariableListControl variableListControl;
         private Button btnWinModuleSelect;
         private TextBox txtWinModuleName;
         private Label label12;

@@ -48,7 +48,7 @@ namespace WorkflowDesigner
                 if (value != null)
                 {
                     this.designerShell.ContextActivity = m_Workflow;
-                    this.desginerControl.XM3F94yFPS();
+                    this.variableListControl.LoadVariables();
                 }
             }
         }
@@ -74,9 +74,9 @@ namespace WorkflowDesigner
             this.txtDataEntity.Text = this.GetWorkflowDefine().DataType;
             this.chkIsPublish.Checked = this.GetWorkflowDefine().IsPublish == 1;
             if (this.chkIsPublish.Checked)
-                this.labFCTime.Text = string.Format(ResourceStrings.rMt7aO7dMR(2182), this.GetWorkflowDefine().Publisher);
+                this.labFCTime.Text = string.Format(ResourceStrings.GetString(2182), this.GetWorkflowDefine().Publisher);
             else
-                this.labFCTime.Text = ResourceStrings.rMt7aO7dMR(2200);
+                this.labFCTime.Text = ResourceStrings.GetString(2200);
             // Access rights are loaded by FlowID. They match the definition only after FlowID has
             // been set above.
             this.wfDefine.LoadAcls(this.GetWorkflowDefine().FlowID);

@@ -5,12 +5,12 @@ namespace WorkflowDesignerMenus
 {
     partial class WorkflowDesignerMenuService
     {
-        private IServiceProvider aNyafs3QwT;
+        private IServiceProvider serviceProvider;
 
         public WorkflowDesignerMenuService(IServiceProvider serviceProvider)
             : base(serviceProvider)
         {
-            aNyafs3QwT = serviceProvider;
+            serviceProvider = serviceProvider;
         }
     }
 }

@@ -31,7 +31,7 @@ namespace WorkflowDesignerMenus
         {
             get
             {
-                return aNyafs3QwT;
+                return serviceProvider;
             }
         }
 
@@ -51,12 +51,12 @@ namespace WorkflowDesignerMenus
                     bool visible = true;
                     // Verbs are filtered by their display text, so these resource strings must
                     // match the verb captions exactly at the start.
-                    if (verb.Text.StartsWith(ResourceStrings.rMt7aO7dMR(31742)) || verb.Text.StartsWith(ResourceStrings.rMt7aO7dMR(31750)) || verb.Text.StartsWith(ResourceStrings.rMt7aO7dMR(31758)) || verb.Text.StartsWith(ResourceStrings.rMt7aO7dMR(31774)) || verb.Text.StartsWith(ResourceStrings.rMt7aO7dMR(31792)) || verb.Text.StartsWith(ResourceStrings.rMt7aO7dMR(31800)) || verb.Text.StartsWith(ResourceStrings.rMt7aO7dMR(31808))) visible = false;
+                    if (verb.Text.StartsWith(ResourceStrings.GetString(31742)) || verb.Text.StartsWith(ResourceStrings.GetString(31750)) || verb.Text.StartsWith(ResourceStrings.GetString(31758)) || verb.Text.StartsWith(ResourceStrings.GetString(31774)) || verb.Text.StartsWith(ResourceStrings.GetString(31792)) || verb.Text.StartsWith(ResourceStrings.GetString(31800)) || verb.Text.StartsWith(ResourceStrings.GetString(31808))) visible = false;
                     if (visible)
                     {
                         // A second set of prefixes is hidden the same way; a verb shown must pass
                         // both checks.
-                        if (verb.Text.StartsWith(ResourceStrings.rMt7aO7dMR(31840)) || verb.Text.StartsWith(ResourceStrings.rMt7aO7dMR(31888)) || verb.Text.StartsWith(ResourceStrings.rMt7aO7dMR(31932)))
+                        if (verb.Text.StartsWith(ResourceStrings.GetString(31840)) || verb.Text.StartsWith(ResourceStrings.GetString(31888)) || verb.Text.StartsWith(ResourceStrings.GetString(31932)))
                         {
                             visible = false;
                         }
@@ -75,7 +75,7 @@ namespace WorkflowDesignerMenus
                 // one entry to show.
                 if (editItems.Length > 0)
                 {
-                    contextMenu.MenuItems.Add(new MenuItem(ResourceStrings.rMt7aO7dMR(31944)));
+                    contextMenu.MenuItems.Add(new MenuItem(ResourceStrings.GetString(31944)));
                     for (int index = 0; index < editItems.Length; index++)
                     {
                         MenuItem editItem = editItems[index];
@@ -142,7 +142,7 @@ namespace WorkflowDesignerMenus
             {
                 DelayActivityEditor.DelayActivityForm delayForm = new DelayActivityEditor.DelayActivityForm();
                 delayForm.SetActivity(activity as DelayActivity);
-                if (delayForm.ShowDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite().ParentForm) == DialogResult.OK && delayForm.m6qPWAGT6k())
+                if (delayForm.ShowDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite().ParentForm) == DialogResult.OK && delayForm.HasNameChanged())
                 {
                     RefreshActivity(activity, false);
                 }
@@ -162,7 +162,7 @@ namespace WorkflowDesignerMenus
             {
                 TerminateActivityEditor.TerminateActivityDialog terminateDialog = new TerminateActivityEditor.TerminateActivityDialog();
                 terminateDialog.Activity = activity as System.Workflow.ComponentModel.TerminateActivity;
-                if (terminateDialog.ShowDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite().ParentForm) == DialogResult.OK && terminateDialog.IsNameChanged())
+                if (terminateDialog.ShowDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite().ParentForm) == DialogResult.OK && terminateDialog.HasNameChanged())
                 {
                     RefreshActivity(activity, false);
                 }
@@ -172,8 +172,8 @@ namespace WorkflowDesignerMenus
             {
                 Workflow.StateEditor.WorkflowStateForm stateForm = new Workflow.StateEditor.WorkflowStateForm();
                 stateForm.DataEntity = WorkflowDefinitionEditor.GetInstance().FindStateForActivity(activity);
-                stateForm.dKW5EH8P0(activity as StateActivity);
-                if (stateForm.ShowDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite().ParentForm) == DialogResult.OK && stateForm.aYjD4tTqK())
+                stateForm.SetActivity(activity as StateActivity);
+                if (stateForm.ShowDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite().ParentForm) == DialogResult.OK && stateForm.HasNameChanged())
                 {
                     // State edits and general edits also scroll the changed step into view; the
                     // other branches only refresh.
@@ -280,10 +280,10 @@ namespace WorkflowDesignerMenus
             {
                 Dictionary<CommandID, string> commands;
                 commands = new Dictionary<CommandID, string>();
-                commands.Add(StandardCommands.Cut, ResourceStrings.rMt7aO7dMR(31950));
-                commands.Add(StandardCommands.Copy, ResourceStrings.rMt7aO7dMR(31958));
-                commands.Add(StandardCommands.Paste, ResourceStrings.rMt7aO7dMR(31966));
-                commands.Add(StandardCommands.Delete, ResourceStrings.rMt7aO7dMR(31974));
+                commands.Add(StandardCommands.Cut, ResourceStrings.GetString(31950));
+                commands.Add(StandardCommands.Copy, ResourceStrings.GetString(31958));
+                commands.Add(StandardCommands.Paste, ResourceStrings.GetString(31966));
+                commands.Add(StandardCommands.Delete, ResourceStrings.GetString(31974));
                 foreach (CommandID commandID in commands.Keys)
                 {
                     MenuCommand command;
@@ -301,11 +301,11 @@ namespace WorkflowDesignerMenus
                 MenuItem extraItem;
                 // This entry and the properties entry below are always added when the edit section
                 // is present, so the caller's length check is then always true.
-                extraItem = new MenuItem(ResourceStrings.rMt7aO7dMR(31982));
+                extraItem = new MenuItem(ResourceStrings.GetString(31982));
                 items.Add(extraItem);
                 // The properties entry is not bound to a MenuCommand; it opens the matching editor
                 // dialog through OnEditActivityClick.
-                extraItem = new MenuItem(ResourceStrings.rMt7aO7dMR(31988), new EventHandler(OnEditActivityClick));
+                extraItem = new MenuItem(ResourceStrings.GetString(31988), new EventHandler(OnEditActivityClick));
                 items.Add(extraItem);
             }
             return items.ToArray();

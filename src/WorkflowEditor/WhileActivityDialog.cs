@@ -63,7 +63,7 @@ namespace WorkflowEditor
             this.tabControl.Controls.Add(this.tabPageGeneral);
             this.tabControl.Controls.Add(this.tabPageCondition);
             this.tabControl.Location = new Point(8, 11);
-            this.tabControl.Name = Localization.ResourceStrings.rMt7aO7dMR(20804);
+            this.tabControl.Name = Localization.ResourceStrings.GetString(20804);
             this.tabControl.SelectedIndex = 0;
             this.tabControl.Size = new Size(458, 312);
             this.tabControl.TabIndex = 0;
@@ -75,17 +75,17 @@ namespace WorkflowEditor
             this.tabPageGeneral.Controls.Add(this.labelDescription);
             this.tabPageGeneral.Controls.Add(this.labelName);
             this.tabPageGeneral.Location = new Point(4, 22);
-            this.tabPageGeneral.Name = Localization.ResourceStrings.rMt7aO7dMR(20830);
+            this.tabPageGeneral.Name = Localization.ResourceStrings.GetString(20830);
             this.tabPageGeneral.Padding = new Padding(3);
             this.tabPageGeneral.Size = new Size(450, 286);
             this.tabPageGeneral.TabIndex = 0;
-            this.tabPageGeneral.Text = Localization.ResourceStrings.rMt7aO7dMR(20850);
+            this.tabPageGeneral.Text = Localization.ResourceStrings.GetString(20850);
             this.tabPageGeneral.UseVisualStyleBackColor = true;
             // 
             // textBoxDescription
             // 
             this.textBoxDescription.Location = new Point(67, 65);
-            this.textBoxDescription.Name = Localization.ResourceStrings.rMt7aO7dMR(20862);
+            this.textBoxDescription.Name = Localization.ResourceStrings.GetString(20862);
             this.textBoxDescription.Size = new Size(376, 21);
             this.textBoxDescription.TabIndex = 19;
             this.textBoxDescription.TextChanged += new EventHandler(this.textBoxDescription_TextChanged);
@@ -93,7 +93,7 @@ namespace WorkflowEditor
             // textBoxName
             // 
             this.textBoxName.Location = new Point(67, 24);
-            this.textBoxName.Name = Localization.ResourceStrings.rMt7aO7dMR(20892);
+            this.textBoxName.Name = Localization.ResourceStrings.GetString(20892);
             this.textBoxName.Size = new Size(376, 21);
             this.textBoxName.TabIndex = 17;
             // 
@@ -101,47 +101,47 @@ namespace WorkflowEditor
             // 
             this.labelDescription.AutoSize = true;
             this.labelDescription.Location = new Point(10, 69);
-            this.labelDescription.Name = Localization.ResourceStrings.rMt7aO7dMR(20908);
+            this.labelDescription.Name = Localization.ResourceStrings.GetString(20908);
             this.labelDescription.Size = new Size(59, 12);
             this.labelDescription.TabIndex = 18;
-            this.labelDescription.Text = Localization.ResourceStrings.rMt7aO7dMR(20936);
+            this.labelDescription.Text = Localization.ResourceStrings.GetString(20936);
             this.labelDescription.TextAlign = ContentAlignment.MiddleLeft;
             // 
             // labelName
             // 
             this.labelName.AutoSize = true;
             this.labelName.Location = new Point(10, 28);
-            this.labelName.Name = Localization.ResourceStrings.rMt7aO7dMR(20954);
+            this.labelName.Name = Localization.ResourceStrings.GetString(20954);
             this.labelName.Size = new Size(59, 12);
             this.labelName.TabIndex = 16;
-            this.labelName.Text = Localization.ResourceStrings.rMt7aO7dMR(20976);
+            this.labelName.Text = Localization.ResourceStrings.GetString(20976);
             this.labelName.TextAlign = ContentAlignment.MiddleLeft;
             // 
             // tabPageCondition
             // 
             this.tabPageCondition.Controls.Add(this.ConditionEditControl);
             this.tabPageCondition.Location = new Point(4, 22);
-            this.tabPageCondition.Name = Localization.ResourceStrings.rMt7aO7dMR(20994);
+            this.tabPageCondition.Name = Localization.ResourceStrings.GetString(20994);
             this.tabPageCondition.Size = new Size(450, 286);
             this.tabPageCondition.TabIndex = 1;
-            this.tabPageCondition.Text = Localization.ResourceStrings.rMt7aO7dMR(21014);
+            this.tabPageCondition.Text = Localization.ResourceStrings.GetString(21014);
             this.tabPageCondition.UseVisualStyleBackColor = true;
             // 
             // ConditionEditControl
             // 
             this.ConditionEditControl.Dock = DockStyle.Fill;
             this.ConditionEditControl.Location = new Point(0, 0);
-            this.ConditionEditControl.Name = Localization.ResourceStrings.rMt7aO7dMR(21026);
+            this.ConditionEditControl.Name = Localization.ResourceStrings.GetString(21026);
             this.ConditionEditControl.Size = new Size(450, 286);
             this.ConditionEditControl.TabIndex = 0;
             // 
             // buttonOK
             // 
             this.buttonOK.Location = new Point(292, 331);
-            this.buttonOK.Name = Localization.ResourceStrings.rMt7aO7dMR(21080);
+            this.buttonOK.Name = Localization.ResourceStrings.GetString(21080);
             this.buttonOK.Size = new Size(75, 24);
             this.buttonOK.TabIndex = 1;
-            this.buttonOK.Text = Localization.ResourceStrings.rMt7aO7dMR(21094);
+            this.buttonOK.Text = Localization.ResourceStrings.GetString(21094);
             this.buttonOK.UseVisualStyleBackColor = true;
             this.buttonOK.Click += new EventHandler(this.buttonOK_Click);
             // 
@@ -149,10 +149,10 @@ namespace WorkflowEditor
             // 
             this.buttonCancel.DialogResult = DialogResult.Cancel;
             this.buttonCancel.Location = new Point(391, 331);
-            this.buttonCancel.Name = Localization.ResourceStrings.rMt7aO7dMR(21110);
+            this.buttonCancel.Name = Localization.ResourceStrings.GetString(21110);
             this.buttonCancel.Size = new Size(75, 24);
             this.buttonCancel.TabIndex = 2;
-            this.buttonCancel.Text = Localization.ResourceStrings.rMt7aO7dMR(21130);
+            this.buttonCancel.Text = Localization.ResourceStrings.GetString(21130);
             this.buttonCancel.UseVisualStyleBackColor = true;
             // 
             // WhileActivityDialog
@@ -167,10 +167,10 @@ namespace WorkflowEditor
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = Localization.ResourceStrings.rMt7aO7dMR(21146);
+            this.Name = Localization.ResourceStrings.GetString(21146);
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = Localization.ResourceStrings.rMt7aO7dMR(21176);
+            this.Text = Localization.ResourceStrings.GetString(21176);
             this.tabControl.ResumeLayout(false);
             this.tabPageGeneral.ResumeLayout(false);
             this.tabPageGeneral.PerformLayout();

@@ -40,7 +40,7 @@ namespace WorkflowRules
 				if (flag3)
 				{
 					string path = Path.Combine(Path.GetDirectoryName(workflowDesignerLoader.FileName), Path.GetFileNameWithoutExtension(workflowDesignerLoader.FileName));
-					path += Localization.ResourceStrings.rMt7aO7dMR(20550);
+					path += Localization.ResourceStrings.GetString(20550);
 					try
 					{
 						using (TextReader fileReader = workflowDesignerLoader.GetFileReader(path))
@@ -74,12 +74,12 @@ namespace WorkflowRules
 				{
 					// An unsaved workflow has no file name, so the rules come from text held by
 					// the design site.
-					bool flag5 = c is WorkflowDesigner4.DesignSite;
+					bool flag5 = c is WorkflowDesigner.DesignSite;
 					if (flag5)
 					{
 						try
 						{
-							string text = (c as WorkflowDesigner4.DesignSite).GetResourceFile();
+							string text = (c as WorkflowDesigner.DesignSite).GetResourceFile();
 							using (StringReader stringReader = new StringReader(text))
 							{
 								bool flag6 = stringReader != null;
@@ -136,7 +136,7 @@ namespace WorkflowRules
 			if (flag3)
 			{
 				text = Path.Combine(Path.GetDirectoryName(workflowDesignerLoader.FileName), Path.GetFileNameWithoutExtension(workflowDesignerLoader.FileName));
-				text += Localization.ResourceStrings.rMt7aO7dMR(20566);
+				text += Localization.ResourceStrings.GetString(20566);
 				TextWriter textWriter = workflowDesignerLoader.GetFileWriter(text);
 				try
 				{
@@ -161,7 +161,7 @@ namespace WorkflowRules
 			}
 			else
 			{
-				bool flag5 = c is WorkflowDesigner4.DesignSite;
+				bool flag5 = c is WorkflowDesigner.DesignSite;
 				if (!flag5)
 				{
 					return;
@@ -188,7 +188,7 @@ namespace WorkflowRules
 						textWriter2.Dispose();
 					}
 				}
-				(c as WorkflowDesigner4.DesignSite).SetResourceFile(stringBuilder.ToString());
+				(c as WorkflowDesigner.DesignSite).SetResourceFile(stringBuilder.ToString());
 			}
 		}
 
@@ -199,7 +199,7 @@ namespace WorkflowRules
 		{
 			XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
 			xmlWriterSettings.Indent = true;
-			xmlWriterSettings.IndentChars = Localization.ResourceStrings.rMt7aO7dMR(20582);
+			xmlWriterSettings.IndentChars = Localization.ResourceStrings.GetString(20582);
 			// The XML declaration is omitted so the output can be stored as plain text.
 			xmlWriterSettings.OmitXmlDeclaration = true;
 			xmlWriterSettings.CloseOutput = true;

@@ -23,9 +23,9 @@ namespace XmlPropertyDescriptors
             category = property.Category;
         }
 
-        internal void Su73ZQ5YKX(string value) { displayName = value; }
+        internal void SetDisplayName(string value) { displayName = value; }
 
-        internal void KXe3FbEKYu(string value) { category = value; }
+        internal void SetCategory(string value) { category = value; }
 
         public override string DisplayName { get { return displayName; } }
         public override string Category { get { return category; } }

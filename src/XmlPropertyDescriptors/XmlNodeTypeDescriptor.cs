@@ -20,7 +20,7 @@ namespace XmlPropertyDescriptors
             // each property once.
             foreach (XmlNode node in nodes)
             {
-                displayNames.Add(node.Attributes[ResourceStrings.rMt7aO7dMR(19862)].Value, node.Attributes[ResourceStrings.rMt7aO7dMR(19874)].Value);
+                displayNames.Add(node.Attributes[ResourceStrings.GetString(19862)].Value, node.Attributes[ResourceStrings.GetString(19874)].Value);
             }
         }
 
@@ -85,8 +85,8 @@ namespace XmlPropertyDescriptors
                     XmlNodePropertyDescriptor descriptor = new XmlNodePropertyDescriptor(component, property);
                     // The caption comes from the configuration while the category is copied from
                     // the wrapped property, so grouping in the grid is unchanged.
-                    descriptor.Su73ZQ5YKX(displayNames[property.Name]);
-                    descriptor.KXe3FbEKYu(property.Category);
+                    descriptor.SetDisplayName(displayNames[property.Name]);
+                    descriptor.SetCategory(property.Category);
                     descriptors.Add(descriptor);
                 }
             }

@@ -10,7 +10,7 @@ namespace Workflow.StateEditor
 {
 	/// <summary>
 	/// Edits a StateActivity and its WFState (the DataEntity): name, description, AddLimit and
-	/// the state's access rights. Set DataEntity, then dKW5EH8P0, before showing.
+	/// the state's access rights. Set DataEntity, then SetActivity, before showing.
 	/// </summary>
 	internal class WorkflowStateForm : ActivityDialog<StateActivity>
 	{
@@ -48,17 +48,9 @@ namespace Workflow.StateEditor
 		/// <summary>
 		/// Sets the state activity the form edits.
 		/// </summary>
-		public void dKW5EH8P0(StateActivity value)
+		public void SetActivity(StateActivity value)
 		{
 			ShowActivity(value);
-		}
-
-		/// <summary>
-		/// Whether the trimmed name differs from the name the activity had when it was set.
-		/// </summary>
-		public bool aYjD4tTqK()
-		{
-			return HasNameChanged();
 		}
 
 		protected override bool StoreFields(string name)

@@ -19,8 +19,7 @@ using ZENSANIA.BPM.Activities;
 using ZENSANIA.BPM.Entities;
 using ZENSANIA.Explorer.Entities;
 using Session;
-using WorkflowDesigner2;
-using WorkflowDesigner4;
+using WorkflowDesigner;
 
 namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 {

@@ -62,7 +62,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Edit("Flow", f =>
             {
                 Get<TabControl>(f, "tabControl1").SelectedIndex = 2;
-                object list = Get<object>(f, "desginerControl");
+                object list = Get<object>(f, "variableListControl");
                 Dialog(() => Click(list, "btnAdd"), v =>
                 {
                     Dialog(() => Click(v, "mapperButton"), b =>

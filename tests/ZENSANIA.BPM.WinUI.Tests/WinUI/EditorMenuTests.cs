@@ -17,7 +17,7 @@ using ZENSANIA.BPM.BLL;
 using ZENSANIA.BPM.Entities;
 using ZENSANIA.Explorer.Entities;
 using WorkflowDefinitionEditor = Session.WorkflowDefinitionEditor;
-using WorkflowDesigner4;
+using WorkflowDesigner;
 using static ZENSANIA.BPM.WinUI.Tests.WinUI.ModuleHost;
 
 namespace ZENSANIA.BPM.WinUI.Tests.WinUI

@@ -60,14 +60,14 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.True(Get<ToolStripButton>(list, "toolBtnEdit").Enabled && Get<ToolStripButton>(list, "toolBtnDelete").Enabled);
 
             var create = Answer(() => Click(list, "toolBtnCreate"), Cancel);
-            Assert.IsType<WorkflowDesigner2.WorkflowDesignerForm>(create.Single());
+            Assert.IsType<WorkflowDesigner.WorkflowDesignerForm>(create.Single());
             Assert.Single(Rows(Grid(list)));
 
             Select(Grid(list), 0);
             string edited = null;
             Answer(() => Click(list, "toolBtnEdit"), f =>
             {
-                edited = ((WorkflowDesigner2.WorkflowDesignerForm)f).GetDefinition().FlowID;
+                edited = ((WorkflowDesigner.WorkflowDesignerForm)f).GetDefinition().FlowID;
                 Ok(f);
             });
             Assert.Equal(flowID, edited);

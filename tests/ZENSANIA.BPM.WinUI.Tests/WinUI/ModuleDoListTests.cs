@@ -64,7 +64,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Assert.Equal(id, ((Dialogs.MainDialog)process.Single()).InstanceID);
 
             var form = Answer(() => Click(list, "buttonForm"), Cancel);
-            Assert.Equal(id, ((WorkflowDesigner3.WorkflowEditorForm)form.Single()).InstanceID);
+            Assert.Equal(id, ((WorkflowDesigner.WorkflowEditorForm)form.Single()).InstanceID);
 
             int printed = -1;
             var preview = Answer(() => Click(list, "buttonPrint"), f =>

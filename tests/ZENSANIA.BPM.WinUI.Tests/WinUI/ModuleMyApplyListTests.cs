@@ -60,7 +60,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             Select(Grid(list), 0);
 
             var view = Answer(() => Click(list, "btnView"), Cancel);
-            Assert.Equal(a, ((WorkflowDesigner3.WorkflowEditorForm)view.Single()).InstanceID);
+            Assert.Equal(a, ((WorkflowDesigner.WorkflowEditorForm)view.Single()).InstanceID);
             var open = Answer(() => Click(list, "btnOpen"), Cancel);
             Assert.Equal(a, ((Dialogs.MainDialog)open.Single()).InstanceID);
 

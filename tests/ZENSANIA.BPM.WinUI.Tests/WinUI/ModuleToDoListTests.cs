@@ -37,7 +37,7 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
             WFToDoList list = Start<WFToDoList>("bob");
             Assert.Equal(new[] { a, b }.OrderBy(x => x), Rows(Grid(list)).OrderBy(x => x));
 
-            DataPager pager = Get<DataPager>(list, "dpminf");
+            DataPager pager = Get<DataPager>(list, "dataPager");
             pager.PageSize = 1;
             string first = Rows(Grid(list)).Single();
             pager.CurrentPage = 2;
@@ -68,11 +68,11 @@ namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 
             var view = Answer(() => Click(list, "btnViewFlow"), f =>
             {
-                Assert.NotNull(Get<WorkflowDesigner4.DesignSite>(f, "designSite").GetWorkflowView());
+                Assert.NotNull(Get<WorkflowDesigner.DesignSite>(f, "designSite").GetWorkflowView());
                 Assert.Equal(new[] { "alice:提交" }, Rows(f.Controls.Find("dgvRecords", true).Cast<DataGridView>().Single()));
                 Cancel(f);
             });
-            Assert.IsType<WorkflowDesigner3.WorkflowEditorForm>(view.Single());
+            Assert.IsType<WorkflowDesigner.WorkflowEditorForm>(view.Single());
             AssertCloses(list, "btnClose");
         }
     }

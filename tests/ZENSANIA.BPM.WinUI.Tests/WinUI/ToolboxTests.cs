@@ -10,9 +10,7 @@ using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Design;
 using Xunit;
 using ZENSANIA.Explorer.Entities;
-using iQtQuFG9nCS8HP8Ugx;
-using WorkflowDesigner2;
-using WorkflowDesigner4;
+using WorkflowDesigner;
 
 namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 {

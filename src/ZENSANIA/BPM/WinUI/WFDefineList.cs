@@ -177,7 +177,7 @@ namespace ZENSANIA.BPM.WinUI
             this.panelGrid.Controls.Add(this.gridView);
             this.panelGrid.Dock = DockStyle.Fill;
             this.panelGrid.Location = new Point(0, 70);
-            this.panelGrid.Name = "GWOdUkS96Z";
+            this.panelGrid.Name = "panelGrid";
             this.panelGrid.Size = new Size(846, 314);
             this.panelGrid.TabIndex = 0;
             // 
@@ -197,7 +197,7 @@ namespace ZENSANIA.BPM.WinUI
             this.panelForPager.Controls.Add(this.dataPager);
             this.panelForPager.Dock = DockStyle.Bottom;
             this.panelForPager.Location = new Point(0, 384);
-            this.panelForPager.Name = "jWLMbBsX8f";
+            this.panelForPager.Name = "panelForPager";
             this.panelForPager.Size = new Size(846, 25);
             this.panelForPager.TabIndex = 1;
             // 
@@ -302,7 +302,7 @@ namespace ZENSANIA.BPM.WinUI
                                                        this.toolSeparator7
                                                    });
             this.toolStrip.Location = new Point(0, 0);
-            this.toolStrip.Name = "kkK3e8b76d";
+            this.toolStrip.Name = "toolStrip";
             this.toolStrip.Size = new Size(846, 25);
             this.toolStrip.TabIndex = 0;
             // 
@@ -575,7 +575,7 @@ namespace ZENSANIA.BPM.WinUI
         /// </summary>        
         private void toolBtnCreate_Click(object c, EventArgs e)
         {
-            var workFlowDefineForm = new WorkflowDesigner2.WorkflowDesignerForm();
+            var workFlowDefineForm = new WorkflowDesigner.WorkflowDesignerForm();
             if (workFlowDefineForm.ShowDialog(this.ParentForm) == DialogResult.OK)
             {
                 // The new definition is added only to the current page list, not re-queried. The
@@ -595,7 +595,7 @@ namespace ZENSANIA.BPM.WinUI
         /// </summary>
         private void toolBtnEdit_Click(object c, EventArgs e)
         {
-            var workFlowDefineForm = new WorkflowDesigner2.WorkflowDesignerForm();
+            var workFlowDefineForm = new WorkflowDesigner.WorkflowDesignerForm();
             if (this.gridView.CurrentRow != null)
             {
                 // The designer edits the bound WFDefine object itself, so on OK the grid only

@@ -16,7 +16,7 @@ using ZENSANIA.Windows;
 using ZENSANIA.Windows.UI.Controls;
 using Dialogs;
 using SessionAccess;
-using WorkflowDesigner3;
+using WorkflowDesigner;
 using WorkflowSearchUi;
 namespace ZENSANIA.BPM.WinUI
 {

@@ -12,7 +12,7 @@ using ZENSANIA.Explorer.Entities;
 using ZENSANIA.Modularization;
 using Dialogs;
 using Windowing;
-using WorkflowDesigner3;
+using WorkflowDesigner;
 using WorkflowSearchUi;
 using SessionAccess;
 

@@ -15,14 +15,14 @@ using ZENSANIA.Windows.UI.Controls;
 using Localization;
 using SessionAccess;
 using Windowing;
-using WorkflowDesigner3;
+using WorkflowDesigner;
 using WorkflowSearchUi;
 
 namespace ZENSANIA.BPM.WinUI
 {
 	/// <summary>
 	/// Lists the workflow instances waiting for the signed-in account, filtered by workflow and
-	/// date range, and paged through dpminf.
+	/// date range, and paged through dataPager.
 	/// </summary>
 	[Module("46AF26D0-D4AA-490A-91EA-15795144F5B2", "待办事宜", "列举当前登录账户需要处理的工作流实例")]
 	public class WFToDoList : UserControl
@@ -40,7 +40,7 @@ namespace ZENSANIA.BPM.WinUI
 		private IContainer components;
 		private BindingSource bsWorkflows;
 		private Panel panelGrid;
-		private DataPager dpminf;
+		private DataPager dataPager;
 		private Panel panelPager;
 		private Label lblWorkflow;
 		private TextBox txtWorkflowName;
@@ -108,13 +108,13 @@ namespace ZENSANIA.BPM.WinUI
 
 		#region 重写DataPager.PagerChanged事件的处理函数
 
-		private void dbgbWIready_PageChanged(object sender, EventArgs e)
+		private void dataPager_PageChanged(object sender, EventArgs e)
 		{
 			btnResendMsg.Enabled = btnViewFlow.Enabled = btnFlowPath.Enabled = false;
 			// Only the current page is bound, e.g. Skip 20 and Take 10 show items 21 to 30 of
 			// _workflows. The buttons are switched off because the new rows start with no usable
 			// selection.
-			dgvList.DataSource = _workflows1 = _workflows.Skip(dpminf.Skip).Take(dpminf.Take).ToList();
+			dgvList.DataSource = _workflows1 = _workflows.Skip(dataPager.Skip).Take(dataPager.Take).ToList();
 		}
 
 		#endregion
@@ -131,7 +131,7 @@ namespace ZENSANIA.BPM.WinUI
 			// same day for both pickers queries midnight to the next midnight.
 			GetDataList(flowID, dtpStartTime.Value.Date, dtbEndTimes.Value.Date.AddDays(1));
 			//发送项数加载到DataPager中
-			dpminf.RecordCount = _workflows.Count();
+			dataPager.RecordCount = _workflows.Count();
 		}
 
 		#endregion
@@ -267,7 +267,7 @@ namespace ZENSANIA.BPM.WinUI
 			this.bsWorkflows = new BindingSource(this.components);
 			this.panelGrid = new Panel();
 			this.dgvList = new DataGridView();
-			this.dpminf = new DataPager();
+			this.dataPager = new DataPager();
 			this.panelPager = new Panel();
 			this.lblWorkflow = new Label();
 			this.txtWorkflowName = new TextBox();
@@ -346,20 +346,20 @@ namespace ZENSANIA.BPM.WinUI
 			this.dgvList.CellDoubleClick += new DataGridViewCellEventHandler(this.dgvList_CellDoubleClick);
 			this.dgvList.SelectionChanged += new EventHandler(this.dgvList_SelectionChanged);
 			// 
-			// dpminf
+			// dataPager
 			// 
-			this.dpminf.CurrentPage = 1;
-			((Control)this.dpminf).Dock = DockStyle.Fill;
-			((Control)this.dpminf).Location = new Point(0, 0);
-			((Control)this.dpminf).Name = ResourceStrings.GetString(29160);
-			this.dpminf.RecordCount = 0;
-			((Control)this.dpminf).Size = new Size(1000, 25);
-			((Control)this.dpminf).TabIndex = 0;
-			this.dpminf.PageChanged += new EventHandler(this.dbgbWIready_PageChanged);
+			this.dataPager.CurrentPage = 1;
+			((Control)this.dataPager).Dock = DockStyle.Fill;
+			((Control)this.dataPager).Location = new Point(0, 0);
+			((Control)this.dataPager).Name = ResourceStrings.GetString(29160);
+			this.dataPager.RecordCount = 0;
+			((Control)this.dataPager).Size = new Size(1000, 25);
+			((Control)this.dataPager).TabIndex = 0;
+			this.dataPager.PageChanged += new EventHandler(this.dataPager_PageChanged);
 			// 
 			// panelPager
 			// 
-			this.panelPager.Controls.Add(this.dpminf);
+			this.panelPager.Controls.Add(this.dataPager);
 			this.panelPager.Dock = DockStyle.Bottom;
 			this.panelPager.Location = new Point(0, 575);
 			this.panelPager.Name = ResourceStrings.GetString(29182);

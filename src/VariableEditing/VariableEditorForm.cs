@@ -1,4 +1,4 @@
-namespace VariableEditing2
+namespace VariableEditing
 {
     using System;
     using System.Collections.Generic;
@@ -67,7 +67,7 @@ namespace VariableEditing2
             this.typeComboBox = new System.Windows.Forms.ComboBox();
             this.SuspendLayout();
             this.nameTextBox.Location = new System.Drawing.Point(91, 13);
-            this.nameTextBox.Name = ResourceStrings.rMt7aO7dMR(8866);
+            this.nameTextBox.Name = ResourceStrings.GetString(8866);
             this.nameTextBox.Size = new System.Drawing.Size(238, 21);
             this.nameTextBox.TabIndex = 21;
             //
@@ -82,66 +82,66 @@ namespace VariableEditing2
             this.typeLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.nameLabel.AutoSize = true;
             this.nameLabel.Location = new System.Drawing.Point(10, 17);
-            this.nameLabel.Name = ResourceStrings.rMt7aO7dMR(8932);
+            this.nameLabel.Name = ResourceStrings.GetString(8932);
             this.nameLabel.Size = new System.Drawing.Size(83, 12);
             this.nameLabel.TabIndex = 20;
-            this.nameLabel.Text = ResourceStrings.rMt7aO7dMR(8954);
+            this.nameLabel.Text = ResourceStrings.GetString(8954);
             this.nameLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.textTextBox.Location = new System.Drawing.Point(90, 81);
-            this.textTextBox.Name = ResourceStrings.rMt7aO7dMR(8976);
+            this.textTextBox.Name = ResourceStrings.GetString(8976);
             this.textTextBox.Size = new System.Drawing.Size(238, 21);
             this.textTextBox.TabIndex = 25;
             this.textLabel.AutoSize = true;
             this.textLabel.Location = new System.Drawing.Point(22, 85);
-            this.textLabel.Name = ResourceStrings.rMt7aO7dMR(8994);
+            this.textLabel.Name = ResourceStrings.GetString(8994);
             this.textLabel.Size = new System.Drawing.Size(71, 12);
             this.textLabel.TabIndex = 24;
-            this.textLabel.Text = ResourceStrings.rMt7aO7dMR(9010);
+            this.textLabel.Text = ResourceStrings.GetString(9010);
             this.textLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.mapperCheckBox.AutoSize = true;
             this.mapperCheckBox.Location = new System.Drawing.Point(12, 115);
-            this.mapperCheckBox.Name = ResourceStrings.rMt7aO7dMR(9030);
+            this.mapperCheckBox.Name = ResourceStrings.GetString(9030);
             this.mapperCheckBox.Size = new System.Drawing.Size(108, 16);
             this.mapperCheckBox.TabIndex = 26;
-            this.mapperCheckBox.Text = ResourceStrings.rMt7aO7dMR(9044);
+            this.mapperCheckBox.Text = ResourceStrings.GetString(9044);
             this.mapperCheckBox.UseVisualStyleBackColor = true;
             this.expressionTextBox.Location = new System.Drawing.Point(91, 144);
-            this.expressionTextBox.Name = ResourceStrings.rMt7aO7dMR(9062);
+            this.expressionTextBox.Name = ResourceStrings.GetString(9062);
             this.expressionTextBox.ReadOnly = true;
             this.expressionTextBox.Size = new System.Drawing.Size(155, 21);
             this.expressionTextBox.TabIndex = 28;
             this.expressionLabel.AutoSize = true;
             this.expressionLabel.Location = new System.Drawing.Point(11, 148);
-            this.expressionLabel.Name = ResourceStrings.rMt7aO7dMR(9076);
+            this.expressionLabel.Name = ResourceStrings.GetString(9076);
             this.expressionLabel.Size = new System.Drawing.Size(83, 12);
             this.expressionLabel.TabIndex = 27;
-            this.expressionLabel.Text = ResourceStrings.rMt7aO7dMR(9092);
+            this.expressionLabel.Text = ResourceStrings.GetString(9092);
             this.expressionLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.mapperButton.Location = new System.Drawing.Point(253, 142);
-            this.mapperButton.Name = ResourceStrings.rMt7aO7dMR(9114);
+            this.mapperButton.Name = ResourceStrings.GetString(9114);
             this.mapperButton.Size = new System.Drawing.Size(75, 24);
             this.mapperButton.TabIndex = 38;
-            this.mapperButton.Text = ResourceStrings.rMt7aO7dMR(9136);
+            this.mapperButton.Text = ResourceStrings.GetString(9136);
             this.mapperButton.UseVisualStyleBackColor = true;
             this.mapperButton.Click += new System.EventHandler(this.mapperButton_Click);
             this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.cancelButton.Location = new System.Drawing.Point(186, 183);
-            this.cancelButton.Name = ResourceStrings.rMt7aO7dMR(9150);
+            this.cancelButton.Name = ResourceStrings.GetString(9150);
             this.cancelButton.Size = new System.Drawing.Size(75, 24);
             this.cancelButton.TabIndex = 40;
-            this.cancelButton.Text = ResourceStrings.rMt7aO7dMR(9170);
+            this.cancelButton.Text = ResourceStrings.GetString(9170);
             this.cancelButton.UseVisualStyleBackColor = true;
             this.okButton.Location = new System.Drawing.Point(63, 183);
-            this.okButton.Name = ResourceStrings.rMt7aO7dMR(9186);
+            this.okButton.Name = ResourceStrings.GetString(9186);
             this.okButton.Size = new System.Drawing.Size(75, 24);
             this.okButton.TabIndex = 39;
-            this.okButton.Text = ResourceStrings.rMt7aO7dMR(9200);
+            this.okButton.Text = ResourceStrings.GetString(9200);
             this.okButton.UseVisualStyleBackColor = true;
             this.okButton.Click += new System.EventHandler(this.okButton_Click);
             this.typeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.typeComboBox.FormattingEnabled = true;
             this.typeComboBox.Location = new System.Drawing.Point(91, 51);
-            this.typeComboBox.Name = ResourceStrings.rMt7aO7dMR(9216);
+            this.typeComboBox.Name = ResourceStrings.GetString(9216);
             this.typeComboBox.Size = new System.Drawing.Size(238, 20);
             this.typeComboBox.TabIndex = 41;
             //
@@ -248,7 +248,7 @@ namespace VariableEditing2
                 List<Variable> variables = WorkflowDefinitionEditor.GetInstance().GetVariableDefine().Variables;
                 if (variables.Where(v => v.Name == name).Count() > 0)
                 {
-                    MessageBox.Show(this, string.Format(ResourceStrings.rMt7aO7dMR(9396), name), ResourceStrings.rMt7aO7dMR(9428), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(this, string.Format(ResourceStrings.GetString(9396), name), ResourceStrings.GetString(9428), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     this.nameTextBox.Focus();
                     return;
                 }

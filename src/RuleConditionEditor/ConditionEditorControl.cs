@@ -15,7 +15,7 @@ using Localization;
 using Session;
 using WorkflowRules;
 
-namespace RuleConditionEditor2
+namespace RuleConditionEditor
 {
     /// <summary>
     /// Lists the rule conditions of the workflow being designed and lets the user
@@ -114,7 +114,7 @@ namespace RuleConditionEditor2
                 this.UpdateConditionButtons();
                 ListViewItem conditionItem = this.lvConditions.SelectedItems[0];
                 RuleCondition condition = conditionItem.Tag as RuleCondition;
-                this.txtCondition.Text = condition.ToString().Replace(ResourceStrings.rMt7aO7dMR(1126), ResourceStrings.rMt7aO7dMR(1132));
+                this.txtCondition.Text = condition.ToString().Replace(ResourceStrings.GetString(1126), ResourceStrings.GetString(1132));
             }
         }
 
@@ -219,7 +219,7 @@ namespace RuleConditionEditor2
             this.toolStrip1.Name = "toolStrip1";
             this.toolStrip1.Size = new System.Drawing.Size(320, 24);
             this.toolStrip1.TabIndex = 0;
-            this.toolStrip1.Text = ResourceStrings.rMt7aO7dMR(1164);
+            this.toolStrip1.Text = ResourceStrings.GetString(1164);
             // 
             // newCondition
             // 

@@ -4,10 +4,9 @@ using System.Workflow.Activities.Rules;
 using System.Windows.Forms;
 using System.Workflow.ComponentModel;
 using Localization;
-using RuleConditionEditor2;
 using Button = System.Windows.Forms.Button;
 
-namespace dcKoMJpgk1IHLETL8Eu
+namespace RuleConditionEditor
 {
     internal class RuleEditor : Form
     {

@@ -2,9 +2,8 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using iQtQuFG9nCS8HP8Ugx;
 
-namespace WorkflowDesigner4
+namespace WorkflowDesigner
 {
     internal partial class DesignSite
     {
@@ -43,7 +42,7 @@ namespace WorkflowDesigner4
             panel1.Dock = DockStyle.Left;
             panel1.Location = new Point(0, 0);
             panel1.Margin = new Padding(1);
-            panel1.Name = Localization.ResourceStrings.rMt7aO7dMR(31506);
+            panel1.Name = Localization.ResourceStrings.GetString(31506);
             panel1.Size = new Size(240, 700);
             panel1.TabIndex = 0;
             // 
@@ -51,7 +50,7 @@ namespace WorkflowDesigner4
             // 
             panelToolbox.Dock = DockStyle.Fill;
             panelToolbox.Location = new Point(0, 0);
-            panelToolbox.Name = Localization.ResourceStrings.rMt7aO7dMR(31524);
+            panelToolbox.Name = Localization.ResourceStrings.GetString(31524);
             panelToolbox.Size = new Size(236, 695);
             panelToolbox.TabIndex = 5;
             // 
@@ -61,7 +60,7 @@ namespace WorkflowDesigner4
             splitterRight.Enabled = false;
             splitterRight.Location = new Point(0, 695);
             splitterRight.Margin = new Padding(0);
-            splitterRight.Name = Localization.ResourceStrings.rMt7aO7dMR(31548);
+            splitterRight.Name = Localization.ResourceStrings.GetString(31548);
             splitterRight.Size = new Size(236, 1);
             splitterRight.TabIndex = 4;
             splitterRight.TabStop = false;
@@ -71,7 +70,7 @@ namespace WorkflowDesigner4
             panelRight.Controls.Add(propertyGrid);
             panelRight.Dock = DockStyle.Bottom;
             panelRight.Location = new Point(0, 696);
-            panelRight.Name = Localization.ResourceStrings.rMt7aO7dMR(31560);
+            panelRight.Name = Localization.ResourceStrings.GetString(31560);
             panelRight.Size = new Size(236, 0);
             panelRight.TabIndex = 3;
             // 
@@ -85,7 +84,7 @@ namespace WorkflowDesigner4
             propertyGrid.DocCommentDescription.TabIndex = 1;
             propertyGrid.DocCommentImage = null;
             propertyGrid.DocCommentTitle.Cursor = Cursors.Default;
-            propertyGrid.DocCommentTitle.Font = new Font(Localization.ResourceStrings.rMt7aO7dMR(31594), 9F, FontStyle.Bold);
+            propertyGrid.DocCommentTitle.Font = new Font(Localization.ResourceStrings.GetString(31594), 9F, FontStyle.Bold);
             propertyGrid.DocCommentTitle.Location = new Point(3, 3);
             propertyGrid.DocCommentTitle.Name = "";
             propertyGrid.DocCommentTitle.Size = new Size(0, 16);
@@ -93,13 +92,13 @@ namespace WorkflowDesigner4
             propertyGrid.DocCommentTitle.UseMnemonic = false;
             propertyGrid.Dock = DockStyle.Fill;
             propertyGrid.Location = new Point(0, 0);
-            propertyGrid.Name = Localization.ResourceStrings.rMt7aO7dMR(31602);
+            propertyGrid.Name = Localization.ResourceStrings.GetString(31602);
             propertyGrid.Size = new Size(236, 0);
             propertyGrid.TabIndex = 2;
             // 
             // propertyGrid.ToolStrip
             // 
-            propertyGrid.ToolStrip.AccessibleName = Localization.ResourceStrings.rMt7aO7dMR(31630);
+            propertyGrid.ToolStrip.AccessibleName = Localization.ResourceStrings.GetString(31630);
             propertyGrid.ToolStrip.AccessibleRole = AccessibleRole.ToolBar;
             propertyGrid.ToolStrip.AllowMerge = false;
             propertyGrid.ToolStrip.AutoSize = false;
@@ -112,14 +111,14 @@ namespace WorkflowDesigner4
             propertyGrid.ToolStrip.Size = new Size(236, 25);
             propertyGrid.ToolStrip.TabIndex = 1;
             propertyGrid.ToolStrip.TabStop = true;
-            propertyGrid.ToolStrip.Text = Localization.ResourceStrings.rMt7aO7dMR(31640);
+            propertyGrid.ToolStrip.Text = Localization.ResourceStrings.GetString(31640);
             propertyGrid.PropertyValueChanged += new PropertyValueChangedEventHandler(OnPropertyValueChanged);
             propertyGrid.Enter += new EventHandler(OnPropertyGridEnter);
             // 
             // mainSplitter
             // 
             mainSplitter.Location = new Point(240, 0);
-            mainSplitter.Name = Localization.ResourceStrings.rMt7aO7dMR(31682);
+            mainSplitter.Name = Localization.ResourceStrings.GetString(31682);
             mainSplitter.Size = new Size(4, 700);
             mainSplitter.TabIndex = 1;
             mainSplitter.TabStop = false;
@@ -130,7 +129,7 @@ namespace WorkflowDesigner4
             panel.Dock = DockStyle.Fill;
             panel.Location = new Point(244, 0);
             panel.Margin = new Padding(1);
-            panel.Name = Localization.ResourceStrings.rMt7aO7dMR(31694);
+            panel.Name = Localization.ResourceStrings.GetString(31694);
             panel.Size = new Size(780, 700);
             panel.TabIndex = 4;
             // 
@@ -140,7 +139,7 @@ namespace WorkflowDesigner4
             this.Controls.Add(panel);
             this.Controls.Add(mainSplitter);
             this.Controls.Add(panel1);
-            this.Name = Localization.ResourceStrings.rMt7aO7dMR(31708);
+            this.Name = Localization.ResourceStrings.GetString(31708);
             this.Size = new Size(1024, 700);
             panel1.ResumeLayout(false);
             panelRight.ResumeLayout(false);

@@ -18,7 +18,7 @@ using NameCreation;
 using Session;
 using WorkflowDesignerMenus;
 
-namespace MZGjISpoZf9ZcUGjBou
+namespace WorkflowDesigner
 {
     /// <summary>
     /// Loads a workflow's markup (from a file, or from the texts when the file name is empty) into
@@ -37,19 +37,18 @@ namespace MZGjISpoZf9ZcUGjBou
 
         internal IToolboxService Toolbox { get; set; }
 
-        internal void OncmDC1i4Q(DesignSurface value) { surface = value; }
-        internal void AeVmUHCe2s(bool value) { readOnly = value; }
-        internal string GYnm7O3FDR() { return fileName; }
-        internal void IBlmexFXTA(string value) { layout = value; }
-        internal void Gawm0SBRwn(string value) { rules = value; }
-        internal void EnqmHE728T(string value) { markup = value; }
-        internal string k8CmdrHFhB() { return layout; }
-        internal string qCom9utEXi() { return rules; }
-        internal string h8umBxIyWT() { return markup; }
-        internal void ybjmVTtlL0(CodeCompileUnit value) { codeCompileUnit = value; }
-        internal CodeCompileUnit nINmwH5Ztu() { return codeCompileUnit; }
+        internal void SetSurface(DesignSurface value) { surface = value; }
+        internal void SetReadOnly(bool value) { readOnly = value; }
+        internal void SetLayout(string value) { layout = value; }
+        internal void SetRules(string value) { rules = value; }
+        internal void SetMarkup(string value) { markup = value; }
+        internal string GetLayout() { return layout; }
+        internal string GetRules() { return rules; }
+        internal string GetMarkup() { return markup; }
+        internal void SetCodeCompileUnit(CodeCompileUnit value) { codeCompileUnit = value; }
+        internal CodeCompileUnit GetCodeCompileUnit() { return codeCompileUnit; }
 
-        internal void AcCmGCPiKv(string value) { fileName = value ?? string.Empty; }
+        internal void SetFileName(string value) { fileName = value ?? string.Empty; }
 
         public override string FileName
         {
@@ -68,7 +67,7 @@ namespace MZGjISpoZf9ZcUGjBou
 
         private string RulesFileName()
         {
-            return Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + Localization.ResourceStrings.rMt7aO7dMR(30522));
+            return Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + Localization.ResourceStrings.GetString(30522));
         }
 
         protected override void Initialize()
@@ -169,7 +168,7 @@ namespace MZGjISpoZf9ZcUGjBou
         /// <summary>
         /// Removes the tree's components from the host.
         /// </summary>
-        internal static void QLTmq0yg3E(IDesignerHost host, Activity root)
+        internal static void RemoveActivityTree(IDesignerHost host, Activity root)
         {
             WorkflowDesignerLoader loader = host.GetService(typeof(System.Workflow.ComponentModel.Design.WorkflowDesignerLoader)) as WorkflowDesignerLoader;
             if (loader == null || root == null)

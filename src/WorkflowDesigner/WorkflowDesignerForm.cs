@@ -22,10 +22,8 @@ using ZENSANIA.BPM.WinUI.Properties;
 using ErrorReporting;
 using Localization;
 using Session;
-using WorkflowDesigner4;
-using iQtQuFG9nCS8HP8Ugx;
 
-namespace WorkflowDesigner2
+namespace WorkflowDesigner
 {
     /// <summary>
     /// WorkflowDesignForm 的摘要说明。

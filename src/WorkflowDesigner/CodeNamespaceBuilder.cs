@@ -2,9 +2,8 @@ using System;
 using System.CodeDom;
 using System.ComponentModel.Design;
 using System.Xml;
-using WorkflowDesigner4;
 
-namespace zVUZAepW3EGPkLhy3AM
+namespace WorkflowDesigner
 {
     /// <summary>
     /// Builds the code namespace that holds the partial class a workflow markup file declares
@@ -15,7 +14,7 @@ namespace zVUZAepW3EGPkLhy3AM
         /// <summary>
         /// The x:Class full name on the markup file's root element; empty when there is none.
         /// </summary>
-        internal static string g8CaxJDIXh(string fileName)
+        internal static string ReadClassName(string fileName)
         {
             using (XmlReader reader = XmlReader.Create(fileName))
             {
@@ -28,7 +27,7 @@ namespace zVUZAepW3EGPkLhy3AM
         /// Splits fullName at its last dot into namespace and class name and returns the namespace
         /// holding the partial class, derived from the site's root activity type.
         /// </summary>
-        internal static CodeNamespace d39acXcNuQ(string fullName, DesignSite site, ref string className, ref string ns)
+        internal static CodeNamespace Build(string fullName, DesignSite site, ref string className, ref string ns)
         {
             int dot = fullName.LastIndexOf('.');
             ns = dot < 0 ? string.Empty : fullName.Substring(0, dot);

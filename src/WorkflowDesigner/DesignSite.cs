@@ -15,12 +15,10 @@ using System.Workflow.ComponentModel.Design;
 using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.ComponentModel.Serialization;
 using ZENSANIA.BPM.Entities;
-using iQtQuFG9nCS8HP8Ugx;
-using zVUZAepW3EGPkLhy3AM;
 using Session;
 using XmlPropertyDescriptors;
 
-namespace WorkflowDesigner4
+namespace WorkflowDesigner
 {
     internal partial class DesignSite : UserControl, ISite
     {
@@ -31,7 +29,7 @@ namespace WorkflowDesigner4
         bool m_ReadOnly;
         private WorkflowView designView;
         private DesignSurface designSurface;
-        private MZGjISpoZf9ZcUGjBou.WorkflowDesignerLoader designer;
+        private WorkflowDesignerLoader designer;
         private string m_Namespace;
         private string m_ClassName;
         private Activity selectActivity;
@@ -113,7 +111,7 @@ namespace WorkflowDesigner4
                     try
                     {
                         designer.Flush();
-                        value = designer.GYnm7O3FDR();
+                        value = designer.FileName;
                     }
                     catch { }
                 }
@@ -152,7 +150,7 @@ namespace WorkflowDesigner4
             // Pushed to the live loader only if one exists. Otherwise the value is applied on the
             // next blank load in LoadWorkflow.
             if (m_ResourceFile != null && designer != null)
-                designer.Gawm0SBRwn(value);
+                designer.SetRules(value);
         }
 
         public string GetSourceText()
@@ -246,16 +244,16 @@ namespace WorkflowDesigner4
         {
             this.SuspendLayout();
             DesignSurface surface = new DesignSurface();
-            MZGjISpoZf9ZcUGjBou.WorkflowDesignerLoader loader = new MZGjISpoZf9ZcUGjBou.WorkflowDesignerLoader();
-            loader.OncmDC1i4Q(surface);
-            loader.AeVmUHCe2s(m_ReadOnly);
+            WorkflowDesignerLoader loader = new WorkflowDesignerLoader();
+            loader.SetSurface(surface);
+            loader.SetReadOnly(m_ReadOnly);
             loader.Toolbox = m_Toolbox;
-            loader.AcCmGCPiKv(fileName);
+            loader.SetFileName(fileName);
             if (fileName.Length == 0)
             {
-                loader.IBlmexFXTA(GetResourceName());
-                loader.Gawm0SBRwn(GetResourceFile());
-                loader.EnqmHE728T(GetSourceText());
+                loader.SetLayout(GetResourceName());
+                loader.SetRules(GetResourceFile());
+                loader.SetMarkup(GetSourceText());
             }
 
             // The new surface and loader are built before anything is torn down. If no root
@@ -307,9 +305,9 @@ namespace WorkflowDesigner4
             if (WorkflowFilePath.Length > 0)
             {
                 TypeProvider typeProvider = (TypeProvider)GetService(typeof(ITypeProvider));
-                designer.ybjmVTtlL0(new CodeCompileUnit());
-                designer.nINmwH5Ztu().Namespaces.Add(CodeNamespaceBuilder.d39acXcNuQ(CodeNamespaceBuilder.g8CaxJDIXh(fileName), this, ref m_ClassName, ref m_Namespace));
-                typeProvider.AddCodeCompileUnit(designer.nINmwH5Ztu());
+                designer.SetCodeCompileUnit(new CodeCompileUnit());
+                designer.GetCodeCompileUnit().Namespaces.Add(CodeNamespaceBuilder.Build(CodeNamespaceBuilder.ReadClassName(fileName), this, ref m_ClassName, ref m_Namespace));
+                typeProvider.AddCodeCompileUnit(designer.GetCodeCompileUnit());
             }
         }
 
@@ -319,7 +317,7 @@ namespace WorkflowDesigner4
             // Runs while the old host still holds components, before the surface is disposed
             // below.
             if (host != null && host.Container.Components.Count > 0)
-                MZGjISpoZf9ZcUGjBou.WorkflowDesignerLoader.QLTmq0yg3E(host, host.RootComponent as Activity);
+                WorkflowDesignerLoader.RemoveActivityTree(host, host.RootComponent as Activity);
 
             ISelectionService selection = GetService(typeof(ISelectionService)) as ISelectionService;
             if (selection != null)
@@ -345,12 +343,12 @@ namespace WorkflowDesigner4
         {
             // The rules file shares the random base name of the workflow file. For example,
             // "k3jd9s0q.tmp" gives base "k3jd9s0q", which is then combined with each suffix.
-            string fileName = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + Localization.ResourceStrings.rMt7aO7dMR(30508));
-            string rulesFileName = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + Localization.ResourceStrings.rMt7aO7dMR(30522));
+            string fileName = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + Localization.ResourceStrings.GetString(30508));
+            string rulesFileName = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + Localization.ResourceStrings.GetString(30522));
 
             ZENSANIA.BPM.Activities.MainWorkflowActivity workflow = new ZENSANIA.BPM.Activities.MainWorkflowActivity();
-            workflow.Name = Localization.ResourceStrings.rMt7aO7dMR(30538);
-            workflow.SetValue(WorkflowMarkupSerializer.XClassProperty, Localization.ResourceStrings.rMt7aO7dMR(30560));
+            workflow.Name = Localization.ResourceStrings.GetString(30538);
+            workflow.SetValue(WorkflowMarkupSerializer.XClassProperty, Localization.ResourceStrings.GetString(30560));
 
             XmlWriter writer = XmlWriter.Create(fileName);
             WorkflowMarkupSerializer serializer = new WorkflowMarkupSerializer();
@@ -384,12 +382,12 @@ namespace WorkflowDesigner4
                 // A null fileName keeps the loader's current path. An empty string is passed on as
                 // is.
                 if (fileName != null)
-                    designer.AcCmGCPiKv(fileName);
+                    designer.SetFileName(fileName);
                 // Flushed before the resource values are read so they match the designer.
                 designer.Flush();
-                m_ResourceName = designer.k8CmdrHFhB();
-                m_ResourceFile = designer.qCom9utEXi();
-                m_SourceText = designer.h8umBxIyWT();
+                m_ResourceName = designer.GetLayout();
+                m_ResourceFile = designer.GetRules();
+                m_SourceText = designer.GetMarkup();
             }
             int pathLength = WorkflowFilePath.Length;
         }
@@ -402,19 +400,19 @@ namespace WorkflowDesigner4
         public void CompileCurrentWorkflow()
         {
             // With no file path there is nothing to compile, so the method returns silently.
-            if (string.IsNullOrEmpty(designer.GYnm7O3FDR()))
+            if (string.IsNullOrEmpty(designer.FileName))
                 return;
 
-            if (!File.Exists(designer.GYnm7O3FDR()))
+            if (!File.Exists(designer.FileName))
             {
                 // A relative path is shown under the application's folder. A rooted path is shown
                 // unchanged, since Path.Combine returns it as is.
-                MessageBox.Show(this, Localization.ResourceStrings.rMt7aO7dMR(31222) + Path.Combine(Path.GetDirectoryName(this.GetType().Assembly.Location), designer.GYnm7O3FDR()), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, Localization.ResourceStrings.GetString(31222) + Path.Combine(Path.GetDirectoryName(this.GetType().Assembly.Location), designer.FileName), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
             // Flushes the designer to the file so the compiler sees the current state.
-            ReadFromLoader(designer.GYnm7O3FDR());
+            ReadFromLoader(designer.FileName);
 
             // The wait cursor is restored in finally, even if compilation throws.
             Cursor cursor = this.Cursor;
@@ -426,11 +424,11 @@ namespace WorkflowDesigner4
                 // Both companion files are derived from the workflow path. For example,
                 // "C:\w\flow.xoml" becomes "C:\w\flow" plus each suffix. The first is compiled as
                 // an extra source, and the second is passed through compiler options.
-                string rulesFileName = Path.Combine(Path.GetDirectoryName(designer.GYnm7O3FDR()), Path.GetFileNameWithoutExtension(designer.GYnm7O3FDR()) + Localization.ResourceStrings.rMt7aO7dMR(31276));
-                string rulesFile = Path.Combine(Path.GetDirectoryName(designer.GYnm7O3FDR()), Path.GetFileNameWithoutExtension(designer.GYnm7O3FDR()) + Localization.ResourceStrings.rMt7aO7dMR(31286));
+                string rulesFileName = Path.Combine(Path.GetDirectoryName(designer.FileName), Path.GetFileNameWithoutExtension(designer.FileName) + Localization.ResourceStrings.GetString(31276));
+                string rulesFile = Path.Combine(Path.GetDirectoryName(designer.FileName), Path.GetFileNameWithoutExtension(designer.FileName) + Localization.ResourceStrings.GetString(31286));
 
                 ArrayList assemblyList = new ArrayList();
-                assemblyList.Add(designer.GYnm7O3FDR());
+                assemblyList.Add(designer.FileName);
                 if (File.Exists(rulesFileName))
                     assemblyList.Add(rulesFileName);
 
@@ -438,13 +436,13 @@ namespace WorkflowDesigner4
                 {
                     string options = string.Concat(new string[]
                     {
-                        Localization.ResourceStrings.rMt7aO7dMR(31302),
+                        Localization.ResourceStrings.GetString(31302),
                         rulesFile,
-                        Localization.ResourceStrings.rMt7aO7dMR(31326),
+                        Localization.ResourceStrings.GetString(31326),
                         ClassName,
-                        Localization.ResourceStrings.rMt7aO7dMR(31332),
+                        Localization.ResourceStrings.GetString(31332),
                         Namespace,
-                        Localization.ResourceStrings.rMt7aO7dMR(31338)
+                        Localization.ResourceStrings.GetString(31338)
                     });
                     // Appended, so any existing options are kept.
                     parameters.CompilerOptions = parameters.CompilerOptions + options;
@@ -456,7 +454,7 @@ namespace WorkflowDesigner4
                 // fail on type.
                 Array.Copy(srcFiles, 0, fileNames, 0, srcFiles.Length);
                 // A new GUID gives each compile its own output file name.
-                parameters.OutputAssembly = Localization.ResourceStrings.rMt7aO7dMR(31354) + Guid.NewGuid().ToString() + Localization.ResourceStrings.rMt7aO7dMR(31386);
+                parameters.OutputAssembly = Localization.ResourceStrings.GetString(31354) + Guid.NewGuid().ToString() + Localization.ResourceStrings.GetString(31386);
                 WorkflowCompilerResults result = compiler.Compile(parameters, fileNames);
 
                 StringBuilder sb = new StringBuilder();
@@ -471,7 +469,7 @@ namespace WorkflowDesigner4
                 else
                 {
                     // Display the name assigned to the assembly.
-                    MessageBox.Show(this, Localization.ResourceStrings.rMt7aO7dMR(31398) + result.CompiledAssembly.GetName(), Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(this, Localization.ResourceStrings.GetString(31398) + result.CompiledAssembly.GetName(), Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
             finally
@@ -514,40 +512,40 @@ namespace WorkflowDesigner4
             // The first match wins. EventDrivenActivity and StateInitializationActivity derive
             // from SequenceActivity, so they must stay above it.
             if (component is ZENSANIA.BPM.Activities.MainWorkflowActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(30596);
+                typeName = Localization.ResourceStrings.GetString(30596);
             else if (component is StateActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(30640);
+                typeName = Localization.ResourceStrings.GetString(30640);
             else if (component is SetStateActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(30670);
+                typeName = Localization.ResourceStrings.GetString(30670);
             else if (component is TerminateActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(30706);
+                typeName = Localization.ResourceStrings.GetString(30706);
             else if (component is DelayActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(30744);
+                typeName = Localization.ResourceStrings.GetString(30744);
             else if (component is EventDrivenActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(30774);
+                typeName = Localization.ResourceStrings.GetString(30774);
             else if (component is StateInitializationActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(30816);
+                typeName = Localization.ResourceStrings.GetString(30816);
             else if (component is ZENSANIA.BPM.Activities.WaitApprovalEventActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(30874);
+                typeName = Localization.ResourceStrings.GetString(30874);
             else if (component is ZENSANIA.BPM.Activities.NotifyActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(30912);
+                typeName = Localization.ResourceStrings.GetString(30912);
             else if (component is IfElseActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(30970);
+                typeName = Localization.ResourceStrings.GetString(30970);
             else if (component is ParallelActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(31002);
+                typeName = Localization.ResourceStrings.GetString(31002);
             else if (component is WhileActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(31038);
+                typeName = Localization.ResourceStrings.GetString(31038);
             else if (component is SequenceActivity)
-                typeName = Localization.ResourceStrings.rMt7aO7dMR(31068);
+                typeName = Localization.ResourceStrings.GetString(31068);
 
             // Unmapped types, or types without a node in the property document, show the raw
             // components instead.
             if (typeName.Length > 0)
             {
-                XmlNode node = m_PropertyDocument.SelectSingleNode(string.Format(Localization.ResourceStrings.rMt7aO7dMR(31112), typeName));
+                XmlNode node = m_PropertyDocument.SelectSingleNode(string.Format(Localization.ResourceStrings.GetString(31112), typeName));
                 if (node != null)
                 {
-                    XmlNodeList nodes = node.SelectNodes(Localization.ResourceStrings.rMt7aO7dMR(31182));
+                    XmlNodeList nodes = node.SelectNodes(Localization.ResourceStrings.GetString(31182));
                     XmlNodeTypeDescriptor property = new XmlNodeTypeDescriptor(component, nodes);
                     propertyGrid.SelectedObject = property;
                     return;
@@ -594,7 +592,7 @@ namespace WorkflowDesigner4
         private void OnPropertyGridEnter(object sender, EventArgs e)
         {
             // Re-reads resource values from the loader before the user edits in the grid.
-            ReadFromLoader(designer.GYnm7O3FDR());
+            ReadFromLoader(designer.FileName);
         }
 
         private void OnPropertyValueChanged(object sender, PropertyValueChangedEventArgs e)

@@ -5,9 +5,8 @@ using System.Windows.Forms;
 using ZENSANIA.Data.ORM;
 using ZENSANIA.BPM.Entities;
 using WorkflowExecuteViews;
-using WorkflowDesigner4;
 
-namespace WorkflowDesigner3
+namespace WorkflowDesigner
 {
     /// <summary>
     /// Dialog for one step of a running workflow: setting InstanceID loads the instance and its

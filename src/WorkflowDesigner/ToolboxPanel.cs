@@ -6,9 +6,8 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using TypeReferences;
-using WorkflowDesigner4;
 
-namespace iQtQuFG9nCS8HP8Ugx
+namespace WorkflowDesigner
 {
     /// <summary>
     /// The designer's toolbox: lists the activities named in BpmResources.ToolboxItems (one
