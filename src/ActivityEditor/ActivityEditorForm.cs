@@ -146,7 +146,7 @@ namespace ActivityEditor
 				return;
 			}
 			this.originalName = this.GetActivity().Name;
-			this.nameTextBox.Text = (string)this.GetActivity().Name;
+			this.nameTextBox.Text = this.GetActivity().Name;
 			this.descriptionTextBox.Text = this.GetActivity().Description;
 		}
 

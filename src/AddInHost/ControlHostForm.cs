@@ -23,7 +23,7 @@ namespace AddInHost
             this.addInObject = addInObject;
             // Title shows the workflow id, or "无" when there is none, and the login id of the
             // current account.
-            this.Text = string.Format("工作引擎：{0}，当前用户：{1}", workflowObjectId == Guid.Empty ? "无" : workflowObjectId.ToString(), ((ZENSANIA.Explorer.IAccount)SessionAccessor.Account).LoginID);
+            this.Text = string.Format("工作引擎：{0}，当前用户：{1}", workflowObjectId == Guid.Empty ? "无" : workflowObjectId.ToString(), SessionAccessor.Account.LoginID);
 
             bool enableActivityControl = true;
             if (this.workflowObjectId != Guid.Empty)
@@ -104,7 +104,7 @@ namespace AddInHost
         {
             // Closing fires for every add-in in the application; only the one hosted here, matched
             // by reference, closes this window.
-            if ((object)e.AddIn == this.GetHostedContent())
+            if (e.AddIn == this.GetHostedContent())
             {
                 this.Close();
             }

@@ -58,7 +58,7 @@ namespace RuleConditionEditor
                 // lvConditions has MultiSelect off, so index 0 is the only possible selection.
                 if (this.lvConditions.SelectedItems.Count > 0)
                 {
-                    ListViewItem conditionItem = this.lvConditions.SelectedItems[0] as ListViewItem;
+                    ListViewItem conditionItem = this.lvConditions.SelectedItems[0];
                     return conditionItem.Tag as RuleExpressionCondition;
                 }
                 else
@@ -123,7 +123,7 @@ namespace RuleConditionEditor
             IComponentChangeService componentChangeService;
             // Both the change service and the persistence call use the editor's site, not this
             // control's own site.
-            ISite site = (ISite)WorkflowDefinitionEditor.GetInstance().GetSite();
+            ISite site = WorkflowDefinitionEditor.GetInstance().GetSite();
             componentChangeService = (IComponentChangeService)site.GetService(typeof(IComponentChangeService));
             if (componentChangeService != null)
             {
@@ -146,7 +146,7 @@ namespace RuleConditionEditor
             }
             else
             {
-                ListViewItem conditionItem = (ListViewItem)this.lvConditions.SelectedItems[0];
+                ListViewItem conditionItem = this.lvConditions.SelectedItems[0];
                 RuleCondition condition = conditionItem.Tag as RuleCondition;
                 bEnableButtons = true;
 
@@ -322,7 +322,7 @@ namespace RuleConditionEditor
         {
             // If no definitions can be loaded, the list and conditionRules keep whatever they held
             // before.
-            RuleDefinitions definitions = (RuleDefinitions)RuleDefinitionsPersistence.LoadRuleDefinitions((IServiceProvider)WorkflowDefinitionEditor.GetInstance().GetDesignSite());
+            RuleDefinitions definitions = RuleDefinitionsPersistence.LoadRuleDefinitions(WorkflowDefinitionEditor.GetInstance().GetDesignSite());
             if (definitions != null)
             {
                 this.conditionRules = definitions.Conditions;
@@ -363,7 +363,7 @@ namespace RuleConditionEditor
             ListViewItem item;
             if (this.lvConditions.SelectedItems.Count > 0)
             {
-                item = (ListViewItem)this.lvConditions.SelectedItems[0];
+                item = this.lvConditions.SelectedItems[0];
             }
             else
             {
@@ -438,7 +438,7 @@ namespace RuleConditionEditor
             ListViewItem item;
             if (this.lvConditions.SelectedItems.Count > 0)
             {
-                item = (ListViewItem)this.lvConditions.SelectedItems[0];
+                item = this.lvConditions.SelectedItems[0];
             }
             else
             {
@@ -476,7 +476,7 @@ namespace RuleConditionEditor
             ListViewItem item;
             if (this.lvConditions.SelectedItems.Count > 0)
             {
-                item = (ListViewItem)this.lvConditions.SelectedItems[0];
+                item = this.lvConditions.SelectedItems[0];
             }
             else
             {
@@ -487,7 +487,7 @@ namespace RuleConditionEditor
 
             // IsNameUnused is passed to the dialog so it can check a proposed name against the
             // names already in conditionRules.
-            using (RuleNameDialog dialog = new RuleNameDialog((IServiceProvider)WorkflowDefinitionEditor.GetInstance().GetDesignSite(), condition.Name, new RuleNameDialog.NameValidator(IsNameUnused)))
+            using (RuleNameDialog dialog = new RuleNameDialog(WorkflowDefinitionEditor.GetInstance().GetDesignSite(), condition.Name, new RuleNameDialog.NameValidator(IsNameUnused)))
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {

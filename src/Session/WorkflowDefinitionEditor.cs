@@ -63,7 +63,7 @@ namespace Session
             // The grid returned by the site is cast, so it must be a PropertyGridEx or the cast
             // throws.
             if (value != null)
-                SetPropertyGrid((PropertyGridEx)designSite.GetPropertyGrid());
+                SetPropertyGrid(designSite.GetPropertyGrid());
         }
 
         public Activity GetActivity()

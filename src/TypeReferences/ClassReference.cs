@@ -34,8 +34,7 @@ namespace TypeReferences
 		{
 			// FullName throws if the type cannot be resolved, since it dereferences ResolveType
 			// without a null check.
-			bool flag = this.fullName == null;
-			if (flag)
+			if (this.fullName == null)
 			{
 				this.fullName = this.ResolveType().FullName;
 			}
@@ -44,8 +43,7 @@ namespace TypeReferences
 
 		public Type ResolveType()
 		{
-			bool flag = this.type == null;
-			if (flag)
+			if (this.type == null)
 			{
 				// A null result is not cached, so every later call retries the lookup.
 				this.type = ClassProvider.GetType(this.assemblyName, this.typeName);
@@ -57,11 +55,9 @@ namespace TypeReferences
 		{
 			get
 			{
-				bool flag = this.name == null;
-				if (flag)
+				if (this.name == null)
 				{
-					bool flag2 = this.ResolveType() == null;
-					if (flag2)
+					if (this.ResolveType() == null)
 					{
 						// An unresolvable type falls back to a resource string, and that fallback
 						// is cached for good.
@@ -78,20 +74,17 @@ namespace TypeReferences
 
 		public virtual Image GetToolboxImage()
 		{
-			bool flag = this.toolboxImage == null;
-			if (flag)
+			if (this.toolboxImage == null)
 			{
 				Type type = this.ResolveType();
-				bool flag2 = type == null;
-				if (flag2)
+				if (type == null)
 				{
 					// An unresolved type borrows the generic Component bitmap so the toolbox still
 					// gets an icon.
 					type = typeof(System.ComponentModel.Component);
 				}
 				ToolboxBitmapAttribute toolboxBitmapAttribute = (ToolboxBitmapAttribute)TypeDescriptor.GetAttributes(type)[typeof(ToolboxBitmapAttribute)];
-				bool flag3 = toolboxBitmapAttribute != null;
-				if (flag3)
+				if (toolboxBitmapAttribute != null)
 				{
 					// When no ToolboxBitmapAttribute is found, the image stays null and the lookup
 					// is repeated on the next call.

@@ -87,7 +87,7 @@ namespace WorkflowDesigner
         /// </summary>
         private void txtDescription_TextChanged(object sender, EventArgs e)
         {
-            ((System.Workflow.ComponentModel.Activity)this.Workflow).Description = (string)this.txtDescription.Text;
+            this.Workflow.Description = this.txtDescription.Text;
         }
         private void btnSelectDataEntity_Click(object sender, EventArgs e)
         {

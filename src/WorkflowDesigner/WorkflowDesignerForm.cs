@@ -218,7 +218,7 @@ namespace WorkflowDesigner
                 // The diagram image is captured as a bitmap before any check runs, so the root's
                 // Photo is set even when a later check stops the save.
                 vw.SaveWorkflowImage(stream, ImageFormat.Bmp);
-                ((WFDefine)root).Photo = stream.ToArray();
+                root.Photo = stream.ToArray();
             }
             // An empty name stops the save before any permission is counted.
             if (WorkflowDefinitionEditor.GetInstance().Definition.Name.Length == 0)
@@ -238,7 +238,7 @@ namespace WorkflowDesigner
             {
                 // The state named as the root's CompletedState is exempt from the permission
                 // check.
-                if (state.Name == ((WFDefine)root).CompletedState)
+                if (state.Name == root.CompletedState)
                     continue;
                 // A state with a nonzero AddLimit is also exempt; only states with AddLimit 0 need
                 // a permission entry.
@@ -340,7 +340,7 @@ namespace WorkflowDesigner
             WorkflowView vw = DesignerControl.GetWorkflowView();
             if (vw == null)
                 return;
-            WorkflowPageSetupDialog dlg = new WorkflowPageSetupDialog((IServiceProvider)DesignerControl.GetWorkflowView());
+            WorkflowPageSetupDialog dlg = new WorkflowPageSetupDialog(DesignerControl.GetWorkflowView());
             if (DialogResult.OK != dlg.ShowDialog())
                 return;
             // Layout is redone only when page setup is confirmed with OK.
@@ -560,7 +560,7 @@ namespace WorkflowDesigner
             {
                 ValidateZoomText();
                 isKeyPressed = false;
-                ((Control)DesignerControl.GetWorkflowView()).Focus();
+                DesignerControl.GetWorkflowView().Focus();
             }
             else if (e.KeyCode == Keys.Escape)
             {
@@ -568,7 +568,7 @@ namespace WorkflowDesigner
                 // example "100%".
                 viewRatio.Text = DesignerControl.GetWorkflowView().Zoom + "%";
                 isKeyPressed = false;
-                ((Control)DesignerControl.GetWorkflowView()).Focus();
+                DesignerControl.GetWorkflowView().Focus();
             }
             else
             {

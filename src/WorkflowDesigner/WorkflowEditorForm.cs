@@ -59,11 +59,11 @@ namespace WorkflowDesigner
             // The id comes back through the InstanceID getter, so the setter must store it on
             // fcTemplate before this runs.
             _instance.ID = InstanceID;
-            ((DataEntity<WFInstance>)_instance).Read();
+            _instance.Read();
             // FlowID exists only after the instance Read, so the definition can only be read after
             // it.
             _entity.FlowID = _instance.FlowID;
-            ((DataEntity<WFDefine>)_entity).Read();
+            _entity.Read();
             LoadDesign();
         }
 

@@ -25,19 +25,16 @@ namespace WorkflowRules
 		private static RuleDefinitions ReadRuleDefinitions(IServiceProvider c, DependencyObject e)
 		{
 			RuleDefinitions ruleDefinitions = (RuleDefinitions)e.GetValue(RuleDefinitions.RuleDefinitionsProperty);
-			bool flag = ruleDefinitions != null;
-			if (flag)
+			if (ruleDefinitions != null)
 			{
 				return ruleDefinitions;
 			}
 			WorkflowDesignerLoader workflowDesignerLoader = (WorkflowDesignerLoader)c.GetService(typeof(WorkflowDesignerLoader));
-			bool flag2 = workflowDesignerLoader != null;
-			if (flag2)
+			if (workflowDesignerLoader != null)
 			{
 				// A named workflow file keeps its rules in a sibling file: same directory and base
 				// name, with the extension taken from a resource string.
-				bool flag3 = !string.IsNullOrEmpty(workflowDesignerLoader.FileName);
-				if (flag3)
+				if (!string.IsNullOrEmpty(workflowDesignerLoader.FileName))
 				{
 					string path = Path.Combine(Path.GetDirectoryName(workflowDesignerLoader.FileName), Path.GetFileNameWithoutExtension(workflowDesignerLoader.FileName));
 					path += Localization.ResourceStrings.GetString(20550);
@@ -47,14 +44,13 @@ namespace WorkflowRules
 						{
 							// The loader may return no reader when the file does not exist; that
 							// case yields an empty rule set rather than an error.
-							bool flag4 = fileReader != null;
-							if (flag4)
+							if (fileReader != null)
 							{
-								using (XmlReader xmlReader2 = XmlReader.Create(fileReader))
+								using (XmlReader xmlReader = XmlReader.Create(fileReader))
 								{
 									// The "as" cast gives null when the markup holds some other
 									// root type, and null is then stored on the activity.
-									ruleDefinitions = (new WorkflowMarkupSerializer().Deserialize(xmlReader2) as RuleDefinitions);
+									ruleDefinitions = (new WorkflowMarkupSerializer().Deserialize(xmlReader) as RuleDefinitions);
 								}
 							}
 							else
@@ -74,16 +70,14 @@ namespace WorkflowRules
 				{
 					// An unsaved workflow has no file name, so the rules come from text held by
 					// the design site.
-					bool flag5 = c is WorkflowDesigner.DesignSite;
-					if (flag5)
+					if (c is WorkflowDesigner.DesignSite)
 					{
 						try
 						{
 							string text = (c as WorkflowDesigner.DesignSite).GetResourceFile();
 							using (StringReader stringReader = new StringReader(text))
 							{
-								bool flag6 = stringReader != null;
-								if (flag6)
+								if (stringReader != null)
 								{
 									using (XmlReader xmlReader = XmlReader.Create(stringReader))
 									{
@@ -111,7 +105,7 @@ namespace WorkflowRules
 
 		internal static void SaveRuleDefinitions(IServiceProvider c)
 		{
-			RuleDefinitionsPersistence.WriteRuleDefinitions(c, (Activity)WorkflowDefinitionEditor.GetInstance().GetActivity());
+			RuleDefinitionsPersistence.WriteRuleDefinitions(c, WorkflowDefinitionEditor.GetInstance().GetActivity());
 		}
 
 		/// <summary>
@@ -120,28 +114,24 @@ namespace WorkflowRules
 		internal static void WriteRuleDefinitions(IServiceProvider c, Activity e)
 		{
 			RuleDefinitions ruleDefinitions = (RuleDefinitions)e.GetValue(RuleDefinitions.RuleDefinitionsProperty);
-			bool flag = ruleDefinitions == null;
-			if (flag)
+			if (ruleDefinitions == null)
 			{
 				return;
 			}
 			WorkflowDesignerLoader workflowDesignerLoader = (WorkflowDesignerLoader)c.GetService(typeof(WorkflowDesignerLoader));
-			bool flag2 = workflowDesignerLoader == null;
-			if (flag2)
+			if (workflowDesignerLoader == null)
 			{
 				return;
 			}
 			string text = string.Empty;
-			bool flag3 = !string.IsNullOrEmpty(workflowDesignerLoader.FileName);
-			if (flag3)
+			if (!string.IsNullOrEmpty(workflowDesignerLoader.FileName))
 			{
 				text = Path.Combine(Path.GetDirectoryName(workflowDesignerLoader.FileName), Path.GetFileNameWithoutExtension(workflowDesignerLoader.FileName));
 				text += Localization.ResourceStrings.GetString(20566);
 				TextWriter textWriter = workflowDesignerLoader.GetFileWriter(text);
 				try
 				{
-					bool flag4 = textWriter != null;
-					if (flag4)
+					if (textWriter != null)
 					{
 						// The writer is created with CloseOutput set, so disposing it also closes
 						// the file writer.
@@ -161,31 +151,29 @@ namespace WorkflowRules
 			}
 			else
 			{
-				bool flag5 = c is WorkflowDesigner.DesignSite;
-				if (!flag5)
+				if (!(c is WorkflowDesigner.DesignSite))
 				{
 					return;
 				}
 				// The rules are serialized into memory first and handed to the design site as one
 				// string only after the writer is disposed and flushed.
 				StringBuilder stringBuilder = new StringBuilder();
-				TextWriter textWriter2 = new StringWriter(stringBuilder);
+				TextWriter textWriter = new StringWriter(stringBuilder);
 				try
 				{
-					bool flag6 = textWriter2 != null;
-					if (flag6)
+					if (textWriter != null)
 					{
-						using (XmlWriter xmlWriter3 = RuleDefinitionsPersistence.CreateXmlWriter(textWriter2))
+						using (XmlWriter xmlWriter = RuleDefinitionsPersistence.CreateXmlWriter(textWriter))
 						{
-							new WorkflowMarkupSerializer().Serialize(xmlWriter3, ruleDefinitions);
+							new WorkflowMarkupSerializer().Serialize(xmlWriter, ruleDefinitions);
 						}
 					}
 				}
 				finally
 				{
-					if (textWriter2 != null)
+					if (textWriter != null)
 					{
-						textWriter2.Dispose();
+						textWriter.Dispose();
 					}
 				}
 				(c as WorkflowDesigner.DesignSite).SetResourceFile(stringBuilder.ToString());
@@ -203,13 +191,11 @@ namespace WorkflowRules
 			// The XML declaration is omitted so the output can be stored as plain text.
 			xmlWriterSettings.OmitXmlDeclaration = true;
 			xmlWriterSettings.CloseOutput = true;
-			bool flag = c is string;
-			if (flag)
+			if (c is string)
 			{
 				return XmlWriter.Create(c as string, xmlWriterSettings);
 			}
-			bool flag2 = c is TextWriter;
-			if (flag2)
+			if (c is TextWriter)
 			{
 				return XmlWriter.Create(c as TextWriter, xmlWriterSettings);
 			}

@@ -24,7 +24,7 @@ using WorkflowDesigner;
 namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 {
     /// <summary>
-    /// Job 5: the designer form started as the definitions list starts it, with its design site.
+    /// The designer form started as the definitions list starts it, with its design site.
     /// </summary>
     public class DesignerTests : ModuleHost, IDisposable
     {

@@ -6,7 +6,7 @@ using ZENSANIA.Windows.UI.Controls;
 
 namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 {
-    /// <summary>Job 1: the definitions module.</summary>
+    /// <summary>The definitions module.</summary>
     public class ModuleDefineListTests : ModuleHost
     {
         private static DataGridView Grid(WFDefineList list)

@@ -7,7 +7,7 @@ using ZENSANIA.Windows.UI.Controls;
 
 namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 {
-    /// <summary>Job 3: the done module (double-click opens a WPF window: not run under Mono).</summary>
+    /// <summary>The done module (double-click opens a WPF window: not run under Mono).</summary>
     public class ModuleDoListTests : ModuleHost
     {
         private static DataGridView Grid(WFDoList list)

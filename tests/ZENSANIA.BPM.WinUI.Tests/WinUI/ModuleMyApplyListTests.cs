@@ -7,7 +7,7 @@ using ZENSANIA.Windows.UI.Controls;
 
 namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 {
-    /// <summary>Job 4: the my-applications module (double-click opens a WPF window: not run under Mono).</summary>
+    /// <summary>The my-applications module (double-click opens a WPF window: not run under Mono).</summary>
     public class ModuleMyApplyListTests : ModuleHost
     {
         private static DataGridView Grid(WFMyApplyList list)

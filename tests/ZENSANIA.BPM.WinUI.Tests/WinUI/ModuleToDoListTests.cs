@@ -5,7 +5,7 @@ using ZENSANIA.Windows.UI.Controls;
 
 namespace ZENSANIA.BPM.WinUI.Tests.WinUI
 {
-    /// <summary>Job 2: the to-do module (handling opens a WPF window: not run under Mono).</summary>
+    /// <summary>The to-do module (handling opens a WPF window: not run under Mono).</summary>
     public class ModuleToDoListTests : ModuleHost
     {
         private static DataGridView Grid(WFToDoList list)

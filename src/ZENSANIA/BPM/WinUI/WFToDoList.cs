@@ -349,12 +349,12 @@ namespace ZENSANIA.BPM.WinUI
 			// dataPager
 			// 
 			this.dataPager.CurrentPage = 1;
-			((Control)this.dataPager).Dock = DockStyle.Fill;
-			((Control)this.dataPager).Location = new Point(0, 0);
-			((Control)this.dataPager).Name = ResourceStrings.GetString(29160);
+			this.dataPager.Dock = DockStyle.Fill;
+			this.dataPager.Location = new Point(0, 0);
+			this.dataPager.Name = ResourceStrings.GetString(29160);
 			this.dataPager.RecordCount = 0;
-			((Control)this.dataPager).Size = new Size(1000, 25);
-			((Control)this.dataPager).TabIndex = 0;
+			this.dataPager.Size = new Size(1000, 25);
+			this.dataPager.TabIndex = 0;
 			this.dataPager.PageChanged += new EventHandler(this.dataPager_PageChanged);
 			// 
 			// panelPager

@@ -88,7 +88,7 @@ namespace ZENSANIA.BPM.WinUI.Controls
             /// it, so one converter instance keeps serving that first list even for a property with
             /// other choices.
             /// </summary>
-            CustomChoicesAttributeList configChoices_Renamed;
+            CustomChoicesAttributeList configChoices;
             /// <summary>
             /// True only once an attribute has been found and cached; a property without the
             /// attribute gets no drop-down.
@@ -100,11 +100,11 @@ namespace ZENSANIA.BPM.WinUI.Controls
                 // Get the custom attribute attached to the member that references this converter.
                 attrchoices = (CustomChoicesAttributeList)context.PropertyDescriptor.Attributes[typeof(CustomChoicesAttributeList)];
                 // If not already retrieved, keep it.
-                if (configChoices_Renamed == null)
+                if (configChoices == null)
                 {
                     if (attrchoices != null)
                     {
-                        configChoices_Renamed = attrchoices;
+                        configChoices = attrchoices;
                         returnValue = true;
                     }
                     else
@@ -126,11 +126,11 @@ namespace ZENSANIA.BPM.WinUI.Controls
                 // Get the custom attribute attached to the member that references this converter.
                 attrchoices = (CustomChoicesAttributeList)context.PropertyDescriptor.Attributes[typeof(CustomChoicesAttributeList)];
                 // If not already retrieved, keep it.
-                if (configChoices_Renamed == null)
+                if (configChoices == null)
                 {
                     if (attrchoices != null)
                     {
-                        configChoices_Renamed = attrchoices;
+                        configChoices = attrchoices;
                         returnValue = true;
                     }
                     else
@@ -149,9 +149,9 @@ namespace ZENSANIA.BPM.WinUI.Controls
             {
                 // Get the custom list attribute attached to the member that references this converter.
                 CustomChoicesAttributeList attrchoices = (CustomChoicesAttributeList)context.PropertyDescriptor.Attributes[typeof(CustomChoicesAttributeList)];
-                if (configChoices_Renamed != null)
+                if (configChoices != null)
                     // Return a collection containing the values from the custom declaration.
-                    return configChoices_Renamed.Values;
+                    return configChoices.Values;
                 else
                     // Base class may pull values by other means.
                     return base.GetStandardValues(context);
@@ -168,12 +168,12 @@ namespace ZENSANIA.BPM.WinUI.Controls
         /// </summary>
         public class CustomChoicesAttributeList : Attribute
         {
-            ArrayList items_Renamed;
+            ArrayList items;
             public ArrayList Item
             {
                 get
                 {
-                    return items_Renamed;
+                    return items;
                 }
             }
 
@@ -183,7 +183,7 @@ namespace ZENSANIA.BPM.WinUI.Controls
                 {
                     // A new collection is built on each read, but it wraps the same list, so edits
                     // to Item show up in it.
-                    return new TypeConverter.StandardValuesCollection(items_Renamed);
+                    return new TypeConverter.StandardValuesCollection(items);
                 }
             }
 
@@ -193,8 +193,8 @@ namespace ZENSANIA.BPM.WinUI.Controls
             /// </summary>
             public CustomChoicesAttributeList(string[] List)
             {
-                items_Renamed = new ArrayList();
-                items_Renamed.AddRange(List);
+                items = new ArrayList();
+                items.AddRange(List);
             }
         }
 
