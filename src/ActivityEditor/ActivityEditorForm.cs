@@ -137,11 +137,11 @@ namespace ActivityEditor
 			return activity;
 		}
 
-		public void SetActivity(Activity c)
+		public void SetActivity(Activity value)
 		{
-			this.activity = c;
+			this.activity = value;
 			// A null activity leaves originalName and both text boxes at their previous values.
-			if (c == null)
+			if (value == null)
 			{
 				return;
 			}

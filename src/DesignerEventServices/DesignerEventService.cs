@@ -234,18 +234,18 @@ namespace DesignerEventServices
         /// NullReferenceException.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void InvokeDesignerCreatedHandler(object c, object e, object o)
+        internal static void InvokeDesignerCreatedHandler(object handler, object sender, object args)
         {
-            ((DesignerEventHandler)c).Invoke(e, (DesignerEventArgs)o);
+            ((DesignerEventHandler)handler).Invoke(sender, (DesignerEventArgs)args);
         }
 
         /// <summary>
         /// Same pattern as the created-handler helper, for active-designer changes.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void InvokeActiveDesignerChangedHandler(object c, object e, object o)
+        internal static void InvokeActiveDesignerChangedHandler(object handler, object sender, object args)
         {
-            ((ActiveDesignerEventHandler)c).Invoke(e, (ActiveDesignerEventArgs)o);
+            ((ActiveDesignerEventHandler)handler).Invoke(sender, (ActiveDesignerEventArgs)args);
         }
     }
 }

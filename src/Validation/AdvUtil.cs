@@ -85,11 +85,11 @@ namespace Validation
         {
             List<string> names = new List<string>();
 
-            Fill(names, WorkflowDefinitionEditor.GetInstance().GetActivity() as CompositeActivity);
+            FillStateNames(names, WorkflowDefinitionEditor.GetInstance().GetActivity() as CompositeActivity);
             return names;
         }
 
-        private static void Fill(List<string> names, CompositeActivity comp)
+        private static void FillStateNames(List<string> names, CompositeActivity comp)
         {
             foreach (Activity atvt in comp.Activities)
             {
@@ -98,7 +98,7 @@ namespace Validation
                 if (atvt is StateActivity)
                     names.Add(atvt.Name);
                 if (atvt is CompositeActivity)
-                    Fill(names, atvt as CompositeActivity);
+                    FillStateNames(names, atvt as CompositeActivity);
             }
         }
 
@@ -106,11 +106,11 @@ namespace Validation
         {
             List<string> names = new List<string>();
 
-            Fill2(names, WorkflowDefinitionEditor.GetInstance().GetActivity() as CompositeActivity);
+            FillActivityNames(names, WorkflowDefinitionEditor.GetInstance().GetActivity() as CompositeActivity);
             return names;
         }
 
-        private static void Fill2(List<string> names, CompositeActivity comp)
+        private static void FillActivityNames(List<string> names, CompositeActivity comp)
         {
             foreach (Activity atvt in comp.Activities)
             {
@@ -118,7 +118,7 @@ namespace Validation
                 // root's own name is not added.
                 names.Add(atvt.Name);
                 if (atvt is CompositeActivity)
-                    Fill2(names, atvt as CompositeActivity);
+                    FillActivityNames(names, atvt as CompositeActivity);
             }
         }
 

@@ -13,23 +13,23 @@ namespace WorkflowRules
 
 	internal class RuleDefinitionsPersistence
 	{
-		internal static RuleDefinitions LoadRuleDefinitions(IServiceProvider c)
+		internal static RuleDefinitions LoadRuleDefinitions(IServiceProvider serviceProvider)
 		{
-			return RuleDefinitionsPersistence.ReadRuleDefinitions(c, WorkflowDefinitionEditor.GetInstance().GetActivity());
+			return RuleDefinitionsPersistence.ReadRuleDefinitions(serviceProvider, WorkflowDefinitionEditor.GetInstance().GetActivity());
 		}
 
 		/// <summary>
 		/// Returns the rules already attached to the activity; otherwise loads them from the rules
 		/// file or the design site, then attaches the result unless the rules file failed to read.
 		/// </summary>
-		private static RuleDefinitions ReadRuleDefinitions(IServiceProvider c, DependencyObject e)
+		private static RuleDefinitions ReadRuleDefinitions(IServiceProvider serviceProvider, DependencyObject activity)
 		{
-			RuleDefinitions ruleDefinitions = (RuleDefinitions)e.GetValue(RuleDefinitions.RuleDefinitionsProperty);
+			RuleDefinitions ruleDefinitions = (RuleDefinitions)activity.GetValue(RuleDefinitions.RuleDefinitionsProperty);
 			if (ruleDefinitions != null)
 			{
 				return ruleDefinitions;
 			}
-			WorkflowDesignerLoader workflowDesignerLoader = (WorkflowDesignerLoader)c.GetService(typeof(WorkflowDesignerLoader));
+			WorkflowDesignerLoader workflowDesignerLoader = (WorkflowDesignerLoader)serviceProvider.GetService(typeof(WorkflowDesignerLoader));
 			if (workflowDesignerLoader != null)
 			{
 				// A named workflow file keeps its rules in a sibling file: same directory and base
@@ -70,11 +70,11 @@ namespace WorkflowRules
 				{
 					// An unsaved workflow has no file name, so the rules come from text held by
 					// the design site.
-					if (c is WorkflowDesigner.DesignSite)
+					if (serviceProvider is WorkflowDesigner.DesignSite)
 					{
 						try
 						{
-							string text = (c as WorkflowDesigner.DesignSite).GetResourceFile();
+							string text = (serviceProvider as WorkflowDesigner.DesignSite).GetResourceFile();
 							using (StringReader stringReader = new StringReader(text))
 							{
 								if (stringReader != null)
@@ -99,26 +99,26 @@ namespace WorkflowRules
 			}
 			// This is reached with null when there is neither a file name nor a design site, which
 			// clears the property.
-			e.SetValue(RuleDefinitions.RuleDefinitionsProperty, ruleDefinitions);
+			activity.SetValue(RuleDefinitions.RuleDefinitionsProperty, ruleDefinitions);
 			return ruleDefinitions;
 		}
 
-		internal static void SaveRuleDefinitions(IServiceProvider c)
+		internal static void SaveRuleDefinitions(IServiceProvider serviceProvider)
 		{
-			RuleDefinitionsPersistence.WriteRuleDefinitions(c, WorkflowDefinitionEditor.GetInstance().GetActivity());
+			RuleDefinitionsPersistence.WriteRuleDefinitions(serviceProvider, WorkflowDefinitionEditor.GetInstance().GetActivity());
 		}
 
 		/// <summary>
 		/// Does nothing when no rules are attached or no designer loader is available.
 		/// </summary>
-		internal static void WriteRuleDefinitions(IServiceProvider c, Activity e)
+		internal static void WriteRuleDefinitions(IServiceProvider serviceProvider, Activity activity)
 		{
-			RuleDefinitions ruleDefinitions = (RuleDefinitions)e.GetValue(RuleDefinitions.RuleDefinitionsProperty);
+			RuleDefinitions ruleDefinitions = (RuleDefinitions)activity.GetValue(RuleDefinitions.RuleDefinitionsProperty);
 			if (ruleDefinitions == null)
 			{
 				return;
 			}
-			WorkflowDesignerLoader workflowDesignerLoader = (WorkflowDesignerLoader)c.GetService(typeof(WorkflowDesignerLoader));
+			WorkflowDesignerLoader workflowDesignerLoader = (WorkflowDesignerLoader)serviceProvider.GetService(typeof(WorkflowDesignerLoader));
 			if (workflowDesignerLoader == null)
 			{
 				return;
@@ -151,7 +151,7 @@ namespace WorkflowRules
 			}
 			else
 			{
-				if (!(c is WorkflowDesigner.DesignSite))
+				if (!(serviceProvider is WorkflowDesigner.DesignSite))
 				{
 					return;
 				}
@@ -176,14 +176,14 @@ namespace WorkflowRules
 						textWriter.Dispose();
 					}
 				}
-				(c as WorkflowDesigner.DesignSite).SetResourceFile(stringBuilder.ToString());
+				(serviceProvider as WorkflowDesigner.DesignSite).SetResourceFile(stringBuilder.ToString());
 			}
 		}
 
 		/// <summary>
 		/// Accepts a file path or a TextWriter; any other argument gives null.
 		/// </summary>
-		internal static XmlWriter CreateXmlWriter(object c)
+		internal static XmlWriter CreateXmlWriter(object output)
 		{
 			XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
 			xmlWriterSettings.Indent = true;
@@ -191,13 +191,13 @@ namespace WorkflowRules
 			// The XML declaration is omitted so the output can be stored as plain text.
 			xmlWriterSettings.OmitXmlDeclaration = true;
 			xmlWriterSettings.CloseOutput = true;
-			if (c is string)
+			if (output is string)
 			{
-				return XmlWriter.Create(c as string, xmlWriterSettings);
+				return XmlWriter.Create(output as string, xmlWriterSettings);
 			}
-			if (c is TextWriter)
+			if (output is TextWriter)
 			{
-				return XmlWriter.Create(c as TextWriter, xmlWriterSettings);
+				return XmlWriter.Create(output as TextWriter, xmlWriterSettings);
 			}
 			return null;
 		}

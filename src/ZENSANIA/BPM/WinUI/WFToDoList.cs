@@ -35,7 +35,7 @@ namespace ZENSANIA.BPM.WinUI
 		/// <summary>
 		/// 界面上DataGridView当前显示的数据集
 		/// </summary>
-		private IList<WFInstance> _workflows1;
+		private IList<WFInstance> _pageWorkflows;
 
 		private IContainer components;
 		private BindingSource bsWorkflows;
@@ -114,7 +114,7 @@ namespace ZENSANIA.BPM.WinUI
 			// Only the current page is bound, e.g. Skip 20 and Take 10 show items 21 to 30 of
 			// _workflows. The buttons are switched off because the new rows start with no usable
 			// selection.
-			dgvList.DataSource = _workflows1 = _workflows.Skip(dataPager.Skip).Take(dataPager.Take).ToList();
+			dgvList.DataSource = _pageWorkflows = _workflows.Skip(dataPager.Skip).Take(dataPager.Take).ToList();
 		}
 
 		#endregion
@@ -192,21 +192,21 @@ namespace ZENSANIA.BPM.WinUI
 		private void btnResend_Click(object sender, EventArgs e)
 		{
 			if (dgvList.CurrentRow == null) return;
-			WFInstance WFsID = dgvList.CurrentRow.DataBoundItem as WFInstance;
-			WorkflowHelper.OpenInstance(WFsID, true);
+			WFInstance instance = dgvList.CurrentRow.DataBoundItem as WFInstance;
+			WorkflowHelper.OpenInstance(instance, true);
 			// After the item is handled, it is reloaded and dropped from the shown page when the
-			// login ID appears in its comma-separated Handlers. Only _workflows1 changes, so the
+			// login ID appears in its comma-separated Handlers. Only _pageWorkflows changes, so the
 			// item comes back after a page change until the next query.
-			if (_workflows1.Contains(WFsID))
+			if (_pageWorkflows.Contains(instance))
 			{
-				WFsID.Refresh();
-				var IDS = WFsID.Handlers.Split(',');
-				if (IDS.Where(x => x == SessionAccessor.Account.LoginID).Count() > 0) _workflows1.Remove(WFsID);
+				instance.Refresh();
+				var IDS = instance.Handlers.Split(',');
+				if (IDS.Where(x => x == SessionAccessor.Account.LoginID).Count() > 0) _pageWorkflows.Remove(instance);
 			}
 			// The grid is rebound to the same list instance, so clearing DataSource first makes it
 			// show the removed row.
 			dgvList.DataSource = null;
-			dgvList.DataSource = _workflows1;
+			dgvList.DataSource = _pageWorkflows;
 		}
 
 		#endregion

@@ -68,21 +68,21 @@ namespace ZENSANIA.BPM.WinUI.Controls
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int AddToList(object c, object e)
+        internal static int AddToList(object list, object value)
         {
-            return ((IList)c).Add(e);
+            return ((IList)list).Add(value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetList(object c)
+        internal static object GetList(object set)
         {
-            return ((CustomPropertyCollectionSet)c).List;
+            return ((CustomPropertyCollectionSet)set).List;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ToTypedArray(object c, Type e)
+        internal static object ToTypedArray(object list, Type type)
         {
-            return ((ArrayList)c).ToArray(e);
+            return ((ArrayList)list).ToArray(type);
         }
     }
 }
