@@ -141,7 +141,7 @@ namespace RuleConditionEditor {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SelectButton_Click(object sender, EventArgs e) {
-            RuleConditionEditor.RuleEditor dialog = new RuleConditionEditor.RuleEditor();
+            RuleEditor dialog = new RuleEditor();
             // The activity and current name are passed in so the dialog opens with the existing
             // condition selected.
             dialog.SetRuleActivity(this.activity);

@@ -10,7 +10,7 @@ namespace WorkflowDesignerMenus
         public WorkflowDesignerMenuService(IServiceProvider serviceProvider)
             : base(serviceProvider)
         {
-            serviceProvider = serviceProvider;
+            this.serviceProvider = serviceProvider;
         }
     }
 }
